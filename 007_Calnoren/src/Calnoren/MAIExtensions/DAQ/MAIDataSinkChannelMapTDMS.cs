@@ -1,0 +1,79 @@
+#region Using Directives
+
+using System;
+using NI_DDC_NET_DLL;
+
+
+#endregion
+
+namespace Calnoren.MAIExtensions.DAQ
+{
+    /// <summary>
+    /// Maps AD and CT measurement channels, TTL data, and the file parameters (sample rate, start
+    /// time, burst count) to channels and named properties in TDMS files.
+    /// </summary>
+    public class MAIDataSinkChannelMapTDMS : MAIDataSinkChannelMap<NI_DDC_NET_DLL.NI_DDCFile, NI_DDC_NET_DLL.NI_DDCChannel, NI_DDC_NET_DLL.NI_DDCFile, String> 
+    {
+        #region construction / destruction
+
+        public MAIDataSinkChannelMapTDMS() 
+        {
+        }
+        #endregion construction / destruction
+
+
+        #region Methods
+        #region AddTargetForChannel
+
+            /// <summary>
+            /// Assigns a counter channel both a scaled channel and a raw channel in the same output
+            /// file.
+            /// </summary>
+            public void AddTargetForChannel(MAIMeasurementChannelCT MeasurementChannel, NI_DDC_NET_DLL.NI_DDCFile OutputFile, NI_DDC_NET_DLL.NI_DDCChannel ScaledDataChannelInFile, NI_DDC_NET_DLL.NI_DDCChannel RawDataChannelInFile)
+            {
+                AddMeasurementChannelTarget(MeasurementChannel, OutputFile, ScaledDataChannelInFile, RawDataChannelInFile);
+            }
+
+            public void AddTargetForChannel(MAIMeasurementChannelAD MeasurementChannel, NI_DDC_NET_DLL.NI_DDCFile OutputFile, NI_DDC_NET_DLL.NI_DDCChannel ScaledDataChannelInFile, NI_DDC_NET_DLL.NI_DDCChannel RawDataChannelInFile)
+            {
+                AddMeasurementChannelTarget(MeasurementChannel, OutputFile, ScaledDataChannelInFile, RawDataChannelInFile);
+            }
+        #endregion AddTargetForChannel
+
+        #region SetTargetChannelForTTLData
+
+            /// <summary>
+            /// Chooses which file channel receives the merged TTL data.
+            /// </summary>
+            public void SetTargetChannelForTTLData(NI_DDC_NET_DLL.NI_DDCFile OutputFile, NI_DDC_NET_DLL.NI_DDCChannel DataChannelInFile)
+            {
+                SetTTLTarget(OutputFile, DataChannelInFile);
+            }
+        #endregion SetTargetChannelForTTLData
+
+        #region SetTargetParameterForSampleRate
+            /// <summary>
+            /// Names the file property that will receive the sample rate.
+            /// </summary>
+            public void SetTargetParameterForSampleRate(NI_DDC_NET_DLL.NI_DDCFile OutputFile, String ParameterNameInFile)
+            {
+                SetSampleRateTarget(OutputFile, ParameterNameInFile);
+            }
+        #endregion SetTargetParameterForSampleRate
+
+        #region SetTargetParameterForStartTime
+            public void SetTargetParameterForStartTime(NI_DDC_NET_DLL.NI_DDCFile OutputFile, String ParameterNameInFile)
+            {
+                SetStartTimeTarget(OutputFile, ParameterNameInFile);
+            }
+        #endregion SetTargetParameterForStartTime
+
+        #region SetTargetParameterForNumberOfBurstsRecorded
+            public void SetTargetParameterForNumberOfBurstsRecorded(NI_DDC_NET_DLL.NI_DDCFile OutputFile, String ParameterNameInFile)
+            {
+                SetNumberOfBurstsRecordedTarget(OutputFile, ParameterNameInFile);
+            }
+        #endregion SetTargetParameterForNumberOfBurstsRecorded
+        #endregion
+    }
+}
