@@ -72,11 +72,18 @@ namespace Calnoren
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.Audio_SetHPFilter((UInt32)this.m_ChannelNumber, AI_HighPassFilter_On));
 		}
 
+		public unsafe int ReadSingleValue(OversamplingMode AIOversampling, GainFactor AIGain, Boolean AIBipolarConnected)
+		{
+			int ValueRaw = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.AD_GetSingleValue((UInt32)m_ChannelNumber, (UInt32)AIOversampling, (UInt32)AIGain, AIBipolarConnected ? 1u : 0u, &ValueRaw));
+			return ValueRaw;
+		}
+
 		public unsafe double ReadSingleVoltage(OversamplingMode AIOversampling, GainFactor AIGain, Boolean AIBipolarConnected)
 		{
 			double VoltageRaw = 0;
 			int bip = AIBipolarConnected ? 1 : 0;
-			int ErrorCode = m_Device.m_UnmanagedDevice.AD_GetSingleVoltage((UInt32)m_ChannelNumber, (UInt32)AIOversampling, (UInt32)AIGain, (UInt32)bip, &VoltageRaw, 0);
+			int ErrorCode = m_Device.m_UnmanagedDevice.AD_GetSingleVoltage((UInt32)m_ChannelNumber, (UInt32)AIOversampling, (UInt32)AIGain, (UInt32)bip, &VoltageRaw, null);
 			if (ErrorCode != 0)
 			{
 				m_Device.CheckErrorCode(ErrorCode);

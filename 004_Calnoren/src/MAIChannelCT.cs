@@ -190,6 +190,21 @@ namespace Calnoren
         /// </summary>
         /// <param name="AIMode">The mode of the Counter.</param>
         /// <returns>The native counter mode, or -1 if no bit is set.</returns>
+        internal unsafe uint GetAvailableParams(CounterMode AIMode)
+        {
+            uint AvailableParams = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetCounterParameters((uint)GetNativeCounterMode(AIMode), &AvailableParams));
+            return AvailableParams;
+        }
+
+        internal unsafe void GetParamBoundaries(CounterParameter AIParameter, ref uint AOMinValue, ref uint AOMaxValue)
+        {
+            int MinValue = 0, MaxValue = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetCounterParameterValueRange((uint)AIParameter, &MinValue, &MaxValue));
+            AOMinValue = (uint)MinValue;
+            AOMaxValue = (uint)MaxValue;
+        }
+
         internal static int GetNativeCounterMode(CounterMode AIMode)
         {
             int retval, counter;

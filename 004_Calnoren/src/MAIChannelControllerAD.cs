@@ -34,6 +34,16 @@ namespace Calnoren
             }
         }
 
+        public override uint GetActiveChannelListSize()
+        {
+            uint _size = 0;
+            unsafe
+            {
+                m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.AD_GetChannelListSize(&_size));
+            }
+            return _size;
+        }
+
         /// <summary>
         /// Notification function, called periodically to check if AINotification Level is reached
         /// </summary>
@@ -208,6 +218,51 @@ namespace Calnoren
             this.EnableSoftwareClock(AIFetchADDataInUserMode, 1);
         }
 
+        public unsafe void ReadLastBurst(ref Int32[] ARRawData, ref Double[] ARValue, ref UInt32 ARNumberOfValues)
+        {
+            if (ARNumberOfValues > (uint)ARValue.Length || ARNumberOfValues > (uint)ARRawData.Length)
+            {
+                ARNumberOfValues = (uint)Math.Min(ARValue.Length, ARRawData.Length);
+            }
+            fixed (Int32* RawData = ARRawData)
+            fixed (Double* Value = ARValue)
+            fixed (UInt32* NumberOfValues = &ARNumberOfValues)
+            {
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.AD_GetLastBurst(RawData, Value, NumberOfValues));
+            }
+        }
+
+        public unsafe void ReadBinaryData(ref Byte[] ARBinaryData, ref UInt32 ARBytesInData)
+        {
+            if (ARBytesInData > (uint)ARBinaryData.Length)
+            {
+                ARBytesInData = (uint)ARBinaryData.Length;
+            }
+            fixed (Byte* BinaryData = ARBinaryData)
+            fixed (UInt32* BytesInData = &ARBytesInData)
+            {
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.AD_GetData8(BinaryData, BytesInData, 0));
+            }
+        }
+
+        public unsafe Double GetSampleRate()
+        {
+            Double Frequency = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.AD_GetSampleRate(&Frequency));
+            return Frequency;
+        }
+
+        internal unsafe UInt32 GetNumberOfValuesWithoutException(ref Int32 ARNumberOfStoredValues)
+        {
+            UInt32 NumberOfValues = 0;
+            if (this.m_Device.m_UnmanagedDevice.AD_GetNumberOfValues(&NumberOfValues) != 0)
+            {
+                NumberOfValues = 0;
+            }
+            ARNumberOfStoredValues = (Int32)NumberOfValues;
+            return NumberOfValues;
+        }
+
         public UInt32 ReadLastBurst(ref Int32[] ARRawData, ref Double[] ARValue)
         {
             UInt32 Result;
@@ -366,13 +421,13 @@ namespace Calnoren
                         }
 
                         // set ICP mode
-                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == IEPEMode.ICP)
+                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == (int)MAIChannelMode.IEPEMode.DspIEPE)
                         {
                             this.get_Item((int)Channel.HardwareChannelNumber).SetIEPEMode((IEPEMode)Channel.DSP_IEPEMode, Channel.IEPE_Gain);
                         }
 
                         // set DelSys(NewHS) mode
-                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == IEPEMode.MasterSlave)
+                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == (int)MAIChannelMode.IEPEMode.Audio)
                         {
                             this.get_Item((int)Channel.HardwareChannelNumber).SetIEPEMode(Channel.Audio_IEPEOn, Channel.Audio_DCOn, Channel.Audio_SingleEnded, Channel.IEPE_Gain);
                         }

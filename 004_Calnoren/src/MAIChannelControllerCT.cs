@@ -48,6 +48,29 @@ namespace Calnoren
 			m_DataSink = new MAIDataSink();
 		}
 
+		protected override void CreateChannelList()
+		{
+			for (int i = 0; i < m_Device.Info.m_CTChannels; i++)
+			{
+				uint _type = 0;
+				unsafe
+				{
+					m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetType((uint)i, &_type));
+				}
+				m_ExistingChannels.Add(new MAIChannelCT(m_Device, i, _type));
+			}
+		}
+
+		public override uint GetActiveChannelListSize()
+		{
+			uint _size = 0;
+			unsafe
+			{
+				m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetChannelListSize(&_size));
+			}
+			return _size;
+		}
+
 		public override void DeleteMeasurementChannels()
 		{
 			// Clears device measurement channel list.
@@ -118,6 +141,40 @@ namespace Calnoren
 		public void StopMeasurement()
 		{
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_StopMeasure());
+		}
+
+		[SecuritySafeCritical]
+		public unsafe void ReadData(ref UInt32[] AIPreallocatedArray, ref UInt32 AILength, bool AIReadPartiallyFilledBlocks, out long AOTimeStampT0, out Double AOTimeStampDeltaT)
+		{
+			Int64 TimeStampT0 = 0;
+			Double TimeStampDeltaT = 0;
+			if (AIPreallocatedArray == null)
+				throw new System.ArgumentNullException("AIPreallocatedArray");
+			if (AILength > (UInt32)AIPreallocatedArray.Length)
+				AILength = (UInt32)AIPreallocatedArray.Length;
+			fixed (UInt32* Buffer = AIPreallocatedArray)
+			fixed (UInt32* Length = &AILength)
+			{
+				m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetData(Buffer, Length, AIReadPartiallyFilledBlocks ? 1u : 0u, &TimeStampT0, &TimeStampDeltaT));
+			}
+			AOTimeStampT0 = TimeStampT0;
+			AOTimeStampDeltaT = TimeStampDeltaT;
+		}
+
+		[SecuritySafeCritical]
+		internal unsafe uint GetNumberOfBursts()
+		{
+			UInt32 NumberOfBursts = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetNumberOfValues(&NumberOfBursts));
+			return NumberOfBursts;
+		}
+
+		[SecuritySafeCritical]
+		public unsafe Double GetSampleRate()
+		{
+			Double Frequency = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetSampleRate(&Frequency));
+			return Frequency;
 		}
 
 		public void ReadData(ref UInt32[] AIPreallocatedArray, ref UInt32 AILength, bool AIReadPartiallyFilledBlocks)

@@ -23,6 +23,16 @@ namespace Calnoren
             }
         }
 
+        public override uint GetActiveChannelListSize()
+        {
+            uint _size = 0;
+            unsafe
+            {
+                m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.DA_GetChannelListSize(&_size));
+            }
+            return _size;
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         protected override bool IsNotficationLevelReached(uint AINotificationLevel, out object ARThisObjectNeedsAttention)
         {

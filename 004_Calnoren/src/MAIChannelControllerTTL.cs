@@ -38,6 +38,16 @@ namespace Calnoren
 				m_ExistingChannels.Add(new MAIChannelTTL(m_Device, i));
 		}
 
+		public override uint GetActiveChannelListSize()
+		{
+			uint _size = 0;
+			unsafe
+			{
+				m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetChannelListSize(&_size));
+			}
+			return _size;
+		}
+
 		[SecuritySafeCritical]
 		protected override bool IsNotficationLevelReached(uint AINotificationLevel, out object ARThisObjectNeedsAttention)
 		{
@@ -67,6 +77,86 @@ namespace Calnoren
 			InternalGetPortInfos();
 			//TTL specific.
 			m_LastValueLock=new object();
+		}
+
+		[SecuritySafeCritical]
+		unsafe void InternalGetPortInfos()
+		{
+			TTLPortInfo PortInfo = new TTLPortInfo();
+			UInt32 WordSize = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetPortInfos(&PortInfo.NumberOfPorts, &PortInfo.PortWidth, &PortInfo.NumberOfDigitalInputs, &PortInfo.NumberOfDigitalOutputs));
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetDataWordSize(&WordSize));
+			m_PortInfo = PortInfo;
+			m_TTLBurstsize = WordSize;
+		}
+
+		[SecuritySafeCritical]
+		internal unsafe uint GetNumberOfBursts()
+		{
+			UInt32 NumberOfBursts = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetNumberOfValues(&NumberOfBursts));
+			return NumberOfBursts;
+		}
+
+		[SecuritySafeCritical]
+		public unsafe void ReadBinaryData(ref byte[] ARBuffer, ref UInt32 ARNumberOfBursts, UInt32 AIBurstSizeInBytes, out long AOTimeStampT0, out Double AOTimeStampDeltaT)
+		{
+			Int64 TimeStampT0 = 0;
+			Double TimeStampDeltaT = 0;
+			if (ARBuffer == null)
+				throw new System.ArgumentNullException("ARBuffer");
+			if ((UInt64)ARNumberOfBursts * AIBurstSizeInBytes > (UInt64)ARBuffer.Length)
+				ARNumberOfBursts = (UInt32)(ARBuffer.Length / Math.Max(AIBurstSizeInBytes, 1u));
+			fixed (byte* Buffer = ARBuffer)
+			fixed (UInt32* NumberOfBursts = &ARNumberOfBursts)
+			{
+				ReadBinaryDataInternal(Buffer, NumberOfBursts, AIBurstSizeInBytes, &TimeStampT0, &TimeStampDeltaT);
+			}
+			AOTimeStampT0 = TimeStampT0;
+			AOTimeStampDeltaT = TimeStampDeltaT;
+		}
+
+		public byte[] ReadBinaryData(UInt32 AINumberOfBursts)
+		{
+			long TimeStampT0;
+			Double TimeStampDeltaT;
+			byte[] Buffer = new byte[AINumberOfBursts * m_TTLBurstsize];
+			ReadBinaryData(ref Buffer, ref AINumberOfBursts, m_TTLBurstsize, out TimeStampT0, out TimeStampDeltaT);
+			if (Buffer.Length != (int)(AINumberOfBursts * m_TTLBurstsize))
+				Array.Resize(ref Buffer, (int)(AINumberOfBursts * m_TTLBurstsize));
+			return Buffer;
+		}
+
+		public void ReadData(ref UInt32[] ARBuffer, ref UInt32 ARNumberOfBursts, bool AIReadPartiallyFilledBlocks, out long AOTimeStampT0, out Double AOTimeStampDeltaT)
+		{
+			ReadData<UInt32>(ref ARBuffer, ref ARNumberOfBursts, out AOTimeStampT0, out AOTimeStampDeltaT);
+		}
+
+		[SecuritySafeCritical]
+		public void ReadData<ValueType>(ref ValueType[] ARBuffer, ref UInt32 ARNumberOfBursts, out long AOTimeStampT0, out Double AOTimeStampDeltaT)
+		{
+			if (ARBuffer == null)
+				throw new System.ArgumentNullException("ARBuffer");
+			UInt32 WordSize = (UInt32)System.Runtime.InteropServices.Marshal.SizeOf(typeof(ValueType));
+			if (ARNumberOfBursts > (UInt32)ARBuffer.Length)
+				ARNumberOfBursts = (UInt32)ARBuffer.Length;
+			byte[] Buffer = new byte[ARNumberOfBursts * WordSize];
+			ReadBinaryData(ref Buffer, ref ARNumberOfBursts, WordSize, out AOTimeStampT0, out AOTimeStampDeltaT);
+			System.Runtime.InteropServices.GCHandle Pinned = System.Runtime.InteropServices.GCHandle.Alloc(ARBuffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+			try
+			{
+				System.Runtime.InteropServices.Marshal.Copy(Buffer, 0, Pinned.AddrOfPinnedObject(), (int)(ARNumberOfBursts * WordSize));
+			} finally
+			{
+				Pinned.Free();
+			}
+		}
+
+		public void ReadData<ValueType>(ref ValueType[] ARBuffer, ref UInt32 ARNumberOfBursts)
+		{
+			long AOTimeStampT0_ThrowAway;
+			Double AOTimeStampDeltaT_ThrowAway;
+			ReadData<ValueType>(ref ARBuffer, ref ARNumberOfBursts, out AOTimeStampT0_ThrowAway, out AOTimeStampDeltaT_ThrowAway);
 		}
 
 		internal void InitializeTargetSettings()

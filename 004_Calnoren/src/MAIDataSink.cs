@@ -202,8 +202,8 @@ namespace Calnoren
 
                     TempDataSinkChannelInfo.Type = MAIGlobalConstants.STREAM_SEGMENT_TYPE_CT;
                     TempDataSinkChannelInfo.WordSizeInBytes = MAIGlobalConstants.MEASUREMENT_SEGMENT_SIZE_CT;
-                    TempDataSinkChannelInfo.CounterMode = (uint)MAIChannelCT.GetNativeCounterMode(AIMeasurementChannel.m_Device.CTChannels[(int)AIMeasurementChannel.HardwareChannelNumber].m_CounterMode);
-                    TempDataSinkChannelInfo.CounterResolution = AIMeasurementChannel.m_Device.CTChannels[(int)AIMeasurementChannel.HardwareChannelNumber].m_CounterResoultion;
+                    TempDataSinkChannelInfo.CounterMode = (uint)MAIChannelCT.GetNativeCounterMode(AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterMode);
+                    TempDataSinkChannelInfo.CounterResolution = AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterResoultion;
                     TempDataSinkChannelInfo.Name = TempDataSinkChannelInfo.m_Channel.Name;
                     TempDataSinkChannelInfo.Unit = TempDataSinkChannelInfo.m_Channel.Unit;
                     TempDataSinkChannelInfo.HardwareChannelNumber = AIMeasurementChannel.HardwareChannelNumber;
@@ -275,7 +275,7 @@ namespace Calnoren
 
                     TempDataSinkChannelInfo.Type = MAIGlobalConstants.STREAM_SEGMENT_TYPE_CT;
                     TempDataSinkChannelInfo.WordSizeInBytes = MAIGlobalConstants.MEASUREMENT_SEGMENT_SIZE_CT;
-                    TempDataSinkChannelInfo.CounterMode = (uint)AIMeasurementChannel.m_Device.CTChannels[(int)AIMeasurementChannel.HardwareChannelNumber].m_CounterMode;
+                    TempDataSinkChannelInfo.CounterMode = (uint)AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterMode;
                     TempDataSinkChannelInfo.Name = TempDataSinkChannelInfo.m_Channel.Name;
                     TempDataSinkChannelInfo.Unit = TempDataSinkChannelInfo.m_Channel.Unit;
                     TempDataSinkChannelInfo.HardwareChannelNumber = AIMeasurementChannel.HardwareChannelNumber;
@@ -427,6 +427,35 @@ namespace Calnoren
                 }
 
             }
+        }
+
+        // Detach unmanaged callbacks
+        internal unsafe void DetachUnmanagedCallbacks()
+        {
+            if (mptrAppendStreamData == null)
+            {
+                return;
+            }
+            if (m_Parent is MAIChannelControllerCT)
+            {
+                m_Parent.m_Device.SetEP4Functionpointers(IntPtr.Zero, IntPtr.Zero, m_uiPreviewGap);
+            }
+            else
+            {
+                m_Parent.m_Device.SetEP6Functionpointers(IntPtr.Zero, IntPtr.Zero, m_uiPreviewGap);
+            }
+            if (pgchAppendData is GCHandle DataHandle && DataHandle.IsAllocated)
+            {
+                DataHandle.Free();
+            }
+            if (pgchAppendPreview is GCHandle PreviewHandle && PreviewHandle.IsAllocated)
+            {
+                PreviewHandle.Free();
+            }
+            pgchAppendData = null;
+            pgchAppendPreview = null;
+            mptrAppendStreamData = null;
+            mptrAppendDatasinkPreviewBurst = null;
         }
 
         // Create, configure and start the unmanaged buffer handlers (here threads)
@@ -664,6 +693,12 @@ namespace Calnoren
                 // release unmanaged resources
                 ReleaseUnmanagedResources();
             }
+        }
+
+        // Safety net when Dispose() is not called
+        ~MAIDataSink()
+        {
+            Dispose(false);
         }
 
         // IDisposable implementation

@@ -675,7 +675,7 @@ namespace Calnoren
 		        return null;
             }
 
-		    return (m_Counters[ (int)AIIndex]);
+		    return (m_Counters.get_Item((int)AIIndex));
 	    }
         /// <summary>
         /// GetTTLChannel(int)
@@ -709,7 +709,7 @@ namespace Calnoren
 			    return null;
             }
 
-		    return (m_TTLChannels[ (int)AIIndex]);
+		    return (m_TTLChannels.get_Item((int)AIIndex));
 	    }
         /// <summary>
         /// GetADChannel(int)
@@ -743,7 +743,7 @@ namespace Calnoren
                 return null;
             }
 
-		    return (m_ADChannels[ (int)AIIndex]);
+		    return (m_ADChannels.get_Item((int)AIIndex));
 	    }
         /// <summary>
         /// GetDAChannel( int);
@@ -777,7 +777,7 @@ namespace Calnoren
                 return null;
             }
 
-		    return (m_DAChannels[ (int)AIIndex]);
+		    return (m_DAChannels.get_Item((int)AIIndex));
 	    }
         /// <summary>
         /// GetCTChannels
@@ -1120,7 +1120,7 @@ namespace Calnoren
                     devProperty.ADChannels = new List<MAIPropertiesChannelAD>();
                     for (Int32 channelIndex = 0; channelIndex < m_ADChannels.m_ExistingChannels.Count; channelIndex++)
                     {
-                        devProperty.ADChannels.Add(m_ADChannels[channelIndex].Properties);
+                        devProperty.ADChannels.Add(m_ADChannels.get_Item(channelIndex).Properties);
                     }
 
                     devProperty.NumberOfDAChannels = 0;
@@ -1129,7 +1129,7 @@ namespace Calnoren
                       devProperty.NumberOfDAChannels = (uint)m_DAChannels.m_ExistingChannels.Count;
                       for (Int32 channelIndex = 0; channelIndex < m_DAChannels.m_ExistingChannels.Count; channelIndex++)
                       {
-                        devProperty.DAChannels.Add(m_DAChannels[channelIndex].Properties);
+                        devProperty.DAChannels.Add(m_DAChannels.get_Item(channelIndex).Properties);
                       }
 		    }
 
@@ -1137,14 +1137,14 @@ namespace Calnoren
                     devProperty.CTChannels = new List<MAIPropertiesChannelCT>();
                     for (Int32 channelIndex = 0; channelIndex < m_Counters.m_ExistingChannels.Count; channelIndex++)
                     {
-                        devProperty.CTChannels.Add(m_Counters[channelIndex].Properties);
+                        devProperty.CTChannels.Add(m_Counters.get_Item(channelIndex).Properties);
                     }
 
                     devProperty.NumberOfTTLChannels = (uint)m_TTLChannels.m_ExistingChannels.Count;
                     devProperty.TTLChannels = new List<MAIPropertiesChannelTTL>();
                     for (Int32 channelIndex = 0; channelIndex < m_TTLChannels.m_ExistingChannels.Count; channelIndex++)
                     {
-                        devProperty.TTLChannels.Add(m_TTLChannels[channelIndex].Properties);
+                        devProperty.TTLChannels.Add(m_TTLChannels.get_Item(channelIndex).Properties);
                     }
 
                     devProperty.NumberOfPWMChannels = (uint)m_PWMChannels.m_ExistingChannels.Count;

@@ -233,7 +233,18 @@ namespace Calnoren
     {
         Thermistor = 3,
         Linear = 1,
-        None = 0
+        None = 0,
+        APPLY_PEAKFLOW_SCALING = Thermistor,
+        APPLY_LINEAR_DATA_SCALING = Linear
+    }
+
+    /// <summary>
+    /// Polarity of an AD channel's input connection
+    /// </summary>
+    public enum AD_Polarity : uint
+    {
+        BIPOLAR = 1,
+        UNIPOLAR = 0
     }
 
     /// <summary>
@@ -397,5 +408,31 @@ namespace Calnoren
         INCREMENTINTERPOLATION = 9, 
         RESOLUTIONFREQUENCY = 10,
         RESOLUTIONINCTIMESTAMP = 11
+    }
+
+    /// <summary>
+    /// Stream segment types and sizes the fifo parser reports for its channels
+    /// </summary>
+    internal static class MAIGlobalConstants
+    {
+        internal const uint STREAM_SEGMENT_TYPE_TTL = 1;
+        internal const uint STREAM_SEGMENT_TYPE_CT = 2;
+        internal const uint STREAM_SEGMENT_TYPE_AD = 3;
+        internal const uint STREAM_SEGMENT_TYPE_DINPUT_32BIT_COUNTER = 5;
+        internal const uint MEASUREMENT_SEGMENT_SIZE_CT = 4;
+        internal const int MEASUREMENT_SEGMENT_SIZE_TTL = 4;
+    }
+
+    /// <summary>
+    /// IEPE hardware type of a device's AD channels, as the device reports it
+    /// </summary>
+    public class MAIChannelMode
+    {
+        public enum IEPEMode : int
+        {
+            None = 0,
+            DspIEPE = 1,
+            Audio = 2
+        }
     }
 }

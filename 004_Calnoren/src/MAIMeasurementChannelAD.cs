@@ -2,9 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 
-using Calnoren.Exceptions;
-using Calnoren.SafeWrapper;
-using Calnoren.RealtimeFunctionals;
 
 namespace Calnoren
 {
@@ -232,6 +229,25 @@ namespace Calnoren
         /// <see cref="Calnoren.MAIDevice.StopMeasurement()"/> or if this function is invoked immediately after invoking
         /// <see cref="Calnoren.MAIDevice.StartMeasurement()"/>).
         /// </exception>
+        public unsafe void ReadData(ref Int32[] ARRawData, ref Double[] ARValue, ref uint ARValuesPerChannel, bool AIReadPartial, out Int64 AOTimeStampT0, out Double AOTimeStampDeltaT)
+        {
+            Int64 nTimestamp = 0;
+            Double dDelta = 0;
+
+            if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            if (ARRawData != null && ARValuesPerChannel > ARRawData.Length) ARValuesPerChannel = (uint)ARRawData.Length;
+            if (ARValue != null && ARValuesPerChannel > ARValue.Length) ARValuesPerChannel = (uint)ARValue.Length;
+
+            fixed (Int32* pRaw = ARRawData)
+            fixed (Double* pValue = ARValue)
+            fixed (uint* pLength = &ARValuesPerChannel)
+            {
+                ReadData(pRaw, pValue, pLength, AIReadPartial, &nTimestamp, &dDelta);
+            }
+            AOTimeStampT0 = nTimestamp;
+            AOTimeStampDeltaT = dDelta;
+        }
+
         public Int32[] ReadRawData(UInt32 AILength)
         {
             Int32[] nRaw = null;
@@ -315,6 +331,75 @@ namespace Calnoren
         /// <summary>
         /// Retrieve real-time functions list
         /// </summary>
+        internal unsafe UInt32 GetNumberOfQueuedValues(bool AIThrowOnError)
+        {
+            UInt32 uiNumberOfValues = 0;
+            int iError = m_Device.m_UnmanagedDevice.AD_GetNumberOfValuesForChannel((UInt32)m_ChannelListNumber, &uiNumberOfValues);
+            if (AIThrowOnError) m_Device.CheckErrorCode(iError);
+            return uiNumberOfValues;
+        }
+
+        public unsafe void GetUserScaling(out AD_UserScalingMode AOMode, out Double AOFactorA, out Double AOFactorB)
+        {
+            UInt32 uiMode = 0;
+            Double dFactorA = 0, dFactorB = 0;
+
+            if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            m_Device.m_UnmanagedDevice.AD_GetUserScalingFactors((UInt32)m_ChannelListNumber, &uiMode, &dFactorA, &dFactorB);
+            AOMode = (AD_UserScalingMode)uiMode;
+            AOFactorA = dFactorA;
+            AOFactorB = dFactorB;
+        }
+
+        public unsafe void ReadData_RealTime_FFT(ref double[] ARData, ref UInt32 ARNumberOfValues)
+        {
+            if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            if (ARNumberOfValues > ARData.Length) ARNumberOfValues = (UInt32)ARData.Length;
+            fixed (double* pData = ARData)
+            fixed (UInt32* pLength = &ARNumberOfValues)
+            {
+                m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.Realtime_FFT_ReadData((UInt32)m_ChannelListNumber, pData, pLength));
+            }
+        }
+
+        /// <summary>
+        /// Scales one raw AD word of the stream without a device call: the word (16 or 32 bit) spans
+        /// +-10 V, divided by the gain (2 to the power of AIGain); unipolar inputs are offset to 0..10 V,
+        /// then ICP and realtime gains and the user scaling are applied.
+        /// </summary>
+        internal static unsafe double InternalRawToDouble(UInt32 AIGain, UInt32 AIPolarity, UInt32 AIWordSizeInBytes, Double AIRealtimeGain, Double AIICPGain,
+            Int32 AIUserScalingMode, Double AIUserScalingFactorA, Double AIUserScalingFactorB, byte* AIRawDataPtr, UInt32 AIADCScalingType)
+        {
+            double dFullScale;
+            double dValue;
+
+            if (AIWordSizeInBytes == 4)
+            {
+                dValue = *(Int32*)AIRawDataPtr;
+                dFullScale = 2147483648.0;
+            }
+            else
+            {
+                dValue = *(Int16*)AIRawDataPtr;
+                dFullScale = 32768.0;
+            }
+            dValue = dValue * 10.0 / dFullScale;
+            if (AIPolarity == (UInt32)AD_Polarity.UNIPOLAR) dValue = dValue / 2 + 5;
+            dValue = dValue / (1 << (int)AIGain);
+            if (AIICPGain > 0) dValue = dValue / AIICPGain;
+            if (AIRealtimeGain > 0) dValue = dValue * AIRealtimeGain;
+
+            if (AIUserScalingMode == (Int32)AD_UserScalingMode.APPLY_LINEAR_DATA_SCALING)
+            {
+                dValue = AIUserScalingFactorA + AIUserScalingFactorB * dValue;
+            }
+            else if (AIUserScalingMode == (Int32)AD_UserScalingMode.APPLY_PEAKFLOW_SCALING)
+            {
+                dValue = AIUserScalingFactorB / Math.Log(dValue / AIUserScalingFactorA);
+            }
+            return dValue;
+        }
+
         public MAIRealtimeFunctionsList Realtime { get { return m_RealtimeFunctions; } }
 
         /// <summary>
@@ -390,7 +475,7 @@ namespace Calnoren
             if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
             if ((m_Device.MeasurementState & MAIDeviceMeasurementState.ADRunning) != MAIDeviceMeasurementState.ADRunning)
             {
-                AORaw = (Int32)m_Device.ADChannels[(int)m_HWChannelNumber].ReadSingleValue(m_Oversampling, m_Gain, m_Bipolar);
+                AORaw = (Int32)m_Device.ADChannels.get_Item((int)m_HWChannelNumber).ReadSingleValue(m_Oversampling, m_Gain, m_Bipolar);
                 AOScaled = m_Device.m_UnmanagedDevice.AD_RawToDouble((UInt32)m_ChannelListNumber, (UInt32)AORaw);
                 AOTimestamp = DateTime.Now;
             }

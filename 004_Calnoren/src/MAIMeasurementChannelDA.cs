@@ -35,6 +35,34 @@ namespace Calnoren
         /// Stores one cycle of periodic data for automatic output
         /// </summary>
         /// <param name="AIScaledValues"></param>
+        internal unsafe UInt32 GetFifoSpace()
+        {
+            UInt32 uiNumberOfValues = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_GetFifoState((UInt32)this.m_ChannelListNumber, &uiNumberOfValues));
+            return uiNumberOfValues;
+        }
+
+        internal unsafe UInt32 GetFifoSize()
+        {
+            UInt32 uiNumberOfValues = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_GetFifoSize((UInt32)this.m_ChannelListNumber, &uiNumberOfValues));
+            return uiNumberOfValues;
+        }
+
+        internal unsafe UInt32 WriteScaledData(Double[] AIScaledValues, UInt32 AIOffset, UInt32 AILength)
+        {
+            UInt32 uiLength = AILength;
+            if (AIOffset + uiLength > (UInt32)AIScaledValues.Length)
+            {
+                uiLength = (UInt32)AIScaledValues.Length - AIOffset;
+            }
+            fixed (Double* pValues = AIScaledValues)
+            {
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues + AIOffset, &uiLength, 1));
+            }
+            return uiLength;
+        }
+
         internal void SetAutoOutput(Double[] AIScaledValues)
         {
             this.m_AutoOutputBuffer = (Double[])AIScaledValues.Clone();

@@ -44,5 +44,13 @@ namespace Calnoren
          m_Setup.KaiserWindowParameterBeta = AIKaiserWindowParameterBeta;
          Apply();
       }
+
+      /// <summary>Übergibt die FFT-Parameter als Echtzeitlisteneintrag des Kanals an das MAIDevice</summary>
+      internal unsafe void Apply()
+      {
+         UInt32 entry = 0;
+         m_Device.CheckErrorCode( m_Device.m_UnmanagedDevice.Realtime_PrepareFFTEntry( (UInt32)m_Channel.m_ChannelListNumber, (UInt32)m_Setup.AnzahlPunkte, (UInt32)m_Setup.Spektrum, m_Setup.Gain, (UInt32)m_Setup.FensterFunktion, m_Setup.KaiserWindowParameterBeta, &entry ) );
+         m_UnmanagedRealtimeListEntry = entry;
+      }
    }
 }

@@ -62,6 +62,14 @@ namespace Calnoren
          Apply();
       }
 
+      /// <summary>Übergibt die Reglerparameter als Echtzeitlisteneintrag des Kanals an das MAIDevice</summary>
+      internal unsafe void Apply()
+      {
+         UInt32 entry = 0;
+         m_Device.CheckErrorCode( m_Device.m_UnmanagedDevice.Realtime_PreparePIDEntry( (UInt32)m_Channel.m_ChannelListNumber, m_Setup.PAnteil, m_Setup.IAnteil, m_Setup.DAnteil, (UInt32)m_Setup.ReglerArt, m_Setup.Gain, m_Setup.Sollwert, m_Setup.MinValue, m_Setup.MaxValue, m_OutputchannelNumber, m_Setup.SampleFrequenz, &entry ) );
+         m_UnmanagedRealtimeListEntry = entry;
+      }
+
       /// <summary>Wechselt den Sollwert im PID-Eintrag währende der laufenden Messung (Die Sollwertänderung wirkt nur während der Messung)</summary>
       /// <param name="AINewSollwert">Neuer Sollwert des PID-Reglers</param>
       public void ChangeNominalValue( Double AINewSollwert )

@@ -48,5 +48,18 @@ namespace Calnoren
 
          Apply();
       }
+
+      /// <summary>Übergibt Start- und Stopptrigger als Echtzeitlisteneintrag des Kanals an das MAIDevice (TTL-Flanke: Zustand nach dem Triggerereignis, High = steigend)</summary>
+      internal unsafe void Apply()
+      {
+         UInt32 entry = 0;
+         m_Device.CheckErrorCode( m_Device.m_UnmanagedDevice.Realtime_PrepareTriggerEntry( (UInt32)m_Channel.m_ChannelListNumber,
+            Convert.ToUInt32( m_StartSetup.Aktiv ), m_StartSetup.Schwellwert1, m_StartSetup.Schwellwert2, (UInt32)m_StartSetup.Typ, Convert.ToUInt32( m_StartSetup.EnabledAtStart ), Convert.ToUInt32( m_StartSetup.TriggerStartetMessung ),
+            Convert.ToUInt32( m_StartSetup.TriggerSetztTTL ), m_StartSetup.TTLKlemme, (UInt32)m_StartSetup.TTLStartZustand, (UInt32)m_StartSetup.TTLTriggeredZustand,
+            Convert.ToUInt32( m_StopSetup.Aktiv ), m_StopSetup.Schwellwert1, m_StopSetup.Schwellwert2, (UInt32)m_StopSetup.Typ, Convert.ToUInt32( m_StopSetup.EnabledAtStart ), Convert.ToUInt32( m_StopSetup.TriggerStartetMessung ),
+            Convert.ToUInt32( m_StopSetup.TriggerSetztTTL ), m_StopSetup.TTLKlemme, (UInt32)m_StopSetup.TTLStartZustand, (UInt32)m_StopSetup.TTLTriggeredZustand,
+            Convert.ToUInt32( m_bReTrigger ), &entry ) );
+         m_UnmanagedRealtimeListEntry = entry;
+      }
    }
 }

@@ -791,8 +791,8 @@ namespace Calnoren
                             AISetting.StartTrigger.TriggerStartetMessung,
                             AISetting.StartTrigger.TriggerSetztTTL,
                             AISetting.StartTrigger.TTLKlemme,
-                            AISetting.StartTrigger.TTLStartZustand,
-                            AISetting.StartTrigger.TTLTriggeredZustand,
+                            MAI.IOBitState(AISetting.StartTrigger.TTLStartZustand),
+                            MAI.IOBitState(AISetting.StartTrigger.TTLTriggeredZustand),
                             AISetting.StopTrigger.Aktiv,
                             AISetting.StopTrigger.Schwellwert1,
                             AISetting.StopTrigger.Schwellwert2,
@@ -801,8 +801,8 @@ namespace Calnoren
                             AISetting.StopTrigger.TriggerStartetMessung,
                             AISetting.StopTrigger.TriggerSetztTTL,
                             AISetting.StopTrigger.TTLKlemme,
-                            AISetting.StopTrigger.TTLStartZustand,
-                            AISetting.StopTrigger.TTLTriggeredZustand,
+                            MAI.IOBitState(AISetting.StopTrigger.TTLStartZustand),
+                            MAI.IOBitState(AISetting.StopTrigger.TTLTriggeredZustand),
                             AISetting.Retrigger
                             );
             }

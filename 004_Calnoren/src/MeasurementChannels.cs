@@ -309,6 +309,116 @@ namespace Calnoren
             }
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_ScaleData((uint) m_ChannelListNumber, (Int32 *)AIRawDataPtr, AOScaledDate, 1, ARLastRawValue));
         }
+        /// <summary>
+        /// Scales one counter word of the stream without a device call: counting modes give the
+        /// count, frequency/period/pulse width modes a period in ticks of the counter resolution
+        /// (100 ns, or 20 ns for the fine resolution), given in Hz or seconds; then the user scaling.
+        /// </summary>
+        internal static unsafe double ScaleDataInternal(Int32 AICounterMode, Int32 AICounterResolution, bool AIIsDSPCard, byte* AIRawDataPtr,
+            uint AIUserScalingMode, double AIUserScalingFactorA, double AIUserScalingFactorB)
+        {
+            return ScaleCounterValue(AICounterMode, AICounterResolution, *(Int32*)AIRawDataPtr, AIUserScalingMode, AIUserScalingFactorA, AIUserScalingFactorB);
+        }
+        internal static unsafe double ScaleDataInternal32BitCounter(Int32 AICounterMode, Int32 AICounterResolution, bool AIIsDSPCard, byte* AIRawDataPtr,
+            uint AIUserScalingMode, double AIUserScalingFactorA, double AIUserScalingFactorB)
+        {
+            byte[] _TwoWords = new byte[8];
+            Marshal.Copy((IntPtr)AIRawDataPtr, _TwoWords, 0, 8);
+            int _Raw = BitConverter.ToInt32(MAIDataSink.Merge32BitCounterWord(_TwoWords), 0);
+            return ScaleCounterValue(AICounterMode, AICounterResolution, _Raw, AIUserScalingMode, AIUserScalingFactorA, AIUserScalingFactorB);
+        }
+        private static double ScaleCounterValue(Int32 AICounterMode, Int32 AICounterResolution, Int32 AIRaw,
+            uint AIUserScalingMode, double AIUserScalingFactorA, double AIUserScalingFactorB)
+        {
+            double _Tick = (AICounterResolution == (int)CounterResolution.LessOrEqual20ns) ? 20e-9 : 100e-9;
+            double _Value = AIRaw;
+            switch (AICounterMode)
+            {
+                case 1: // frequency
+                    _Value = (AIRaw > 0) ? 1.0 / (AIRaw * _Tick) : 0.0;
+                    break;
+                case 2: // period
+                case 3: // pulse width
+                    _Value = (uint)AIRaw * _Tick;
+                    break;
+            }
+            if (AIUserScalingMode == (uint)AD_UserScalingMode.APPLY_LINEAR_DATA_SCALING)
+            {
+                _Value = AIUserScalingFactorA + AIUserScalingFactorB * _Value;
+            }
+            return _Value;
+        }
+        internal unsafe void ScaleData(ref uint[] AIRawData, out double[] AOScaledData, ref int ARLastRawValue)
+        {
+            if (IsValid == false)
+            {
+                MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            }
+            AOScaledData = new double[AIRawData.Length];
+            if (AIRawData.Length == 0)
+            {
+                return;
+            }
+            fixed (uint* _Raw = AIRawData)
+            fixed (double* _Scaled = AOScaledData)
+            fixed (int* _LastRaw = &ARLastRawValue)
+            {
+                m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_ScaleData((uint) m_ChannelListNumber, (int*)_Raw, _Scaled, (uint)AIRawData.Length, _LastRaw));
+            }
+        }
+        public unsafe void ReadData(ref uint[] AIData, ref uint AILength, out long AOTimeStampT0, out double AOTimeStampDeltaT)
+        {
+            long _T0 = 0;
+            double _DeltaT = 0;
+            if (IsValid == false)
+            {
+                MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            }
+            if (AILength > (uint)AIData.Length)
+            {
+                AILength = (uint)AIData.Length;
+            }
+            fixed (uint* _Buffer = AIData)
+            fixed (uint* _Length = &AILength)
+            {
+                m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetDataForChannel((uint) m_ChannelListNumber, _Buffer, _Length, &_T0, &_DeltaT));
+            }
+            AOTimeStampT0 = _T0;
+            AOTimeStampDeltaT = _DeltaT;
+        }
+        public unsafe void ReadData(ref int[] AIData, ref int AILength, out long AOTimeStampT0, out double AOTimeStampDeltaT)
+        {
+            uint _Length = (uint)AILength;
+            uint[] _Values = new uint[AIData.Length];
+            this.ReadData(ref _Values, ref _Length, out AOTimeStampT0, out AOTimeStampDeltaT);
+            Buffer.BlockCopy(_Values, 0, AIData, 0, (int)_Length * sizeof(int));
+            AILength = (int)_Length;
+        }
+        public unsafe void GetUserScaling(out AD_UserScalingMode AOMode, out double AOFactorA, out double AOFactorB)
+        {
+            uint _Mode = 0;
+            double _FactorA = 0, _FactorB = 0;
+            if (IsValid == false)
+            {
+                MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            }
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetUserScalingFactors((uint) m_ChannelListNumber, &_Mode, &_FactorA, &_FactorB));
+            AOMode = (AD_UserScalingMode)_Mode;
+            AOFactorA = _FactorA;
+            AOFactorB = _FactorB;
+        }
+        internal unsafe uint GetCounterParameter(uint AIProperty)
+        {
+            int _Value = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetCounterParameter((uint) this.Value, AIProperty, &_Value));
+            return unchecked((uint)_Value);
+        }
+        internal unsafe uint GetNumberOfQueuedValues()
+        {
+            uint _NumberOfValues = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetNumberOfValuesForChannel((uint) m_ChannelListNumber, &_NumberOfValues));
+            return _NumberOfValues;
+        }
         internal int SetCounterParameter(uint AIProperty, uint AIValue)
         {
             int _retValue = m_Device.m_UnmanagedDevice.CT_SetCounterParameter((uint) this.Value, AIProperty, unchecked((int) AIValue));

@@ -15,7 +15,7 @@ using Microsoft.VisualC;
 
 namespace MemMappedFileIO
 {
-	public class MMFWriter : IDisposable
+	public partial class MMFWriter : IDisposable
 	{
 		/// <summary>
 		/// Owned native writer; null means released, and every instance method checks it before

@@ -455,6 +455,28 @@ namespace Calnoren.MAITransportClasses
         [XmlArrayItem("MAISettingsDevice", typeof(MAISettingsDevice))]
         public List<MAISettingsDevice> Devices;
 
+        // lets the binary load create settings types only
+        private sealed class SettingsBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type RequestedType = Type.GetType(typeName + ", " + assemblyName, false);
+                if (RequestedType == null || !IsAllowed(RequestedType))
+                    throw new System.Runtime.Serialization.SerializationException("type not allowed: " + typeName);
+                return RequestedType;
+            }
+
+            private static bool IsAllowed(Type AIType)
+            {
+                if (AIType.IsArray) return IsAllowed(AIType.GetElementType());
+                if (AIType.IsPrimitive || AIType.IsEnum || AIType == typeof(string) || AIType == typeof(decimal)
+                    || AIType == typeof(DateTime) || AIType == typeof(TimeSpan) || AIType == typeof(Guid)) return true;
+                if (AIType.IsGenericType && AIType.GetGenericTypeDefinition() == typeof(List<>))
+                    return IsAllowed(AIType.GetGenericArguments()[0]);
+                return AIType.Assembly == typeof(MAISettings).Assembly;
+            }
+        }
+
         public static void Save(string AIFilename, MAISettings AISettingToSave)
         {
             FileStream MyFileStream = null;
@@ -506,6 +528,7 @@ namespace Calnoren.MAITransportClasses
 
             // Open binary file
             MyBinaryFormatter = new BinaryFormatter();
+            MyBinaryFormatter.Binder = new SettingsBinder();
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load
@@ -535,7 +558,7 @@ namespace Calnoren.MAITransportClasses
             // Load
             try
             {
-                TheObject = (MAISettings)MySerializer.Deserialize(MyFileStream);
+                TheObject = (MAISettings)MySerializer.Deserialize(new System.Xml.XmlTextReader(MyFileStream) { DtdProcessing = System.Xml.DtdProcessing.Prohibit, XmlResolver = null });
             }
             finally
             {
@@ -578,7 +601,7 @@ namespace Calnoren.MAITransportClasses
             // Load
             try
             {
-                return (MAISettings)MySerializer.Deserialize(MyMemoryStream);
+                return (MAISettings)MySerializer.Deserialize(new System.Xml.XmlTextReader(MyMemoryStream) { DtdProcessing = System.Xml.DtdProcessing.Prohibit, XmlResolver = null });
             }
             finally
             {
