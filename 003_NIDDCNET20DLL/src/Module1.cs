@@ -6,11 +6,14 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
+#if CRT_STARTUP // C++/CLI start-up runtime: its types and CRT entry points are not in the sources
 using CrtImplementationDetails;
+#endif
 using NI_DDC_NET20_DLL;
 
 internal partial class Module1
 	{
+#if CRT_STARTUP
 	[FixedAddressValueType]
 	internal static int DomainUninitialized;
 
@@ -114,273 +117,279 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+#endif
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_OpenFileEx(sbyte* p0, sbyte* p1, int p2, int** p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_CreateFile(sbyte* p0, sbyte* p1, sbyte* p2, sbyte* p3, sbyte* p4, sbyte* p5, int** p6);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumFileProperties(int* p0, uint* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFileProperty(int* p0, sbyte* p1, void* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFilePropertyString(int* p0, sbyte* p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFileStringPropertyLength(int* p0, sbyte* p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyTimestampComponents(int* p0, sbyte* p1, uint p2, uint p3, uint p4, uint p5, uint p6, uint p7, double p8);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyUInt8(int* p0, sbyte* p1, byte p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyInt32(int* p0, sbyte* p1, int p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyInt16(int* p0, sbyte* p1, short p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyFloat(int* p0, sbyte* p1, float p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyDouble(int* p0, sbyte* p1, double p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetFilePropertyString(int* p0, sbyte* p1, sbyte* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFilePropertyType(int* p0, sbyte* p1, DDCDataType* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFilePropertyNameFromIndex(int* p0, uint p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFilePropertyNameLengthFromIndex(int* p0, uint p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetFilePropertyTimestampComponents(int* p0, sbyte* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, double* p8, uint* p9);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumChannelGroupProperties(int* p0, uint* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupProperty(int* p0, sbyte* p1, void* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupPropertyString(int* p0, sbyte* p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupStringPropertyLength(int* p0, sbyte* p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyTimestampComponents(int* p0, sbyte* p1, uint p2, uint p3, uint p4, uint p5, uint p6, uint p7, double p8);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyUInt8(int* p0, sbyte* p1, byte p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyInt32(int* p0, sbyte* p1, int p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyInt16(int* p0, sbyte* p1, short p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyFloat(int* p0, sbyte* p1, float p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyDouble(int* p0, sbyte* p1, double p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelGroupPropertyString(int* p0, sbyte* p1, sbyte* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupPropertyType(int* p0, sbyte* p1, DDCDataType* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupPropertyNameFromIndex(int* p0, uint p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupPropertyNameLengthFromIndex(int* p0, uint p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroupPropertyTimestampComponents(int* p0, sbyte* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, double* p8, uint* p9);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumChannelProperties(int* p0, uint* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelProperty(int* p0, sbyte* p1, void* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelPropertyString(int* p0, sbyte* p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelStringPropertyLength(int* p0, sbyte* p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyTimestampComponents(int* p0, sbyte* p1, uint p2, uint p3, uint p4, uint p5, uint p6, uint p7, double p8);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyUInt8(int* p0, sbyte* p1, byte p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyInt32(int* p0, sbyte* p1, int p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyInt16(int* p0, sbyte* p1, short p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyFloat(int* p0, sbyte* p1, float p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyDouble(int* p0, sbyte* p1, double p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetChannelPropertyString(int* p0, sbyte* p1, sbyte* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelPropertyType(int* p0, sbyte* p1, DDCDataType* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelPropertyNameFromIndex(int* p0, uint p1, sbyte* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelPropertyNameLengthFromIndex(int* p0, uint p1, uint* p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelPropertyTimestampComponents(int* p0, sbyte* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, double* p8, uint* p9);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetDataValues(int* p0, uint p1, uint p2, void* p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_ReplaceDataValues(int* p0, uint p1, void* p2, uint p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetDataValuesTimestampComponents(int* p0, uint p1, uint p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, uint* p8, double* p9, uint* p10);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetDataValuesTimestampComponents(int* p0, uint* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, double* p7, uint p8);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_ReplaceDataValuesTimestampComponents(int* p0, uint p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, uint* p7, double* p8, uint p9);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_AppendDataValuesTimestampComponents(int* p0, uint* p1, uint* p2, uint* p3, uint* p4, uint* p5, uint* p6, double* p7, uint p8);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SetDataValues(int* p0, void* p1, uint p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumDataValues(int* p0, ulong* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_AppendDataValues(int* p0, void* p1, uint p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_AddChannel(int* p0, DDCDataType p1, sbyte* p2, sbyte* p3, sbyte* p4, int** p5);
 
+#if CRT_STARTUP
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static void delete(void* p0);
+#endif
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetDataType(int* p0, DDCDataType* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannels(int* p0, int** p1, uint p2);
 
+#if CRT_STARTUP
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static void* @new(uint p0);
+#endif
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumChannels(int* p0, uint* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_AddChannelGroup(int* p0, sbyte* p1, sbyte* p2, int** p3);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_SaveFile(int* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetChannelGroups(int* p0, int** p1, uint p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_GetNumChannelGroups(int* p0, uint* p1);
 
+#if CRT_STARTUP
 	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -405,11 +414,13 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+#endif
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport(NILIBDDC)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe extern static int DDC_CloseFile(int* p0);
 
+#if CRT_STARTUP
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsInDllMain()
 	{
@@ -879,6 +890,7 @@ internal partial class Module1
 		functionPointer = methodHandle.GetFunctionPointer();
 		return (delegate*<void*>)functionPointer.ToPointer();
 	}
+#endif
 
 	internal static void CheckError(DDCError AICode)
 	{
@@ -984,12 +996,14 @@ internal partial class Module1
 		switch (AIProptype)
 		{
 		case DDCDataType.DDC_Int16:
-		case DDCDataType.DDC_Float:
 			size = 2;
 			break;
 		case DDCDataType.DDC_Int32:
-		case DDCDataType.DDC_Double:
+		case DDCDataType.DDC_Float:
 			size = 4;
+			break;
+		case DDCDataType.DDC_Double:
+			size = 8;
 			break;
 		case DDCDataType.DDC_UInt8:
 			size = 1;

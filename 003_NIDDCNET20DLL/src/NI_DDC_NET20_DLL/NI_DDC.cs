@@ -22,7 +22,10 @@ namespace NI_DDC_NET20_DLL
         Int16 = 2,
         Timestamp = 30,
         Float = 9,
-        UInt8 = 5
+        UInt8 = 5,
+        DoubleFloat = Double,
+        INT_32 = Int32,
+        TimeStamp = Timestamp
     }
 
     /// <summary>
@@ -200,6 +203,69 @@ namespace NI_DDC_NET20_DLL
             return text;
         }
 
+
+        /// <summary>
+        /// Creates a new file at AIFilePath as TDMS (AITDMS true; the stand-in library writes no
+        /// other type) with the file properties name, description, title and author.
+        /// </summary>
+        public static unsafe NI_DDCFile CreateNIDDCFile(String AIFilePath, Boolean AITDMS, String AIName, String AIDescription, String AITitle, String AIAuthor)
+        {
+            NI_DDCFile file = new NI_DDCFile();
+            int* handle;
+            fixed (sbyte* path = Helper.ToAnsi(AIFilePath), type = Helper.ToAnsi(AITDMS ? "TDMS" : "TDM"), name = Helper.ToAnsi(AIName),
+                   description = Helper.ToAnsi(AIDescription), title = Helper.ToAnsi(AITitle), author = Helper.ToAnsi(AIAuthor))
+            {
+                Helper.HandleError(Module1.DDC_CreateFile(path, type, name, description, title, author, &handle));
+            }
+            file.m_Handle = handle;
+            file.m_bOpen = true;
+            return file;
+        }
+
+        /// <summary>
+        /// Opens an existing TDMS file with its groups and channels; with AIReadOnly false, values
+        /// and properties added later are written on Write and Close.
+        /// </summary>
+        public static unsafe NI_DDCFile OpenNIDDCFile(String AIFilePath, Boolean AIReadOnly)
+        {
+            NI_DDCFile file = new NI_DDCFile();
+            int* handle;
+            fixed (sbyte* path = Helper.ToAnsi(AIFilePath), type = Helper.ToAnsi("TDMS"))
+            {
+                Helper.HandleError(Module1.DDC_OpenFileEx(path, type, AIReadOnly ? 1 : 0, &handle));
+            }
+            file.m_Handle = handle;
+            file.m_bOpen = true;
+            uint count;
+            Helper.HandleError(Module1.DDC_GetNumChannelGroups(handle, &count));
+            int*[] groups = new int*[count];
+            fixed (int** g = groups)
+            {
+                Helper.HandleError(Module1.DDC_GetChannelGroups(handle, g, count));
+            }
+            foreach (int* groupHandle in groups)
+            {
+                NI_DDCChannelGroup group = new NI_DDCChannelGroup();
+                group.m_Handle = groupHandle;
+                Helper.HandleError(Module1.DDC_GetNumChannels(groupHandle, &count));
+                int*[] channels = new int*[count];
+                fixed (int** c = channels)
+                {
+                    Helper.HandleError(Module1.DDC_GetChannels(groupHandle, c, count));
+                }
+                foreach (int* channelHandle in channels)
+                {
+                    NI_DDCChannel channel = new NI_DDCChannel();
+                    channel.m_Handle = channelHandle;
+                    DDCDataType dataType;
+                    Helper.HandleError(Module1.DDC_GetDataType(channelHandle, &dataType));
+                    channel.m_MyType = dataType;
+                    group.m_Channels.Add(channel);
+                }
+                file.m_channelGroups.Add(group);
+            }
+            return file;
+        }
 
         /// <summary>
         /// Each getter returns a static field of Module1 as it stands at call time. Because the

@@ -153,6 +153,31 @@ namespace NI_DDC_NET20_DLL
             return retval;
         }
         /// <summary>
+        /// Adds a channel holding values of AIType, with name, description and unit.
+        /// </summary>
+        public unsafe NI_DDCChannel AddChannel(NI_DDCDatatype AIType, String AIName, String AIDescription, String AIUnit)
+        {
+            NI_DDCChannel channel = new NI_DDCChannel();
+            int* handle;
+            fixed (sbyte* name = Helper.ToAnsi(AIName), description = Helper.ToAnsi(AIDescription), unit = Helper.ToAnsi(AIUnit))
+            {
+                Helper.HandleError(Module1.DDC_AddChannel(m_Handle, (DDCDataType)AIType, name, description, unit, &handle));
+            }
+            channel.m_Handle = handle;
+            channel.m_MyType = (DDCDataType)AIType;
+            m_Channels.Add(channel);
+            return channel;
+        }
+
+        /// <summary>
+        /// Which channels of the group are the x (time) columns of its waveforms, e.g. "None".
+        /// </summary>
+        public void SetNIWaveFormProperty(String AIXColumns)
+        {
+            AddProperty("wf_xcolumns", NI_DDCDatatype.String, AIXColumns);
+        }
+
+        /// <summary>
         /// Returns the live list rather than a copy, so callers that add or remove entries change
         /// the group's own channel list.
         /// </summary>

@@ -168,6 +168,22 @@ namespace NI_DDC_NET20_DLL
         }
 
 
+        /// <summary>
+        /// Adds a channel group with the given name and description to the file.
+        /// </summary>
+        public unsafe NI_DDCChannelGroup AddChannelGroup(String AIName, String AIDescription)
+        {
+            NI_DDCChannelGroup group = new NI_DDCChannelGroup();
+            int* handle;
+            fixed (sbyte* name = Helper.ToAnsi(AIName), description = Helper.ToAnsi(AIDescription))
+            {
+                Helper.HandleError(Module1.DDC_AddChannelGroup(m_Handle, name, description, &handle));
+            }
+            group.m_Handle = handle;
+            m_channelGroups.Add(group);
+            return group;
+        }
+
         public unsafe void Close()
         {
             try

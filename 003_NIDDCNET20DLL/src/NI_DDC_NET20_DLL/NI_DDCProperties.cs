@@ -74,5 +74,87 @@ namespace NI_DDC_NET20_DLL
             }
             return retval;
         }
+
+        /// <summary>
+        /// Gives the object the property AIName of type AIType with AIValue, converted to that type
+        /// (a DateTime for timestamps); a property of that name and type is overwritten.
+        /// </summary>
+        public unsafe void AddProperty(String AIName, NI_DDCDatatype AIType, Object AIValue)
+        {
+            int retval;
+            fixed (sbyte* property = Helper.ToAnsi(AIName))
+            {
+                switch (AIType)
+                {
+                    case NI_DDCDatatype.String:
+                        fixed (sbyte* value = Helper.ToAnsi(Convert.ToString(AIValue)))
+                        {
+                            retval = DDCCreatePropertyString(property, value);
+                        }
+                        break;
+                    case NI_DDCDatatype.Double:
+                        retval = DDCCreatePropertyDouble(property, Convert.ToDouble(AIValue));
+                        break;
+                    case NI_DDCDatatype.Float:
+                        retval = DDCCreatePropertyFloat(property, Convert.ToSingle(AIValue));
+                        break;
+                    case NI_DDCDatatype.Int16:
+                        retval = DDCCreatePropertyInt16(property, Convert.ToInt16(AIValue));
+                        break;
+                    case NI_DDCDatatype.Int32:
+                        retval = DDCCreatePropertyInt32(property, Convert.ToInt32(AIValue));
+                        break;
+                    case NI_DDCDatatype.UInt8:
+                        retval = DDCCreatePropertyUInt8(property, Convert.ToByte(AIValue));
+                        break;
+                    case NI_DDCDatatype.Timestamp:
+                        retval = DDCCreatePropertyTimestampComponentsFromDatetime(property, (DateTime)AIValue);
+                        break;
+                    default:
+                        retval = (int)DDCError_E.DDCERR_BAD_DATA_TYPE;
+                        break;
+                }
+            }
+            Helper.HandleError(retval);
+        }
+
+        /// <summary>
+        /// The value of the property AIName as String, Double, Single, Int16, Int32, Byte or
+        /// DateTime; a timestamp's parts are also kept for NI_DDC.GetLast*. A property the object
+        /// does not have throws the wrapper's error for DDCERR_PROPERTY_NOT_FOUND.
+        /// </summary>
+        public unsafe Object GetPropertyValue(String AIName)
+        {
+            fixed (sbyte* property = Helper.ToAnsi(AIName))
+            {
+                DDCDataType type;
+                Helper.HandleError(DDCGetPropertyType(property, &type));
+                switch (type)
+                {
+                    case DDCDataType.DDC_String:
+                        uint length;
+                        Helper.HandleError(DDCGetStringPropertyLength(property, &length));
+                        sbyte* text = stackalloc sbyte[(int)length + 1];
+                        Helper.HandleError(DDCGetPropertyString(property, text, length + 1));
+                        return Helper.FromAnsi(text, length);
+                    case DDCDataType.DDC_Timestamp:
+                        uint year, month, day, hour, minute, second, weekDay;
+                        double milliSecond;
+                        Helper.HandleError(DDCGetPropertyTimestampComponents(property, &year, &month, &day, &hour, &minute, &second, &milliSecond, &weekDay));
+                        Module1.dg = year;
+                        Module1.df = month;
+                        Module1.de = day;
+                        Module1.dd = hour;
+                        Module1.dc = minute;
+                        Module1.db = second;
+                        Module1.da = milliSecond;
+                        return new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second).AddMilliseconds(milliSecond);
+                    default:
+                        byte* value = stackalloc byte[8];
+                        Helper.HandleError(DDCGetProperty(property, value, (uint)Module1.GetTypeSize(type)));
+                        return Module1.GetPropertyValue(type, value);
+                }
+            }
+        }
     }
 }

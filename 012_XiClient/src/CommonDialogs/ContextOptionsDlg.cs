@@ -5,7 +5,7 @@
  * rest, and it reads ContextOptions afterwards. ContextOptions is 0 while defaults stand;
  * otherwise it is the OR of the bits of boxes that are both enabled and checked. Every checkbox
  * change clears the defaults flag, so code that sets Checked itself must restore the flag
- * afterwards. WaitCursor swaps the WPF override cursor to the wait cursor for the lifetime of an
+ * afterwards. WaitCursor swaps the current cursor to the wait cursor for the lifetime of an
  * instance.
  */
 using System;
@@ -575,12 +575,10 @@ namespace Xi.Client.CommonDialogs
         //----------------------------------------------------------------
         public WaitCursor()
         {
-            // The previous override is saved so Dispose can put it back; null means no override
-            // was set. Instances can nest only if they are disposed in reverse order of creation,
-            // since each restores whatever it saw.
-            _oldCursor = System.Windows.Input.Mouse.OverrideCursor;
-            // Mouse.OverrideCursor applies across the WPF application, not to a single element.
-            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+            // The previous cursor is saved so Dispose can put it back. Instances can nest only if
+            // they are disposed in reverse order of creation, since each restores whatever it saw.
+            _oldCursor = Cursor.Current;
+            Cursor.Current = Cursors.WaitCursor;
         }
 
         /// <summary>
@@ -589,7 +587,7 @@ namespace Xi.Client.CommonDialogs
         /// </summary>
         public void Dispose()
         {
-            System.Windows.Input.Mouse.OverrideCursor = _oldCursor;
+            Cursor.Current = _oldCursor;
         }
         #endregion
 
@@ -597,7 +595,7 @@ namespace Xi.Client.CommonDialogs
         /// Captured once in the constructor; readonly ensures Dispose always restores exactly that
         /// value.
         /// </summary>
-        private readonly System.Windows.Input.Cursor _oldCursor;
+        private readonly Cursor _oldCursor;
     }
 
 }
