@@ -587,7 +587,7 @@ namespace Calnoren
         /// <param name="AIIsDifferentialMeasurement"></param>
         public void ConfigCard(ExternTriggerMode AITriggerExtern, SignalEdge AIExternEdge, [MarshalAs (UnmanagedType.U1)] bool AIIsDifferentialMeasurement)
 	    {
-            CheckErrorCode(m_UnmanagedDevice.ConfigCard((uint)AITriggerExtern, (uint)AIExternEdge, AIIsDifferentialMeasurement, (uint)0));
+            CheckErrorCode(m_UnmanagedDevice.ConfigCard((uint)AITriggerExtern, (uint)AIExternEdge, AIIsDifferentialMeasurement ? eMeasureMode.Differential : eMeasureMode.SingleEnded, (uint)0));
 	    }
 
         /// <summary>

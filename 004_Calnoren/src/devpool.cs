@@ -39,38 +39,38 @@ namespace Calnoren
             this._self = self;
         }
     }
-    internal partial class MeasurementDeviceWrapperA : global::Calnoren.IMeasurementDevice
+    internal partial class MaiComponentMeasureDeviceV7_32 : global::Calnoren.IMeasurementDevice
     {
         IntPtr _self;
 
-        public MeasurementDeviceWrapperA(IntPtr self)
+        public MaiComponentMeasureDeviceV7_32(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class MeasurementDeviceWrapperB : global::Calnoren.IMeasurementDevice
+    internal partial class MaiComponentMeasureDeviceV7_64 : global::Calnoren.IMeasurementDevice
     {
         IntPtr _self;
 
-        public MeasurementDeviceWrapperB(IntPtr self)
+        public MaiComponentMeasureDeviceV7_64(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class MeasurementDeviceWrapperC : global::Calnoren.IMeasurementDevice
+    internal partial class MaiComponentMeasureDeviceV7_32_Moni : global::Calnoren.IMeasurementDevice
     {
         IntPtr _self;
 
-        public MeasurementDeviceWrapperC(IntPtr self)
+        public MaiComponentMeasureDeviceV7_32_Moni(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class MeasurementDeviceWrapperD : global::Calnoren.IMeasurementDevice
+    internal partial class MaiComponentMeasureDeviceV7_64_Moni : global::Calnoren.IMeasurementDevice
     {
         IntPtr _self;
 
-        public MeasurementDeviceWrapperD(IntPtr self)
+        public MaiComponentMeasureDeviceV7_64_Moni(IntPtr self)
         {
             this._self = self;
         }
