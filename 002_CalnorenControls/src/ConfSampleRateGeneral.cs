@@ -95,6 +95,7 @@ namespace Calnoren.Controls
 			// This raises comboBoxDARange_SelectedIndexChanged, which writes the same index
 			// straight back to DA_ValueRange.
 			this.comboBoxDARange.SelectedIndex = this.MasterControl.m_DeviceSettings.DA_ValueRange;
+			this.checkBoxSoftAD.Checked = this.MasterControl.m_DeviceSettings.AD_SoftAD;
 
 			// Assigning Text fires the TextChanged handlers; formatted output always parses, so
 			// the fields come up white.

@@ -10,7 +10,6 @@
  */
 using System;
 using Calnoren.MAITransportClasses;
-using Calnoren.MAI;
 using System.Windows.Forms;
 
 namespace Calnoren.Controls

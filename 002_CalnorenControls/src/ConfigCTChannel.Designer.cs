@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO.Ports;
 using Calnoren.MAITransportClasses;
-using Calnoren.MAITransportClasses.UserMessages;
 
 namespace Calnoren.Controls
 {
+	using CounterMode = Calnoren.MAITransportClasses.CounterMode;
 	internal class ConfigCTChannel : UserControl
 	{
 		//*******************************************************
@@ -92,14 +92,14 @@ namespace Calnoren.Controls
 		private void GetCounterModeNames()
 		{
 			m_dictCounterModeNames.Add(CounterMode.UpDown, Resources.ResourceStrings.CTTypes_Updown);
-			m_dictCounterModeNames.Add(CounterMode.PulseWidth, Resources.ResourceStrings.CTTypes_Pulswidth);
+			m_dictCounterModeNames.Add(CounterMode.Pulswidth, Resources.ResourceStrings.CTTypes_Pulswidth);
 			m_dictCounterModeNames.Add(CounterMode.Period, Resources.ResourceStrings.CTTypes_Period);
 			m_dictCounterModeNames.Add(CounterMode.Incremental, Resources.ResourceStrings.CTTypes_Incremental);
-			m_dictCounterModeNames.Add(CounterMode.IncrementalExtTimestamp, Resources.ResourceStrings.CTTypes_IncExtTimestamp);
-			m_dictCounterModeNames.Add(CounterMode.IncrementalExtFlowrate, Resources.ResourceStrings.CTTypes_IncExtFlowrate);
+			m_dictCounterModeNames.Add(CounterMode.IncExtTime, Resources.ResourceStrings.CTTypes_IncExtTimestamp);
+			m_dictCounterModeNames.Add(CounterMode.IncExtFlow, Resources.ResourceStrings.CTTypes_IncExtFlowrate);
 			m_dictCounterModeNames.Add(CounterMode.Impulse, Resources.ResourceStrings.CTTypes_Impulse);
 			m_dictCounterModeNames.Add(CounterMode.Frequency, Resources.ResourceStrings.CTTypes_Frequency);
-			m_dictCounterModeNames.Add(CounterMode.AudioFreqCounter, Resources.ResourceStrings.CTTypes_AudioCardTTL);
+			m_dictCounterModeNames.Add(CounterMode.AudioCardTTL, Resources.ResourceStrings.CTTypes_AudioCardTTL);
 		}
 		// Gibt den CountermodeEnum zum selektierten Countermodestring zurueck
 		private CounterMode GetSelectedCounterMode()
@@ -155,13 +155,13 @@ namespace Calnoren.Controls
 			uint CMParameterCode = MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTTypesParameters[CounterModeToInt(newCM)];
 
 			pResolution.Visible = (CMParameterCode & (1 << 0)) == (1 << 0);
-			MAIPropertiesChannelCTParameter param1 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CTParameterNames.Resolution);
+			MAIPropertiesChannelCTParameter param1 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CounterParameter.RESOLUTION);
 			if (param1.MinValue == param1.MaxValue)
 			{
 				pResolution.Visible = false;
 			}
 			pCompareBits.Visible = (CMParameterCode & (1 << 1)) == (1 << 1);
-			MAIPropertiesChannelCTParameter param2 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CTParameterNames.CompareBits);
+			MAIPropertiesChannelCTParameter param2 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CounterParameter.COMPAREBITWIDTH);
 			nudCompareBIts.Minimum = (decimal)param2.MinValue;
 			nudCompareBIts.Maximum = (decimal)param2.MaxValue;
 			nudCompareBIts.Value = (decimal)param2.MaxValue;
@@ -179,7 +179,7 @@ namespace Calnoren.Controls
 			pInterpolation.Visible = (CMParameterCode & (1 << 9)) == (1 << 9);
 			pResolutionFrequency.Visible = (CMParameterCode & (1 << 10)) == (1 << 10);
 
-			MAIPropertiesChannelCTParameter paramb10 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CTParameterNames.Resolution_Freq);
+			MAIPropertiesChannelCTParameter paramb10 = GetParamBounds(MasterControl.m_DeviceProperties.CTChannels[MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices[0]].CTParameterBoundaries, (int)CounterParameter.RESOLUTIONFREQUENCY);
 			if (paramb10 == null)
 			{
 				pResolutionFrequency.Visible = false;
@@ -268,50 +268,51 @@ namespace Calnoren.Controls
 				if (comboBoxCounterMode.SelectedIndex > -1)
 				{
 					MasterControl.m_DeviceSettings.CT_ChannelList[listVIndex].Countermode = this.GetSelectedCounterMode();
+					currSet.SyncToADChannels = this.checkBoxSyncToAD.Checked;
 					foreach (MAISettingsChannelCTParameter paramSet in MasterControl.m_DeviceSettings.CT_ChannelList[listVIndex].Parameters)
 					{
 						switch (paramSet.TypeID)
 						{
-							case (int)CTParameterNames.Resolution:
+							case (int)CounterParameter.RESOLUTION:
 								paramSet.Value = (uint)this.cbResolution.SelectedIndex;
 								break;
-							case (int)CTParameterNames.CompareBits:
+							case (int)CounterParameter.COMPAREBITWIDTH:
 								paramSet.Value = (uint)this.nudCompareBIts.Value;
 								break;
-							case (int)CTParameterNames.Preset:
+							case (int)CounterParameter.PRESETVALUE:
 								paramSet.Value = (uint)this.nudPresetValue.Value;
 								break;
-							case (int)CTParameterNames.ImpulseDirection:
+							case (int)CounterParameter.IMPULSEDIRECTION:
 								paramSet.Value = (uint)this.cbImpulseDirection.SelectedIndex;
 								break;
-							case (int)CTParameterNames.SignalEdge:
+							case (int)CounterParameter.SIGNALEDGE:
 								paramSet.Value = (uint)this.cbSignalEdge.SelectedIndex;
 								break;
-							case (int)CTParameterNames.Period:
+							case (int)CounterParameter.EACHPERIOD:
 								paramSet.Value = 0;
 								if (this.cbEachPeriod.Checked)
 								{
 									paramSet.Value = 1;
 								} break;
-							case (int)CTParameterNames.SoftReset:
+							case (int)CounterParameter.SOFTWARERESET:
 								paramSet.Value = 0;
 								if (this.cbSoftreset.Checked)
 								{
 									paramSet.Value = 1;
 								} break;
-							case (int)CTParameterNames.HardReset_Mode:
+							case (int)CounterParameter.HARDWARERESETMODE:
 								paramSet.Value = (uint)this.cbHWRM.SelectedIndex;
 								break;
-							case (int)CTParameterNames.HardReset_Edge:
+							case (int)CounterParameter.HARDWARERESETEDGE:
 								paramSet.Value = (uint)this.cbHWRE.SelectedIndex;
 								break;
-							case (int)CTParameterNames.Interpolation:
+							case (int)CounterParameter.INCREMENTINTERPOLATION:
 								paramSet.Value = (uint)this.cbInterpolation.SelectedIndex;
 								break;
-							case (int)CTParameterNames.Resolution_Freq:
+							case (int)CounterParameter.RESOLUTIONFREQUENCY:
 								paramSet.Value = (uint)this.cbResolutionFrequency.SelectedIndex;
 								break;
-							case (int)CTParameterNames.Resolution_IncTimeStamp:
+							case (int)CounterParameter.RESOLUTIONINCTIMESTAMP:
 								paramSet.Value = (uint)this.cbResolutionIncTimeStamp.SelectedIndex;
 								break;
 							default:
@@ -373,40 +374,40 @@ namespace Calnoren.Controls
 					{
 						switch (paramSet.TypeID)
 						{
-							case (int)CTParameterNames.Resolution:
+							case (int)CounterParameter.RESOLUTION:
 								cbResolution.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.CompareBits:
+							case (int)CounterParameter.COMPAREBITWIDTH:
 								nudCompareBIts.Value = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.Preset:
+							case (int)CounterParameter.PRESETVALUE:
 								nudPresetValue.Value = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.ImpulseDirection:
+							case (int)CounterParameter.IMPULSEDIRECTION:
 								cbImpulseDirection.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.SignalEdge:
+							case (int)CounterParameter.SIGNALEDGE:
 								cbSignalEdge.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.Period:
+							case (int)CounterParameter.EACHPERIOD:
 								cbEachPeriod.Checked = (paramSet.Value != (uint)0);
 								break;
-							case (int)CTParameterNames.SoftReset:
+							case (int)CounterParameter.SOFTWARERESET:
 								cbSoftreset.Checked = (paramSet.Value != (uint)0);
 								break;
-							case (int)CTParameterNames.HardReset_Mode:
+							case (int)CounterParameter.HARDWARERESETMODE:
 								cbHWRM.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.HardReset_Edge:
+							case (int)CounterParameter.HARDWARERESETEDGE:
 								cbHWRE.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.Interpolation:
+							case (int)CounterParameter.INCREMENTINTERPOLATION:
 								cbInterpolation.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.Resolution_Freq:
+							case (int)CounterParameter.RESOLUTIONFREQUENCY:
 								cbResolutionFrequency.SelectedIndex = (int)paramSet.Value;
 								break;
-							case (int)CTParameterNames.Resolution_IncTimeStamp:
+							case (int)CounterParameter.RESOLUTIONINCTIMESTAMP:
 								cbResolutionIncTimeStamp.SelectedIndex = (int)paramSet.Value;
 								break;
 							default:
@@ -431,10 +432,10 @@ namespace Calnoren.Controls
 					newParam.TypeID = item.TypeID;
 					switch (item.TypeID)
 					{
-						case (int)CTParameterNames.CompareBits:
+						case (int)CounterParameter.COMPAREBITWIDTH:
 							newParam.Value = item.MaxValue;
 							break;
-						case (int)CTParameterNames.Preset:
+						case (int)CounterParameter.PRESETVALUE:
 							newParam.Value = 7;
 							break;
 						default:

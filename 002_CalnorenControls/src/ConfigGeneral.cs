@@ -73,6 +73,7 @@ namespace Calnoren.Controls
                     if (!MasterControl.DeviceSettings.SerialNumber.Equals(this.textBoxSN.Text.Trim())) return;
                 }
                 // Normal business
+                checkBoxFixedDeviceInstance.Checked = MasterControl.DeviceSettings.Anonymous;
                 this.comboBoxRunningmode.SelectedIndex = MasterControl.DeviceSettings.RunningMode;
                 checkBoxStreamingode.Checked = MasterControl.DeviceSettings.StreamingMode;
                 // Assigning this index fires comboBoxExternTrig_SelectedIndexChanged, which

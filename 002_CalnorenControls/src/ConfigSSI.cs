@@ -90,6 +90,7 @@ namespace Calnoren.Controls
             m_bInternalUpdate = true;
             try
             {
+                this.checkBoxENableSSI.Checked = MasterControl.DeviceSettings.SSI_Configure;
                 this.textBoxBitWidth.Text = MasterControl.DeviceSettings.SSI_ConfigBitWidth.ToString();
                 this.textBoxClkFreq.Text = MasterControl.DeviceSettings.SSI_ConfigFrequency.ToString(new CultureInfo("en-US"));
                 this.checkBoxReset.Checked = MasterControl.DeviceSettings.SSI_ConfigReset;

@@ -54,6 +54,16 @@ namespace Calnoren
             _version = _assembly.GetName().Version.ToString();
             return _version;
         }
+        /// <summary>
+        /// Version of the native library; it is packed in this assembly (MAINative) and comes with its version.
+        /// </summary>
+        public static string MAILibVersion
+        {
+            get
+            {
+                return GetAssemblyVersion();
+            }
+        }
         public static List<MAIDevice> GetDeviceList()
         {
             List<MAIDevice> _device_list;

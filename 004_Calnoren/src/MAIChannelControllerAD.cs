@@ -252,6 +252,20 @@ namespace Calnoren
             return Frequency;
         }
 
+        public unsafe UInt32 GetNumberOfValues()
+        {
+            UInt32 NumberOfValues = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.AD_GetNumberOfValues(&NumberOfValues));
+            return NumberOfValues;
+        }
+
+        public unsafe Double GetStreamPipeLevel()
+        {
+            Double StreamPipeLevel = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.AD_GetStreamPipeLevel(&StreamPipeLevel));
+            return StreamPipeLevel;
+        }
+
         internal unsafe UInt32 GetNumberOfValuesWithoutException(ref Int32 ARNumberOfStoredValues)
         {
             UInt32 NumberOfValues = 0;

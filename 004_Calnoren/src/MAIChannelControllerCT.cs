@@ -162,7 +162,7 @@ namespace Calnoren
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe uint GetNumberOfBursts()
+		public unsafe uint GetNumberOfBursts()
 		{
 			UInt32 NumberOfBursts = 0;
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetNumberOfValues(&NumberOfBursts));
@@ -175,6 +175,14 @@ namespace Calnoren
 			Double Frequency = 0;
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetSampleRate(&Frequency));
 			return Frequency;
+		}
+
+		[SecuritySafeCritical]
+		public unsafe Double GetStreamPipeLevel()
+		{
+			Double StreamPipeLevel = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetStreamPipeLevel(&StreamPipeLevel));
+			return StreamPipeLevel;
 		}
 
 		public void ReadData(ref UInt32[] AIPreallocatedArray, ref UInt32 AILength, bool AIReadPartiallyFilledBlocks)
@@ -200,6 +208,13 @@ namespace Calnoren
 		public void SetBounceSuppression(CounterBounceSuppression AICounterBounceSuppression)
 		{
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_SetCounterBounceSuppression((UInt32)AICounterBounceSuppression));
+		}
+
+		public unsafe CounterBounceSuppression GetBounceSuppression()
+		{
+			UInt32 BounceSuppression = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_GetCounterBounceSuppression(&BounceSuppression));
+			return (CounterBounceSuppression)BounceSuppression;
 		}
 
 		/// <summary>

@@ -131,6 +131,13 @@ namespace Calnoren
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.DA_SetSampleRate(AIFrequency));
         }
 
+        public unsafe double GetSampleRate()
+        {
+            double Frequency = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.DA_GetSampleRate(&Frequency));
+            return Frequency;
+        }
+
         public void SetMonauralAudio([MarshalAs(UnmanagedType.U1)] bool AiMonauralModeOn)
         {
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.Audio_SetDACMonauralMode(AiMonauralModeOn));
@@ -145,6 +152,28 @@ namespace Calnoren
         public void StopOutput()
         {
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.DA_StopOutput());
+        }
+
+        /// <summary>
+        /// Writes AILength values from column AIOffset of each row of AIScaledValues to the output
+        /// channel of the same index; returns the fewest values any channel took.
+        /// </summary>
+        public UInt32 WriteScaledData(Double[,] AIScaledValues, UInt32 AIOffset, UInt32 AILength)
+        {
+            List<MAIMeasurementChannelDA> OutputChannels = GetOutputChannels();
+            Int64 Available = AIScaledValues.GetLength(1) - (Int64)AIOffset;
+            UInt32 Length = (UInt32)Math.Max(0, Math.Min((Int64)AILength, Available));
+            UInt32 Written = Length;
+            for (Int32 i = 0; i < OutputChannels.Count && i < AIScaledValues.GetLength(0); i++)
+            {
+                Double[] Row = new Double[Length];
+                for (UInt32 j = 0; j < Length; j++)
+                {
+                    Row[j] = AIScaledValues[i, AIOffset + j];
+                }
+                Written = Math.Min(Written, OutputChannels[i].WriteScaledData(Row, 0, Length));
+            }
+            return Written;
         }
         #endregion
 

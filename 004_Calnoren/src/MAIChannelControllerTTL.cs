@@ -91,11 +91,25 @@ namespace Calnoren
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe uint GetNumberOfBursts()
+		public unsafe uint GetNumberOfBursts()
 		{
 			UInt32 NumberOfBursts = 0;
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetNumberOfValues(&NumberOfBursts));
 			return NumberOfBursts;
+		}
+
+		public unsafe Double GetSampleRate()
+		{
+			Double Frequency = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetSampleRate(&Frequency));
+			return Frequency;
+		}
+
+		public unsafe Double GetStreamPipeLevel()
+		{
+			Double StreamPipeLevel = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetStreamPipeLevel(&StreamPipeLevel));
+			return StreamPipeLevel;
 		}
 
 		[SecuritySafeCritical]
@@ -333,6 +347,13 @@ namespace Calnoren
 		public void WritePort(UInt32 AIPort, UInt32 AIPortValue)
 		{
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_SetPort(AIPort, AIPortValue));
+		}
+
+		public unsafe UInt32 ReadPort(UInt32 AIPort)
+		{
+			UInt32 PortValue = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetPort(AIPort, &PortValue));
+			return PortValue;
 		}
 		#endregion
 

@@ -63,6 +63,20 @@ namespace Calnoren
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_SetChannelDirection((UInt32)m_ChannelNumber, (UInt32)AIDirection));
 		}
 
+		public unsafe IOBitState ReadBit()
+		{
+			UInt32 Bit = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetBit((UInt32)m_ChannelNumber, &Bit));
+			return (IOBitState)Bit;
+		}
+
+		public unsafe IODirection GetChannelDirection()
+		{
+			UInt32 Direction = 0;
+			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.TTL_GetChannelDirection((UInt32)m_ChannelNumber, &Direction));
+			return (IODirection)Direction;
+		}
+
 		public MAIMeasurementChannelTTL CreateMeasurementChannel(MeasurementChannelSyncMode AISyncMode, TTLDigitalType AITTLWortbreite)
 		{
 			MAIMeasurementChannelTTL ResultCreateMeasurementChannel=CreateMeasurementChannelInternal(AISyncMode, AITTLWortbreite);

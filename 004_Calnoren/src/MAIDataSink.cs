@@ -861,7 +861,7 @@ namespace Calnoren
                     }
                     else
                     {
-                        if (TempChannelInfo.Type == MAIGlobalConstants.STREAM_SEGMENT_TYPE_TTL)
+                        if (TempChannelInfo.Type == MAIGlobalConstants.STREAM_SEGMENT_TYPE_TTL && m_Parent != null)
                         {
                             // Set last value
                             IntPtr tempptr = new IntPtr(TempChannelInfo.LastValueInBuffer);

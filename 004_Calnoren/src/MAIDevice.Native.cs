@@ -78,7 +78,7 @@ namespace Calnoren
         #endregion PROTECTED_METHODS
 
         #region INTERNAL_METHODS
-        internal unsafe MAIDeviceMeasurementState GetMeasurementState()
+        public unsafe MAIDeviceMeasurementState GetMeasurementState()
         {
             uint tmpState = 0;
             CheckErrorCode(m_UnmanagedDevice.GetMeasureState(&tmpState));

@@ -644,6 +644,28 @@ namespace Calnoren
 		    CheckErrorCode(m_UnmanagedDevice.PrivateFlashDataClear());		
 	    }
         /// <summary>
+        /// PrivateFlashDataRead
+        /// Reads the private flash data into the given array (as many bytes as it holds).
+        /// </summary>
+        public unsafe void PrivateFlashDataRead(ref byte[] ARFlashDataContent)
+	    {
+		    fixed (byte* pData = ARFlashDataContent)
+		    {
+			    CheckErrorCode(m_UnmanagedDevice.PrivateFlashDataRead(pData, (uint)ARFlashDataContent.Length));
+		    }
+	    }
+        /// <summary>
+        /// PrivateFlashDataWrite
+        /// Writes the given bytes to the private flash data.
+        /// </summary>
+        public unsafe void PrivateFlashDataWrite(byte[] AIFlashDataContent)
+	    {
+		    fixed (byte* pData = AIFlashDataContent)
+		    {
+			    CheckErrorCode(m_UnmanagedDevice.PrivateFlashDataWrite(pData, (uint)AIFlashDataContent.Length));
+		    }
+	    }
+        /// <summary>
         /// GetCTChannel(int)
         /// Returns the CT (Counter) channel with the given raw index.
         /// </summary>
@@ -889,6 +911,37 @@ namespace Calnoren
         public bool HasHardwareExtension(HWExtension AIHWEQuery)
 	    {
 		    return m_UnmanagedDevice.HasHWExtention((uint)AIHWEQuery);
+	    }
+        /// <summary>
+        /// GetHardwareExtensions
+        /// Returns the bits of the hardware extensions installed (<see cref="HWExtension"/>).
+        /// </summary>
+        public unsafe uint GetHardwareExtensions()
+	    {
+		    uint tmpExtension = 0;
+		    CheckErrorCode(m_UnmanagedDevice.GetHWExtention(&tmpExtension));
+		    return tmpExtension;
+	    }
+        /// <summary>
+        /// GetSoftwareExtensions
+        /// Returns the bits of the software extensions possible (<see cref="SWExtension"/>).
+        /// </summary>
+        public unsafe uint GetSoftwareExtensions()
+	    {
+		    uint tmpExtension = 0;
+		    CheckErrorCode(m_UnmanagedDevice.GetSWExtention(&tmpExtension));
+		    return tmpExtension;
+	    }
+        /// <summary>
+        /// GetWDMDriverVersion
+        /// Returns the version of the system driver of the device as text.
+        /// </summary>
+        public unsafe string GetWDMDriverVersion()
+	    {
+		    sbyte* tmpVersion = stackalloc sbyte[256];
+		    tmpVersion[0] = 0;
+		    CheckErrorCode(m_UnmanagedDevice.GetSystemDriverVersion(tmpVersion));
+		    return Marshal.PtrToStringAnsi((IntPtr)tmpVersion);
 	    }
 
         /// <summary>

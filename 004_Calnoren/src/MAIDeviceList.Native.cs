@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Runtime.InteropServices;
 
 namespace Calnoren
@@ -41,6 +42,40 @@ namespace Calnoren
                 tmpMessages.Add(Marshal.PtrToStringAnsi((IntPtr)tmpText));
             }
             return tmpMessages;
+        }
+
+        /// <summary>
+        /// Connects the remote device at the given address and adds it to the device list.
+        /// </summary>
+        /// <param name="AIAddress">IPv4 address of the remote device</param>
+        /// <param name="AIPort">port of the remote device (command and data)</param>
+        /// <param name="AIShowErrormessage">true to let the device pool report a failed connection</param>
+        /// <returns>the connected device, or null if none answered at that address</returns>
+        public unsafe MAIDevice ConnectRemoteDevice(IPAddress AIAddress, int AIPort, bool AIShowErrormessage)
+        {
+            string tmpHost = AIAddress.ToString();
+            bool tmpIsNew = false;
+            IntPtr tmpHostname = Marshal.StringToHGlobalAnsi(tmpHost);
+            try
+            {
+                if (MAI.getDevicePool(true).RemoteDeviceConnect((sbyte*)tmpHostname, AIPort, AIPort, &tmpIsNew, AIShowErrormessage) != 0)
+                {
+                    return null;
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(tmpHostname);
+            }
+
+            foreach (MAIDevice tmpDevice in GetDevices())
+            {
+                if (tmpDevice.Info.RemoteTCPAddress == tmpHost)
+                {
+                    return tmpDevice;
+                }
+            }
+            return null;
         }
     }
 }

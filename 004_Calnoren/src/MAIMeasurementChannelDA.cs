@@ -35,7 +35,7 @@ namespace Calnoren
         /// Stores one cycle of periodic data for automatic output
         /// </summary>
         /// <param name="AIScaledValues"></param>
-        internal unsafe UInt32 GetFifoSpace()
+        public unsafe UInt32 GetFifoSpace()
         {
             UInt32 uiNumberOfValues = 0;
             this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_GetFifoState((UInt32)this.m_ChannelListNumber, &uiNumberOfValues));
@@ -59,6 +59,26 @@ namespace Calnoren
             fixed (Double* pValues = AIScaledValues)
             {
                 this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues + AIOffset, &uiLength, 1));
+            }
+            return uiLength;
+        }
+
+        public unsafe UInt32 WriteScaledData(Double[] AIScaledValues, Boolean AIPartBlock)
+        {
+            UInt32 uiLength = (UInt32)AIScaledValues.Length;
+            fixed (Double* pValues = AIScaledValues)
+            {
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues, &uiLength, AIPartBlock ? 1u : 0u));
+            }
+            return uiLength;
+        }
+
+        public unsafe UInt32 WriteRawData(Int32[] AIRawValues, Boolean AIPartBlock)
+        {
+            UInt32 uiLength = (UInt32)AIRawValues.Length;
+            fixed (Int32* pValues = AIRawValues)
+            {
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteRawData((UInt32)this.m_ChannelListNumber, pValues, &uiLength, AIPartBlock ? 1u : 0u));
             }
             return uiLength;
         }

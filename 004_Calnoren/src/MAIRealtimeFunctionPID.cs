@@ -76,5 +76,14 @@ namespace Calnoren
       {
          m_Device.CheckErrorCode( m_Device.m_UnmanagedDevice.Realtime_ChangePIDEntry_NominalValue( (UInt32)m_Channel.m_ChannelListNumber , m_UnmanagedRealtimeListEntry , AINewSollwert ) );
       }
+
+      /// <summary>Wechselt die P-, I- und D-Anteile im PID-Eintrag während der laufenden Messung</summary>
+      /// <param name="AIPAnteil">Neuer P-Anteil</param>
+      /// <param name="AIIAnteil">Neuer I-Anteil</param>
+      /// <param name="AIDAnteil">Neuer D-Anteil</param>
+      public void ChangePIDParameter( Double AIPAnteil, Double AIIAnteil, Double AIDAnteil )
+      {
+         m_Device.CheckErrorCode( m_Device.m_UnmanagedDevice.Realtime_ChangePIDEntry_PID( (UInt32)m_Channel.m_ChannelListNumber , m_UnmanagedRealtimeListEntry , AIPAnteil , AIIAnteil , AIDAnteil ) );
+      }
    }
 }

@@ -578,6 +578,16 @@ namespace Calnoren
         {
             return GetCounterParameter((uint) AIParameter);
         }
+        public unsafe uint ReadSingleValue()
+        {
+            uint _Value = 0;
+            if (IsValid == false)
+            {
+                MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
+            }
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_TriggerOneChannel((uint) m_ChannelListNumber, &_Value));
+            return _Value;
+        }
         public void SetUserScaling(AD_UserScalingMode AIMode, double AIFactorA, double AIFactorB)
         {
             if (IsValid == false)

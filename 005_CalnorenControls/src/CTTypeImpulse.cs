@@ -5,6 +5,7 @@ using Calnoren.MAITransportClasses;
 
 namespace Calnoren.Controls
 {
+    using CounterMode = Calnoren.MAITransportClasses.CounterMode;
     internal class CTTypeImpulse : CTTypeBase
     {
         private System.ComponentModel.IContainer components = null;
@@ -143,13 +144,13 @@ namespace Calnoren.Controls
             ARConfig.ImpulseDirection = this.comboBoxiDirec.SelectedIndex;
             ARConfig.SignalEdge = this.comboBoxSignalEdge.SelectedIndex;
             ARConfig.SyncToADChannels = this.checkBoxSyncToAD.Checked;
-            ARConfig.Countermode = CounterMode.countimpulse;
+            ARConfig.Countermode = CounterMode.Impulse;
         }
 
         internal override void ApplyConfig(MAISettingsChannelCT AIConfig)
         {
             // Configs in another counter mode are ignored so the controls keep their defaults.
-            if (AIConfig.Countermode != CounterMode.countimpulse)
+            if (AIConfig.Countermode != CounterMode.Impulse)
                 return;
         
             this.textBoxPresetValue.Text = AIConfig.PresetValue.ToString();

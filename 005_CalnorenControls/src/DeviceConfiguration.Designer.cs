@@ -41,7 +41,7 @@ namespace Calnoren.Controls
             this.radioButtonAD = new System.Windows.Forms.RadioButton();
             this.groupBoxDetailPanel = new System.Windows.Forms.GroupBox();
             this.panelDetail = new System.Windows.Forms.Panel();
-            this.m_ConfSampleRates = new Calnoren.Controls.ConfADSampleRate();
+            this.m_ConfSampleRates = new Calnoren.Controls.ConfSampleRateGeneral();
             this.groupBoxDetailPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -195,7 +195,7 @@ namespace Calnoren.Controls
         internal System.Windows.Forms.RadioButton radioButtonDevice;
         private System.Windows.Forms.GroupBox groupBoxDetailPanel;
         private System.Windows.Forms.Panel panelDetail;
-        internal ConfADSampleRate m_ConfSampleRates;
+        internal ConfSampleRateGeneral m_ConfSampleRates;
 
         #region ===================================== Definition F E L D E R  ===========================================
         // ======================================= Node Konfigurationen ==================================
@@ -379,6 +379,8 @@ namespace Calnoren.Controls
                 // ====================================================================================
                 if (radioButtonSSI.Checked)
                 {
+                    m_SSIConfPanel.ApplyProperties(m_DeviceProperties);
+                    m_SSIConfPanel.SetStateFromPropertiesAndConfigs();
                     this.panelDetail.Controls.Add(this.m_SSIConfPanel);
                     this.panelDetail.AutoScrollMinSize = this.panelDetail.Controls[0].Size;
                     this.groupBoxDetailPanel.Text = "SSI";
@@ -611,7 +613,10 @@ namespace Calnoren.Controls
         private void DeviceConfigurationControl_Load(object sender, EventArgs e)
         {
             this.radioButtonDevice.Checked = true;
+            // PropertiesUpdated creates new settings; the ones the caller set are kept.
+            MAISettingsDevice settings = this.m_DeviceSettings;
             this.PropertiesUpdated();
+            this.m_DeviceSettings = settings;
             this.SetControlsVisibility();
             this.m_ConfSampleRates.EnableBySelectedChannels();
         }

@@ -162,7 +162,7 @@ namespace WRAP_MAI_Plugin
 
         public void SetIEPE(uint CardID, uint HardwareChannelIndex, uint IEPEMode, bool Apply20dBGain)
         {
-            CommonFunctions.GetDevice(CardID).ADChannels[(int)HardwareChannelIndex].SetIEPEMode((Calnoren.IEPEMode)IEPEMode, Apply20dBGain);
+            CommonFunctions.GetDevice(CardID).ADChannels.get_Item((int)HardwareChannelIndex).SetIEPEMode((Calnoren.IEPEMode)IEPEMode, Apply20dBGain);
         }
 
         public void ReadData_ByChannelListIndex_ReturnLastValueOnly(uint CardID, uint ChannelListEntry, uint NumberOfValues, out double ScaledValue, out int RawValue, out DateTime t0, out double dt, out uint ValuesRead)

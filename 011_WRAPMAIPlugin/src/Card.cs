@@ -14,17 +14,17 @@ namespace WRAP_MAI_Plugin
             CTMeasureConfigured = false;
             DAOutputConfigured = false;
             Calnoren.MAIDeviceMeasurementState measurementState = CommonFunctions.GetDevice(CardID).GetMeasurementState();
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.ADCMeasurementOn) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.ADRunning) != 0)
                 ADMeasure = true;
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.CTMeasurementOn) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.CTRunning) != 0)
                 CTMeasure = true;
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.DAOutputOn) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.DARunning) != 0)
                 DAOutput = true;
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.ADCMeasurementConfigured) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.ADConfigured) != 0)
                 ADMeasureConfigured = true;
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.CTMeasurementConfigured) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.CTConfigured) != 0)
                 CTMeasureConfigured = true;
-            if ((measurementState & Calnoren.MAIDeviceMeasurementState.DAOutputConfigured) != 0)
+            if ((measurementState & Calnoren.MAIDeviceMeasurementState.DAConfigured) != 0)
                 DAOutputConfigured = true;
         }
 
@@ -271,7 +271,7 @@ namespace WRAP_MAI_Plugin
 
         public void Audio_ADToggleHPFilter(uint CardID, uint AudioChannelIndex, bool HPFilterIsOn)
         {
-            CommonFunctions.GetDevice(CardID).ADChannels[(int)AudioChannelIndex].SetAudioHighPassFilter(HPFilterIsOn);
+            CommonFunctions.GetDevice(CardID).ADChannels.get_Item((int)AudioChannelIndex).SetAudioHighPassFilter(HPFilterIsOn);
         }
 
         public void Audio_ADToggleHPFilterResponse(uint CardID, uint AudioControllerIndex, uint FilterResponseType)

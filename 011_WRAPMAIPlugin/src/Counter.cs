@@ -44,7 +44,7 @@ namespace WRAP_MAI_Plugin
             MAIDevice device = CommonFunctions.GetDevice(CardID);
             MAIMeasurementChannelCT measurechan = device.CTChannels.GetMeasurementChannel(MeasurementChannelIndex);
             HardwareChannelNumber = (int)measurechan.HardwareChannelNumber;
-            CounterType = (int)(device.CTChannels[HardwareChannelNumber].Mode);
+            CounterType = (int)(device.CTChannels.get_Item(HardwareChannelNumber).Mode);
             Name = measurechan.Name;
             Unit = measurechan.Unit;
         }
@@ -167,7 +167,7 @@ namespace WRAP_MAI_Plugin
             MAIDevice device = CommonFunctions.GetDevice(CardID);
             bool UseSoftwareSync = device.IsUSBBasicDevice;
             MAIChannelCT ctchannel = device.CTChannels.GetChannel(Channel);
-            CounterMode ct_mode = (CounterMode)CounterModeValue;
+            Calnoren.CounterMode ct_mode = (Calnoren.CounterMode)CounterModeValue;
             bool use_ad_entprellung = UseSoftwareSync || SyncToAD;
             MeasurementChannelReference = ctchannel.CreateMeasurementChannel(ct_mode, use_ad_entprellung);
         }

@@ -27,21 +27,21 @@ namespace WRAP_MAI_Plugin
         public void GetFifoState(uint CardID, uint Channel, out uint NumberOfValues)
         {
             MAIDevice device = CommonFunctions.GetDevice(CardID);
-            MAIAoutput aoutput = device.DAChannels.GetOutputChannel(Channel);
+            MAIMeasurementChannelDA aoutput = device.DAChannels.GetOutputChannel(Channel);
             NumberOfValues = aoutput.GetFifoSpace();
         }
 
         public void WriteScaledData(uint CardID, uint ChannelListEntry, double[] ScaledValues, uint PartBlock, out uint NumberOfValues)
         {
             MAIDevice device = CommonFunctions.GetDevice(CardID);
-            MAIAoutput aout = device.DAChannels.GetOutputChannel(ChannelListEntry);
+            MAIMeasurementChannelDA aout = device.DAChannels.GetOutputChannel(ChannelListEntry);
             NumberOfValues = aout.WriteScaledData(ScaledValues, PartBlock != 0);
         }
 
         public void WriteRawData(uint CardID, uint ChannelListEntry, int[] RawValues, uint PartBlock, out uint NumberOfValues)
         {
             MAIDevice device = CommonFunctions.GetDevice(CardID);
-            MAIAoutput aout = device.DAChannels.GetOutputChannel(ChannelListEntry);
+            MAIMeasurementChannelDA aout = device.DAChannels.GetOutputChannel(ChannelListEntry);
             NumberOfValues = aout.WriteRawData(RawValues, PartBlock != 0);
 
         }
@@ -49,14 +49,14 @@ namespace WRAP_MAI_Plugin
         public void WriteChannelRaw(uint CardID, int ChannelIndex, int RawValue)
         {
             MAIDevice device = CommonFunctions.GetDevice(CardID);
-            MAIChannelDA channel = device.DAChannels[ChannelIndex];
+            MAIChannelDA channel = device.DAChannels.get_Item(ChannelIndex);
             channel.WriteChannelRaw(RawValue);
         }
 
         public void WriteChannelVoltage(uint CardID, int ChannelIndex, double VoltValue)
         {
             MAIDevice device = CommonFunctions.GetDevice(CardID);
-            MAIChannelDA channel = device.DAChannels[ChannelIndex];
+            MAIChannelDA channel = device.DAChannels.get_Item(ChannelIndex);
             channel.WriteChannelVoltage(VoltValue);
         }
 

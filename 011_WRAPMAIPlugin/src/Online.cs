@@ -2,7 +2,6 @@ using System;
 
 using System.ServiceModel;
 
-using MAI.Controls.Configuration;
 using Calnoren;
 
 namespace WRAP_MAI_Plugin

@@ -1,6 +1,5 @@
 using System.ServiceModel;
 
-using MAI.Controls.Configuration;
 using Calnoren;
 
 namespace WRAP_MAI_Plugin

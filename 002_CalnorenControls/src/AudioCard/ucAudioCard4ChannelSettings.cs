@@ -94,13 +94,13 @@ namespace Calnoren.Controls.AudioCard
         /// </summary>
         private void SetUsercontrolSettingsOnDevice(int ChannelNumber, ucAudioChannelSetting myControl)
         {
-            MyDevice.ADChannels[ChannelNumber].SetIEPEMode(
+            MyDevice.ADChannels.get_Item(ChannelNumber).SetIEPEMode(
                 myControl.checkBoxIEPE.Checked,
                 myControl.radioButtonDC.Checked,
                 myControl.radioButtonSE.Checked,
                 myControl.checkBoxGain.Checked);
 
-            MyDevice.ADChannels[ChannelNumber].SetAudioHighPassFilter(myControl.checkBoxHighpass.Checked);
+            MyDevice.ADChannels.get_Item(ChannelNumber).SetAudioHighPassFilter(myControl.checkBoxHighpass.Checked);
 
             //Sync Status off all 4 channels and check radio buttons & co
             this.RefreshUsercontrolsWithDeviceSettings();

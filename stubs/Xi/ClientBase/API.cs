@@ -1,10 +1,12 @@
 // Stand-in for the Xi client base API (no Xi assembly can be had here): the context a connect
-// opens, its endpoints, the server's endpoint discovery and the client's exceptions. Implemented
-// in memory by XiContext and XiEndpointDiscovery (this folder). The data-list members used by
-// Calnoren's OPC Xi map (IXiContext.NewDataList, IXiDataList, IXiDataObject...) belong here too.
+// opens, its endpoints, the server's endpoint discovery, its data lists and the client's
+// exceptions. Implemented in memory by XiContext, XiEndpointDiscovery and XiDataList (this folder).
 using System;
 using System.Collections.Generic;
 using System.ServiceModel.Description;
+
+using Xi.Contracts.Constants;
+using Xi.Contracts.Data;
 
 namespace Xi.Client.Base
 {
@@ -60,5 +62,37 @@ namespace Xi.Client.Base.API
         void StopPolling();
         /// <summary>How many polls the context has made.</summary>
         int PollCount { get; }
+        /// <summary>A new, empty data list of the server, updated every updateRate milliseconds.</summary>
+        IXiDataList NewDataList(uint updateRate);
+    }
+
+    /// <summary>A data list: data objects of the server, read or written together.</summary>
+    public interface IXiDataList
+    {
+        /// <summary>Adds a data object for the instance to the client's list; the server gets it at the next commit.</summary>
+        IXiDataObject AddNewDataObjectToList(InstanceId instanceId, bool enableUpdating, ListElementOptions options);
+        /// <summary>
+        /// Hands the objects added since the last commit to the server; gives those the server took,
+        /// or null if it took none. The others leave the list.
+        /// </summary>
+        List<IXiDataObject> CommitAddedElementsToServerList();
+        void AddListToEndpoint(IXiEndpointBase endpoint);
+        void RemoveListFromEndpoint(IXiEndpointBase endpoint);
+        /// <summary>Enables or disables updating of the objects (null: all of the list).</summary>
+        void EnableListElementUpdating(bool enable, List<IXiDataObject> dataObjects);
+        void EnableListUpdating(bool enable);
+        /// <summary>
+        /// Writes the values prepared since the last commit through the write endpoint the list is
+        /// added to; gives the objects whose write the server refused.
+        /// </summary>
+        List<IXiDataObject> CommitDataObjectWrites();
+    }
+
+    /// <summary>One object of a data list.</summary>
+    public interface IXiDataObject
+    {
+        InstanceId InstanceId { get; }
+        /// <summary>Prepares a write of the value; the list's CommitDataObjectWrites sends it.</summary>
+        void PrepWriteValue(XiDataValue value);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Xi client base implementation (no Xi assembly can be had here): a context with
-// a stand-in server (stubs/Xi/Server), its endpoints and its poll timer, all in memory.
+// a stand-in server (stubs/Xi/Server), its endpoints, its data lists and its poll timer, all in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,14 +15,16 @@ namespace Xi.Client.Base
     internal class XiContext : IXiContext
     {
         private readonly StandInServer _server;
+        private readonly Action _listAdded;
         private readonly Dictionary<string, XiEndpoint> _endpoints = new Dictionary<string, XiEndpoint>();
         private Timer _pollTimer;
         private int _pollCount;
         private bool _closed;
 
-        public XiContext(StandInServer server, uint contextOptions)
+        public XiContext(StandInServer server, uint contextOptions, Action listAdded)
         {
             _server = server;
+            _listAdded = listAdded;
             ContextOptions = contextOptions;
             SendTimeout = TimeSpan.FromSeconds(30);
         }
@@ -30,6 +32,7 @@ namespace Xi.Client.Base
         public uint ContextOptions { get; private set; }
         public TimeSpan SendTimeout { get; private set; }
         public int PollCount { get { return _pollCount; } }
+        public bool Closed { get { return _closed; } }
 
         public IXiEndpointBase ReadEndpoint { get { return GetEndpointByContract(typeof(IRead).Name); } }
         public IXiEndpointBase WriteEndpoint { get { return GetEndpointByContract(typeof(IWrite).Name); } }
@@ -64,6 +67,15 @@ namespace Xi.Client.Base
             }
         }
 
+        public IXiDataList NewDataList(uint updateRate)
+        {
+            if (_closed)
+                throw new XiClientBaseException("The context is closed.");
+            XiDataList list = new XiDataList(this, _server, updateRate);
+            _listAdded();
+            return list;
+        }
+
         public void StartPolling(int periodMs, bool pollNow)
         {
             if (PollEndpoint == null)
@@ -79,7 +91,7 @@ namespace Xi.Client.Base
                 t.Dispose();
         }
 
-        /// <summary>One poll of the server through the poll endpoint. Data lists, when added, are read here.</summary>
+        /// <summary>One poll of the server through the poll endpoint.</summary>
         private void Poll()
         {
             if (PollEndpoint != null)

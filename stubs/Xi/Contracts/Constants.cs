@@ -1,5 +1,6 @@
 // Stand-in for the Xi contract constants (no Xi assembly can be had here): the server type bits,
-// the filter operators and the object class ids that the client dialogs use.
+// the filter operators and the object class ids that the client dialogs use, and the options of a
+// data list's element.
 using System;
 
 namespace Xi.Contracts.Constants
@@ -21,6 +22,12 @@ namespace Xi.Contracts.Constants
         {
             return (serverTypes & 0x0Fu) << 20;
         }
+    }
+
+    /// <summary>Options of an element added to a data list; the stand-in's servers know none.</summary>
+    public enum ListElementOptions
+    {
+        None = 0
     }
 }
 

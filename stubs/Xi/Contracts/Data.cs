@@ -41,6 +41,12 @@ namespace Xi.Contracts.Data
         public string FullyQualifiedId { get { return ElementId; } }
     }
 
+    /// <summary>A value of a data object (Value null: none).</summary>
+    public class XiDataValue
+    {
+        public object Value { get; set; }
+    }
+
     /// <summary>What a find tells about one object.</summary>
     public class ObjectAttributes
     {

@@ -1,6 +1,7 @@
 // Stand-in for the Xi servers a client reaches (none can be had here): every discovery URL on
 // this machine answers with a server held in memory, with a small object tree and the endpoints
-// of the four contracts. A URL of another machine finds no server.
+// of the four contracts; the values written to its data objects are kept (GetWrites). A URL of
+// another machine finds no server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +99,37 @@ namespace Xi.Stub.Server
                 .ToList();
         }
 
+        public bool IsDataObject(InstanceId id)
+        {
+            Node n = Find(_root, id.FullyQualifiedId);
+            return n != null && n.Attributes.ObjectTypeId == XiClassGuid.DataObject;
+        }
+
+        /// <summary>Stores the value of the data object if it is of the object's type; false if not.</summary>
+        public bool Write(InstanceId id, object value)
+        {
+            Node n = Find(_root, id.FullyQualifiedId);
+            if (n == null || n.Attributes.DataTypeName != value.GetType().Name)
+                return false;
+            lock (n.Writes)
+            {
+                n.Writes.Add(new WrittenValue(value, DateTime.UtcNow));
+            }
+            return true;
+        }
+
+        /// <summary>The values written to the data object so far, oldest first.</summary>
+        public IList<WrittenValue> GetWrites(string elementId)
+        {
+            Node n = Find(_root, elementId);
+            if (n == null)
+                throw new XiClientBaseException("The server holds no object " + elementId + ".");
+            lock (n.Writes)
+            {
+                return n.Writes.ToList();
+            }
+        }
+
         private static bool Passes(ObjectAttributes oa, FilterSet filterSet)
         {
             if (filterSet == null)
@@ -161,6 +193,7 @@ namespace Xi.Stub.Server
         {
             public ObjectAttributes Attributes;
             public List<Node> Children = new List<Node>();
+            public readonly List<WrittenValue> Writes = new List<WrittenValue>();
         }
     }
 }

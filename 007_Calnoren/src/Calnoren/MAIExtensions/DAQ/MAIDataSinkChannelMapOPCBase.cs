@@ -68,6 +68,44 @@ namespace Calnoren.MAIExtensions.DAQ
     }
 
     /// <summary>
+    /// Starts the thread that hands the values set by the target to the server every
+    /// m_ServerUpdateRate milliseconds.
+    /// </summary>
+    internal void Attach()
+    {
+      this.m_ServerUpdateThread = new Thread(() =>
+      {
+        try
+        {
+          while (true)
+          {
+            Thread.Sleep((int)this.m_ServerUpdateRate);
+            this.UpdateServer();
+          }
+        }
+        catch (ThreadInterruptedException)
+        {
+        }
+      });
+      this.m_ServerUpdateThread.IsBackground = true;
+      this.m_ServerUpdateThread.Start();
+    }
+
+    /// <summary>
+    /// Stops the update thread and hands the last values to the server.
+    /// </summary>
+    internal void Detach()
+    {
+      if (this.m_ServerUpdateThread != null)
+      {
+        this.m_ServerUpdateThread.Interrupt();
+        this.m_ServerUpdateThread.Join();
+        this.m_ServerUpdateThread = null;
+        this.UpdateServer();
+      }
+    }
+
+    /// <summary>
     /// Without a finalizer the false branch does nothing, so the connection is closed only through
     /// an explicit Dispose.
     /// </summary>

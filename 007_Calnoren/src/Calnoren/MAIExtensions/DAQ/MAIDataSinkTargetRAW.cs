@@ -370,8 +370,8 @@ namespace Calnoren.MAIExtensions.DAQ
                 int i = n;
 
                 // Chunk names must run .MAI0, .MAI1 and so on with no gaps, and the path is built
-                // with a backslash so it can match what GetFiles returns. A missing number throws.
-                CurrentFile = Path + "\\" + System.IO.Path.GetFileName(AIFilename) + ".MAI" + i.ToString();
+                // the way GetFiles returns it. A missing number throws.
+                CurrentFile = System.IO.Path.Combine(Path, System.IO.Path.GetFileName(AIFilename) + ".MAI" + i.ToString());
                 bool found = false;
                 for (int j = 0; j < Filenames.Length; j++)
                 {
@@ -583,7 +583,7 @@ namespace Calnoren.MAIExtensions.DAQ
         public static MAIDataSinkTargetRAWConverterThread CreateConverterThread(IDataSinkTarget AITargetSink, string AIFilename, UInt64 AIStartBurst, UInt64 AIEndBurst)
         {
             MAIDataSinkTargetRAWConverterThread myConvThread = new MAIDataSinkTargetRAWConverterThread();
-                myConvThread.m_EndBurst = AIEndBurst;
+                myConvThread.m_EndBurst = (AIEndBurst != 0) ? AIEndBurst : new MAIRAWDataReader(AIFilename).BurstCount;
                 myConvThread.m_StartBurst = AIStartBurst;
                 myConvThread.m_TargetSink = AITargetSink;
                 myConvThread.m_Filename = AIFilename;

@@ -41,8 +41,6 @@ namespace Calnoren.MAIExtensions.DAQ
         {
             get
             {
-                // With the default end burst of 0 and any start above 0, this unsigned subtraction
-                // wraps to a very large number.
                 return m_EndBurst - m_StartBurst;
             }
         }
@@ -70,6 +68,14 @@ namespace Calnoren.MAIExtensions.DAQ
         }
 
 
+
+        /// <summary>
+        /// Runs the conversion on m_MyThread, counting the converted bursts in iBurstNumber.
+        /// </summary>
+        internal void ThreadMethod()
+        {
+            MAIDataSinkTargetRAW.Convert(m_TargetSink, m_Filename, m_StartBurst, m_EndBurst, this);
+        }
 
         internal Thread m_MyThread;
 

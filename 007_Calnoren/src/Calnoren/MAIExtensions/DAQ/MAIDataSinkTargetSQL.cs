@@ -238,7 +238,69 @@ namespace Calnoren.MAIExtensions.DAQ
         {
         }
 
-        
+        /// <summary>
+        /// Drops the table when the column list names it; a table that does not exist is left alone.
+        /// </summary>
+        public void DropTable(String AITablename)
+        {
+            DbCommand l_Command;
+            Boolean l_bExists;
+
+            l_Command = m_InternalConnection.CreateCommand();
+            l_Command.CommandText = String.Format(MAIDataSinkTargetSQL.const_sGETCOLUMNS, AITablename);
+            using (DbDataReader l_Reader = l_Command.ExecuteReader())
+            {
+                l_bExists = l_Reader.Read();
+            }
+
+            if (l_bExists == true)
+            {
+                l_Command = m_InternalConnection.CreateCommand();
+                l_Command.CommandText = "DROP TABLE " + AITablename + ";";
+                l_Command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Creates the info table and files its two commands with the map: the row of this run is
+        /// inserted before the measurement (start time and sample rate), its number of bursts is
+        /// updated after it.
+        /// </summary>
+        public void CreateMainTable(String AITablename, String AIMDTablename, String AICITablename)
+        {
+            DbCommand l_Command, l_Insert, l_Update;
+            DbParameter l_Start, l_Samplerate, l_NumberOfBursts;
+
+            l_Command = m_InternalConnection.CreateCommand();
+            l_Command.CommandText = String.Format(MAIDataSinkTargetSQL.const_sCREATEMAINTABLE, AITablename);
+            l_Command.ExecuteNonQuery();
+
+            l_Insert = m_InternalConnection.CreateCommand();
+            l_Insert.CommandText = String.Format(MAIDataSinkTargetSQL.const_sINSERTMAINTABLE, AITablename);
+            l_Start = AddParameter(l_Insert, "@valStart", DBNull.Value);
+            l_Samplerate = AddParameter(l_Insert, "@valSamplerate", DBNull.Value);
+            AddParameter(l_Insert, "@valNumberOfBursts", 0L);
+            AddParameter(l_Insert, "@valCardSerial", (Object)m_DataSink.ChannelController?.m_Device?.Info.SerialNumber ?? DBNull.Value);
+            AddParameter(l_Insert, "@valMDTable", AIMDTablename);
+            AddParameter(l_Insert, "@valCITable", AICITablename);
+            m_ChannelMap.SetDBStatementForStartTime(l_Insert, l_Start);
+            m_ChannelMap.SetDBStatementForSampleRate(l_Insert, l_Samplerate);
+
+            l_Update = m_InternalConnection.CreateCommand();
+            l_Update.CommandText = String.Format(MAIDataSinkTargetSQL.const_sUPDATENUMBEROFBURSTS, AITablename);
+            l_NumberOfBursts = AddParameter(l_Update, "@valNumberOfBursts", 0L);
+            m_ChannelMap.SetDBStatementForNumberOfBurstsRecorded(l_Update, l_NumberOfBursts);
+        }
+
+        private static DbParameter AddParameter(DbCommand AICommand, String AIName, Object AIValue)
+        {
+            DbParameter l_Parameter = AICommand.CreateParameter();
+            l_Parameter.ParameterName = AIName;
+            l_Parameter.Value = AIValue;
+            AICommand.Parameters.Add(l_Parameter);
+            return l_Parameter;
+        }
+
         public void CreateChannelInfoTable(String AITablename)
         {
             DbCommand l_Command;

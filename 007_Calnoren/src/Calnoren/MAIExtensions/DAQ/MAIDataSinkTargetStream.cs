@@ -190,10 +190,9 @@ namespace Calnoren.MAIExtensions.DAQ
                 
                 m_xmlRootElement.AppendChild(l_xmlChileNode);
             }
-            // XmlDocument.Save writes an XML declaration that follows the stream's encoding. The
-            // readers decode the bytes as UTF-16 (UnicodeEncoding), so the writer and reader must
-            // agree on that encoding.
-            m_xmlDoc.Save(m_ControlStream);
+            // Written as UTF-16 without byte order mark, the encoding the readers decode
+            // (UnicodeEncoding).
+            m_xmlDoc.Save(new XmlTextWriter(m_ControlStream, new UnicodeEncoding(false, false)));
         }
 
         /// <summary>
@@ -214,7 +213,7 @@ namespace Calnoren.MAIExtensions.DAQ
             m_xmlRootElement.AppendChild(l_xmlNode);
             
 
-            m_xmlDoc.Save(m_ControlStream);
+            m_xmlDoc.Save(new XmlTextWriter(m_ControlStream, new UnicodeEncoding(false, false)));
         }
 
         void     ReleaseManagedResources()
@@ -507,6 +506,25 @@ namespace Calnoren.MAIExtensions.DAQ
         public override void ConfigMeasure(MAIDataSink AIDataSink)
         {
             m_myDataSink = AIDataSink;
+        }
+
+        /// <summary>
+        /// Writes the bursts to the data stream exactly as received.
+        /// </summary>
+        public unsafe override void AppendData(byte* AIData, int AILength)
+        {
+            if (m_DataStream == null)
+            { return; }
+
+            uint _uiNumberOfBytesScanned = 0;
+            m_myDataSink.SetChannelPointers(AIData, (uint)AILength, ref _uiNumberOfBytesScanned, true);
+
+            for (int i = 0; i < AILength; i++)
+            {
+                m_DataStream.WriteByte(*(AIData + i));
+            }
+
+            m_myDataSink.IncreaseNumberOfProcessedBursts((uint)AILength / m_BurstSize);
         }
 
         /// <summary>

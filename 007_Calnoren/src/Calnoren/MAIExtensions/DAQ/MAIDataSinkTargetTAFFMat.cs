@@ -157,7 +157,7 @@ namespace Calnoren.MAIExtensions.DAQ
         #endregion priavte member functions
 
         /// <summary>
-        /// Deletes path.dat from an earlier run, so it cannot be mistaken for new data.
+        /// Deletes path.DAT from an earlier run, so it cannot be mistaken for new data.
         /// </summary>
         internal void ClearPrevious()
         {
@@ -167,7 +167,7 @@ namespace Calnoren.MAIExtensions.DAQ
                 l_sDir1 = System.IO.Path.GetDirectoryName(m_Path);
             }
 
-            string[] l_sFiles1 = System.IO.Directory.GetFiles(l_sDir1, System.IO.Path.GetFileName(m_Path) + ".dat");
+            string[] l_sFiles1 = System.IO.Directory.GetFiles(l_sDir1, System.IO.Path.GetFileName(m_Path) + ".DAT");
 
             if (l_sFiles1 != null)
             {
@@ -176,10 +176,8 @@ namespace Calnoren.MAIExtensions.DAQ
                 {
                     for (int i = 0; i < l_sFiles1.Length; i++)
                     {
-                        // Substring(3) of an extension like ".dat" keeps what follows the third
-                        // character, so ".dat" gives "t". An extension shorter than 3 characters
-                        // throws.
-                        string l_sExt1 = System.IO.Path.GetExtension(l_sFiles1[i]).Substring(3);
+                        // Substring(1) drops the dot of the extension, so ".DAT" gives "DAT".
+                        string l_sExt1 = System.IO.Path.GetExtension(l_sFiles1[i]).Substring(1);
 
                         uint l_iEnd = 0;
                         if (l_sExt1.Equals("DAT") || UInt32.TryParse(l_sExt1, out l_iEnd))
@@ -268,6 +266,40 @@ namespace Calnoren.MAIExtensions.DAQ
             m_mmfWriter.Open(m_Path, "DAT", false);
 
         }
+        /// <summary>
+        /// Writes the raw words of the real AD channels of every burst, interlaced, as 32 bit values
+        /// in the order of the series in the header.
+        /// </summary>
+        public override unsafe void AppendData(byte* AIData, int AILength)
+        {
+            if (m_mmfWriter == null)
+            {
+                return;
+            }
+            UInt32 l_uiPos = 0;
+            bool l_bNewChunk = true;
+            MemoryStream l_Block = new MemoryStream();
+            BinaryWriter l_Writer = new BinaryWriter(l_Block);
+            while (l_uiPos < (UInt32)AILength)
+            {
+                m_myDataSink.SetChannelPointers(AIData, (UInt32)AILength, ref l_uiPos, l_bNewChunk);
+                m_myDataSink.IncreaseNumberOfProcessedBursts(1);
+                l_bNewChunk = false;
+                foreach (DataSinkChannelInfo l_Info in m_myDataSink.ChannelInfos)
+                {
+                    if (l_Info.VirtualChannel == 0 && l_Info.m_Channel is MAIMeasurementChannelAD)
+                    {
+                        l_Writer.Write(MAIDataSink.ConvertToRAW(l_Info, m_uiNumberOfTTLWordsToMerge));
+                    }
+                }
+            }
+            byte[] l_Bytes = l_Block.ToArray();
+            fixed (byte* l_pBytes = l_Bytes)
+            {
+                m_mmfWriter.Append(new IntPtr(l_pBytes), l_Bytes.Length);
+            }
+        }
+
         public override void Deinit(UInt64 AIBurstsRecorded)
         {
 

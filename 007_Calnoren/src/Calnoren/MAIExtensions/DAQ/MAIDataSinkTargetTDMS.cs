@@ -1,6 +1,6 @@
 using System;
 
-using NI_DDC_NET_DLL;
+using NI_DDC_NET20_DLL;
 
 namespace Calnoren.MAIExtensions.DAQ
 {
@@ -223,6 +223,61 @@ namespace Calnoren.MAIExtensions.DAQ
         public override void ConfigMeasure(MAIDataSink AIDataSink)
         {
             m_DataSink = AIDataSink;
+        }
+
+        /// <summary>
+        /// Creates the file when no map was given and writes sample rate and start time to the
+        /// properties the map names.
+        /// </summary>
+        public override void Init(DateTime AIStarttime, Double AISamplerate, UInt32 AINumberOfTTLChannelsTOMerge, bool AIIsDSPCard, int AIADCScalingType)
+        {
+            m_uiNumberOfTTLChannelsTOMerge = AINumberOfTTLChannelsTOMerge;
+            m_bIsDSPCard = AIIsDSPCard;
+            m_iADCScalingType = AIADCScalingType;
+            m_bFirstBurstWritten = false;
+
+            if (m_ChannelMap == null)
+            {
+                AutoGenerateTDMSFile(AISamplerate);
+            }
+
+            foreach (NI_DDCFile LIFile in m_ChannelMap.m_BeforeMeasureTargetsContainerList)
+            {
+                if (m_ChannelMap.m_SampleRateChannelTarget != null)
+                {
+                    LIFile.AddProperty(m_ChannelMap.m_SampleRateChannelTarget, NI_DDCDatatype.DoubleFloat, AISamplerate);
+                }
+                if (m_ChannelMap.m_StartTimeChannelTarget != null)
+                {
+                    LIFile.AddProperty(m_ChannelMap.m_StartTimeChannelTarget, NI_DDCDatatype.TimeStamp, AIStarttime);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appends the buffered values, writes the number of bursts to the property the map names
+        /// and closes a file this target created.
+        /// </summary>
+        public override void Deinit(UInt64 AIBurstsRecorded)
+        {
+            m_ChannelMap.AppendAllBufferedValues();
+
+            foreach (NI_DDCFile LIFile in m_ChannelMap.m_AfterMeasureTargetsContainerList)
+            {
+                LIFile.AddProperty(m_ChannelMap.m_NumberOfBurstsChannelTarget, NI_DDCDatatype.DoubleFloat, (Double)AIBurstsRecorded);
+            }
+            foreach (NI_DDCFile LIFile in m_ChannelMap.m_InsertDataTargetsContainerList)
+            {
+                LIFile.Write();
+            }
+
+            if (m_bCloseFile)
+            {
+                m_FileForAutoGenerate.Close();
+                m_FileForAutoGenerate = null;
+                m_ChannelMap = null;
+                m_bCloseFile = false;
+            }
         }
 
         /// <summary>

@@ -192,9 +192,7 @@ namespace Calnoren.MAIExtensions.DAQ
             {
                 for (int i = 0; i < m_Files.Length; i++)
                 {
-                    // The limit is cast to Int32, so it only holds for limits that fit in that
-                    // range.
-                    if ((m_Files[i] != null) && (m_Files[i].BaseStream.Position >= (Int32)(m_MaxFilesize - 32)))
+                    if ((m_Files[i] != null) && (m_Files[i].BaseStream.Position >= (Int64)(m_MaxFilesize - 32)))
                     {
                         return true;
                     }
@@ -210,7 +208,7 @@ namespace Calnoren.MAIExtensions.DAQ
 
             m_Files = null;
             m_fileNameMap = null;
-            m_MaxFilesize = AIMaxFilesize;
+            m_MaxFilesize = (AIMaxFilesize != 0) ? AIMaxFilesize : UInt32.MaxValue;
         }
 
         public override void ConfigMeasure(MAIDataSink AIDataSink)
@@ -317,6 +315,11 @@ namespace Calnoren.MAIExtensions.DAQ
                             //virtual channel do not have any values
                             continue;
                         }
+                        if (LIInfo.Type != (int)MAIeMultiFunctionIOChannelType.dMAI_MFIO_TYPE_AD)
+                        {
+                            //files are only made for A/D channels
+                            continue;
+                        }
 
                         LIFiles = m_Files;
                         // LIFileIndex counts only real channels, while the buffer offset uses the
@@ -331,9 +334,6 @@ namespace Calnoren.MAIExtensions.DAQ
                         }
                         LIFileIndex++;
                     }
-
-                    //done recording  
-                    m_DataSink.IncreaseNumberOfProcessedBursts((UInt32)LIBurstsToRecord);
                 }
                 finally
                 {

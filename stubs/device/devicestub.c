@@ -1,0 +1,1479 @@
+/*
+ * A plain stand-in for the measurement card driver library (the native library that the core
+ * loads from its resources and asks for its function table with GetMAILIB); the hardware can't
+ * be had. It simulates a few cards and keeps what is configured on them:
+ *
+ *   DEVICE_STUB_CARDS         number of simulated cards ("3") or their serial numbers
+ *                             ("SIM0001,SIM0002"); default 2 cards SIM0001, SIM0002.
+ *   DEVICE_STUB_REMOTE_CARDS  serial numbers of remote units that answer the UDP discovery of
+ *                             RemoteDevicesSearch / RemoteDeviceConnect (none by default).
+ *   DEVICE_STUB_REMOTE_HOST   the address the discovery goes to and the remote units listen on;
+ *                             default 127.0.0.1 (this machine).
+ *
+ * While a card measures, a thread makes the samples at the set rates: AD channel n gives a sine
+ * of (n+1) Hz and 1 V amplitude (or, in DA loopback mode, the DA output), counters count a 1 kHz
+ * pulse (frequency/period/pulse width modes measure it), TTL input bits count up ten times a
+ * second and output bits show what was written. The samples go to the EP6 (AD, TTL, AD-synchronous
+ * counters) and EP4 (other counters) FIFO parser callbacks in bursts, and to per-channel buffers for
+ * the Get*Data calls. DA/PWM/SSI output is accepted and kept. The licence answers always refuse.
+ */
+#define _GNU_SOURCE
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <math.h>
+#include <pthread.h>
+#include <time.h>
+#include <unistd.h>
+#include <sys/socket.h>
+#include <netinet/in.h>
+#include <arpa/inet.h>
+#include <netdb.h>
+#include <poll.h>
+#include "mailib.h"
+
+#define OK 0
+#define ERR (-1)
+#define MAX_CARDS 32
+#define N_AD 16
+#define N_DA 4
+#define N_CT 8
+#define N_TTL 16
+#define N_PWM 4
+#define RING 65536
+#define TYPE_USB 2
+#define TYPE_ETH 3
+#define SEG_TTL 1
+#define SEG_CT 2
+#define SEG_AD 3
+#define CT_MODES 0x3F
+#define DA_FIFO 8192
+
+typedef void (*append_fn)(uint8_t* data, int32_t length);
+
+typedef struct { uint32_t values[RING]; uint64_t head, tail; } ring_t;
+
+typedef struct {
+    uint32_t ch, oversampling, gain, bipolar, scaling_mode;
+    double a, b;
+    ring_t buf;
+} ad_entry;
+
+typedef struct {
+    uint32_t ch, mode, resolution, preset, updown, edge, each_period, sw_reset, hw_reset, hw_edge, interpolation, extension;
+    bool ad_sync;
+    int32_t params[16];
+    uint32_t scaling_mode;
+    double a, b;
+    ring_t buf;
+} ct_entry;
+
+typedef struct {
+    int index;
+    char serial[32], host[64];
+    int type, remote, connected, open;
+    uint32_t tcp_port; int32_t udp_port;
+    /* card configuration */
+    uint32_t master_slave; bool multiple_masters;
+    uint32_t streaming, trigger_extern, trigger_edge, measure_mode;
+    uint32_t pretrigger, posttrigger, wait_for_start;
+    uint32_t sw_clock, sw_clock_bursts;
+    bool leds[3];
+    /* AD */
+    ad_entry ad[N_AD * 4]; uint32_t nad; double ad_rate;
+    uint32_t icp_type[N_AD]; bool icp_gain[N_AD], hp_filter[N_AD];
+    /* TTL */
+    uint32_t ttl_list[N_TTL * 2]; bool ttl_sync[N_TTL * 2]; uint32_t nttl; double ttl_rate;
+    uint32_t ttl_dir, ttl_out, ttl_in; ring_t ttl_buf;
+    /* CT */
+    ct_entry ct[N_CT * 2]; uint32_t nct; double ct_rate; uint32_t bounce;
+    /* DA */
+    uint32_t da_range, da_list[N_DA], nda; double da_rate; bool da_loopback;
+    double da_volt[N_DA]; uint32_t da_fifo[N_DA]; bool da_running;
+    /* PWM / SSI */
+    bool pwm_enabled; uint32_t pwm_base[N_PWM], pwm_ratio[N_PWM], pwm_freq[N_PWM]; bool pwm_is_pwm[N_PWM];
+    uint32_t ssi_bits, ssi_reset, ssi_reset_edge, ssi_mode, ssi_clock, ssi_edge;
+    /* realtime entries */
+    uint32_t rt_entries; double pid_nominal[N_AD * 4];
+    uint32_t fft_points[N_AD * 4], fft_spectrum[N_AD * 4]; double fft_gain[N_AD * 4];
+    /* flash */
+    uint8_t private_flash[256];
+    /* measurement */
+    uint32_t state; /* running bits 0..3, configured bits 4..7 */
+    pthread_t thread; int thread_on; volatile int stop;
+    struct timespec start; uint64_t n_ad, n_ct, n_ttl;
+    append_fn ep6_data, ep6_preview, ep4_data, ep4_preview;
+    uint32_t ep6_gap, ep4_gap; int in_callback;
+    pthread_mutex_t lock; pthread_cond_t cond;
+} card_t;
+
+typedef struct {
+    card_t* cards[MAX_CARDS]; int count; int initialized;
+    bool create_pci, create_eth, create_usbdsp, create_usbbasic, show_msgbox, pci_memory_mapped;
+    char gpci_path[512], license_path[512];
+    char servers[MAX_CARDS][64]; char server_serials[MAX_CARDS][32]; int nservers;
+} pool_t;
+
+static pool_t g_pool = { .create_pci = true, .create_eth = true, .create_usbdsp = true, .create_usbbasic = true };
+
+/* ---------------------------------------------------------------- helpers */
+
+static void ring_put(ring_t* r, uint32_t v)
+{
+    r->values[r->head % RING] = v;
+    r->head++;
+    if (r->head - r->tail > RING) r->tail = r->head - RING;
+}
+
+static uint32_t ring_count(ring_t* r) { return (uint32_t)(r->head - r->tail); }
+
+static double elapsed(card_t* c)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    return (now.tv_sec - c->start.tv_sec) + (now.tv_nsec - c->start.tv_nsec) / 1e9;
+}
+
+static card_t* new_card(const char* serial, int type)
+{
+    card_t* c = calloc(1, sizeof(card_t));
+    snprintf(c->serial, sizeof c->serial, "%s", serial);
+    c->type = type;
+    c->ad_rate = c->ct_rate = c->ttl_rate = c->da_rate = 1000.0;
+    c->ssi_bits = 13;
+    pthread_mutex_init(&c->lock, NULL);
+    pthread_cond_init(&c->cond, NULL);
+    return c;
+}
+
+static void add_card(card_t* c)
+{
+    if (g_pool.count >= MAX_CARDS) return;
+    c->index = g_pool.count;
+    g_pool.cards[g_pool.count++] = c;
+}
+
+static card_t* card_by_serial(const char* serial)
+{
+    for (int i = 0; i < g_pool.count; i++)
+        if (strcmp(g_pool.cards[i]->serial, serial) == 0) return g_pool.cards[i];
+    return NULL;
+}
+
+/* raw AD word (signed 16 bit over +-10 V, divided by 2^gain; unipolar 0..10 V) */
+static double ad_raw_to_volt(ad_entry* e, int32_t raw)
+{
+    double v = (int16_t)raw * 10.0 / 32768.0;
+    if (!e->bipolar) v = v / 2 + 5;
+    return v / (1 << e->gain);
+}
+
+static int32_t ad_volt_to_raw(ad_entry* e, double v)
+{
+    v = v * (1 << e->gain);
+    if (!e->bipolar) v = (v - 5) * 2;
+    double r = v * 32768.0 / 10.0;
+    if (r > 32767) r = 32767;
+    if (r < -32768) r = -32768;
+    return (int32_t)lround(r);
+}
+
+static double user_scale(uint32_t mode, double a, double b, double v)
+{
+    if (mode == 1) return a + b * v;
+    if (mode == 3) return b / log(v / a);
+    return v;
+}
+
+/* ---------------------------------------------------------------- the simulated signals */
+
+static uint32_t ad_sample(card_t* c, ad_entry* e, double t)
+{
+    double v = sin(2 * M_PI * (e->ch + 1) * t);
+    if (c->da_loopback && c->nda > 0) v = c->da_volt[e->ch % N_DA];
+    return (uint32_t)(uint16_t)ad_volt_to_raw(e, v);
+}
+
+static uint32_t ct_sample(ct_entry* e, double t)
+{
+    uint32_t ticks = e->resolution == 1 ? 50000 : 10000; /* 1 kHz pulse in 20 ns / 100 ns ticks */
+    uint32_t edges = (uint32_t)(t * 1000.0);
+    switch (e->mode) {
+    case 1: case 2: return ticks;          /* frequency, period */
+    case 3: return ticks / 2;              /* pulse width */
+    default:                               /* impulse, incremental, up/down: count */
+        return (e->updown ? e->preset - edges : e->preset + edges) & 0xFFFF;
+    }
+}
+
+static uint32_t ttl_sample(card_t* c, double t)
+{
+    uint32_t in = (uint32_t)(t * 10.0) & 0xFFFF;
+    c->ttl_in = in;
+    return ((c->ttl_out & c->ttl_dir) | (in & ~c->ttl_dir)) & 0xFFFF;
+}
+
+/* EP6 burst: TTL word (if TTL channels), AD-synchronous counters, AD words (the order the
+   managed data sink uses for USB/ETH cards) */
+static uint32_t ep6_burst_size(card_t* c)
+{
+    uint32_t size = c->nttl > 0 ? 4 : 0;
+    for (uint32_t i = 0; i < c->nct; i++) if (c->ct[i].ad_sync) size += 4;
+    return size + 2 * c->nad;
+}
+
+static uint32_t ep4_burst_size(card_t* c)
+{
+    uint32_t size = 0;
+    for (uint32_t i = 0; i < c->nct; i++) if (!c->ct[i].ad_sync) size += 4;
+    return size;
+}
+
+static uint32_t chunk_bursts(double rate)
+{
+    uint32_t n = (uint32_t)(rate / 50.0);
+    return n < 1 ? 1 : n;
+}
+
+static void deliver(card_t* c, append_fn* data, append_fn* preview, uint32_t gap,
+                    uint8_t* buf, uint32_t bursts, uint32_t burst_size, uint64_t first)
+{
+    pthread_mutex_lock(&c->lock);
+    append_fn d = *data, p = *preview;
+    if (d || p) c->in_callback++;
+    pthread_mutex_unlock(&c->lock);
+    if (!d && !p) return;
+    if (d) d(buf, (int32_t)(bursts * burst_size));
+    if (p && gap > 0)
+        for (uint32_t i = 0; i < bursts; i++)
+            if ((first + i) % gap == 0) p(buf + i * burst_size, (int32_t)burst_size);
+    pthread_mutex_lock(&c->lock);
+    c->in_callback--;
+    pthread_cond_broadcast(&c->cond);
+    pthread_mutex_unlock(&c->lock);
+}
+
+static void* measure_thread(void* arg)
+{
+    card_t* c = arg;
+    uint32_t s6 = ep6_burst_size(c), s4 = ep4_burst_size(c);
+    uint32_t k6 = chunk_bursts(c->ad_rate), k4 = chunk_bursts(c->ct_rate);
+    uint8_t* b6 = malloc((size_t)(s6 ? s6 : 4) * k6);
+    uint8_t* b4 = malloc((size_t)(s4 ? s4 : 4) * k4);
+    while (!c->stop) {
+        usleep(5000);
+        double t = elapsed(c);
+        /* AD stream (with TTL and synchronous counters) */
+        if (c->state & 1) {
+            uint64_t due = (uint64_t)(t * c->ad_rate);
+            while (c->n_ad < due && !c->stop) {
+                uint32_t n = 0;
+                uint64_t first = c->n_ad;
+                while (n < k6 && c->n_ad < due) {
+                    double ts = c->n_ad / c->ad_rate;
+                    uint8_t* p = b6 + (size_t)n * s6;
+                    pthread_mutex_lock(&c->lock);
+                    if (c->nttl > 0) { uint32_t w = ttl_sample(c, ts); memcpy(p, &w, 4); p += 4; if (c->ttl_sync[0]) ring_put(&c->ttl_buf, w); }
+                    for (uint32_t i = 0; i < c->nct; i++)
+                        if (c->ct[i].ad_sync) { uint32_t w = ct_sample(&c->ct[i], ts); memcpy(p, &w, 4); p += 4; ring_put(&c->ct[i].buf, w); }
+                    for (uint32_t i = 0; i < c->nad; i++) {
+                        uint32_t w = ad_sample(c, &c->ad[i], ts);
+                        uint16_t w16 = (uint16_t)w;
+                        memcpy(p, &w16, 2); p += 2;
+                        ring_put(&c->ad[i].buf, w);
+                    }
+                    pthread_mutex_unlock(&c->lock);
+                    c->n_ad++; n++;
+                }
+                if (s6 > 0) deliver(c, &c->ep6_data, &c->ep6_preview, c->ep6_gap, b6, n, s6, first);
+            }
+        }
+        /* counters on their own clock (EP4) */
+        if ((c->state & 4) && s4 > 0) {
+            uint64_t due = (uint64_t)(t * c->ct_rate);
+            while (c->n_ct < due && !c->stop) {
+                uint32_t n = 0;
+                uint64_t first = c->n_ct;
+                while (n < k4 && c->n_ct < due) {
+                    double ts = c->n_ct / c->ct_rate;
+                    uint8_t* p = b4 + (size_t)n * s4;
+                    pthread_mutex_lock(&c->lock);
+                    for (uint32_t i = 0; i < c->nct; i++)
+                        if (!c->ct[i].ad_sync) { uint32_t w = ct_sample(&c->ct[i], ts); memcpy(p, &w, 4); p += 4; ring_put(&c->ct[i].buf, w); }
+                    pthread_mutex_unlock(&c->lock);
+                    c->n_ct++; n++;
+                }
+                deliver(c, &c->ep4_data, &c->ep4_preview, c->ep4_gap, b4, n, s4, first);
+            }
+        }
+        /* TTL on its own clock */
+        if ((c->state & 8) && c->nttl > 0 && !c->ttl_sync[0]) {
+            uint64_t due = (uint64_t)(t * c->ttl_rate);
+            pthread_mutex_lock(&c->lock);
+            for (; c->n_ttl < due; c->n_ttl++) ring_put(&c->ttl_buf, ttl_sample(c, c->n_ttl / c->ttl_rate));
+            pthread_mutex_unlock(&c->lock);
+        }
+        /* DA output consumes the FIFOs */
+        if (c->state & 2) {
+            pthread_mutex_lock(&c->lock);
+            uint32_t used = (uint32_t)(c->da_rate * 0.005) + 1;
+            for (uint32_t i = 0; i < N_DA; i++) c->da_fifo[i] = c->da_fifo[i] > used ? c->da_fifo[i] - used : 0;
+            pthread_mutex_unlock(&c->lock);
+        }
+    }
+    free(b6);
+    free(b4);
+    return NULL;
+}
+
+static void clear_buffers(card_t* c)
+{
+    for (uint32_t i = 0; i < c->nad; i++) c->ad[i].buf.head = c->ad[i].buf.tail = 0;
+    for (uint32_t i = 0; i < c->nct; i++) c->ct[i].buf.head = c->ct[i].buf.tail = 0;
+    c->ttl_buf.head = c->ttl_buf.tail = 0;
+}
+
+/* start the given running bits (1 AD, 2 DA, 4 CT, 8 TTL) */
+static int start_bits(card_t* c, uint32_t bits)
+{
+    pthread_mutex_lock(&c->lock);
+    if ((c->state & 0x0F) == 0) {
+        clear_buffers(c);
+        c->n_ad = c->n_ct = c->n_ttl = 0;
+        clock_gettime(CLOCK_MONOTONIC, &c->start);
+    }
+    c->state |= bits;
+    int start = !c->thread_on;
+    c->thread_on = 1;
+    c->stop = 0;
+    pthread_mutex_unlock(&c->lock);
+    if (start) pthread_create(&c->thread, NULL, measure_thread, c);
+    return OK;
+}
+
+static int stop_bits(card_t* c, uint32_t bits)
+{
+    pthread_mutex_lock(&c->lock);
+    c->state &= ~bits;
+    int join = c->thread_on && (c->state & 0x0F) == 0;
+    if (join) { c->stop = 1; c->thread_on = 0; }
+    pthread_mutex_unlock(&c->lock);
+    if (join) pthread_join(c->thread, NULL);
+    return OK;
+}
+
+/* ---------------------------------------------------------------- remote units (UDP discovery) */
+
+static const char* remote_host(void)
+{
+    const char* h = getenv("DEVICE_STUB_REMOTE_HOST");
+    return (h && *h) ? h : "127.0.0.1";
+}
+
+static int resolve(const char* host, int port, struct sockaddr_in* addr)
+{
+    struct addrinfo hints = { .ai_family = AF_INET, .ai_socktype = SOCK_DGRAM }, *res;
+    if (getaddrinfo(host, NULL, &hints, &res) != 0) return ERR;
+    *addr = *(struct sockaddr_in*)res->ai_addr;
+    addr->sin_port = htons((uint16_t)port);
+    freeaddrinfo(res);
+    return OK;
+}
+
+/* Sends the discovery datagram to host:port and collects the serial numbers of the units that
+   answer. The remote units of DEVICE_STUB_REMOTE_CARDS listen on DEVICE_STUB_REMOTE_HOST at the
+   discovery port and answer with "UNIT <serial>" each. Returns the number of answers. */
+static int discover(const char* host, int port, int timeout_ms, char serials[][32], int max)
+{
+    struct sockaddr_in to, unit_addr;
+    if (resolve(host, port, &to) != OK) return 0;
+    int unit = -1;
+    const char* units = getenv("DEVICE_STUB_REMOTE_CARDS");
+    if (units && *units && resolve(remote_host(), port, &unit_addr) == OK) {
+        unit = socket(AF_INET, SOCK_DGRAM, 0);
+        int one = 1;
+        setsockopt(unit, SOL_SOCKET, SO_REUSEADDR, &one, sizeof one);
+        if (bind(unit, (struct sockaddr*)&unit_addr, sizeof unit_addr) != 0) { close(unit); unit = -1; }
+    }
+    int s = socket(AF_INET, SOCK_DGRAM, 0);
+    sendto(s, "DISCOVER", 8, 0, (struct sockaddr*)&to, sizeof to);
+    int found = 0;
+    struct pollfd fds[2] = { { .fd = s, .events = POLLIN }, { .fd = unit, .events = POLLIN } };
+    char msg[256];
+    for (;;) {
+        if (poll(fds, unit >= 0 ? 2 : 1, timeout_ms) <= 0) break;
+        if (unit >= 0 && (fds[1].revents & POLLIN)) {
+            struct sockaddr_in from; socklen_t fl = sizeof from;
+            ssize_t n = recvfrom(unit, msg, sizeof msg - 1, 0, (struct sockaddr*)&from, &fl);
+            if (n == 8 && memcmp(msg, "DISCOVER", 8) == 0) {
+                char list[512]; snprintf(list, sizeof list, "%s", units);
+                for (char* tok = strtok(list, ", "); tok; tok = strtok(NULL, ", ")) {
+                    snprintf(msg, sizeof msg, "UNIT %s", tok);
+                    sendto(unit, msg, strlen(msg), 0, (struct sockaddr*)&from, fl);
+                }
+            }
+        }
+        if (fds[0].revents & POLLIN) {
+            ssize_t n = recv(s, msg, sizeof msg - 1, 0);
+            if (n > 5 && memcmp(msg, "UNIT ", 5) == 0 && found < max) {
+                msg[n] = 0;
+                snprintf(serials[found++], 32, "%.31s", msg + 5);
+            }
+        }
+    }
+    close(s);
+    if (unit >= 0) close(unit);
+    return found;
+}
+
+static card_t* connect_remote(const char* serial, const char* host, int tcp, int udp, bool* is_new)
+{
+    card_t* c = card_by_serial(serial);
+    if (is_new) *is_new = (c == NULL);
+    if (!c) { c = new_card(serial, TYPE_ETH); add_card(c); }
+    c->remote = 1; c->connected = 1;
+    snprintf(c->host, sizeof c->host, "%s", host);
+    c->tcp_port = (uint32_t)tcp; c->udp_port = udp;
+    return c;
+}
+
+/* ---------------------------------------------------------------- device pool */
+
+static int32_t p_Init(void* pool)
+{
+    if (g_pool.initialized) return 1;
+    g_pool.initialized = 1;
+    if (!g_pool.create_usbdsp) return 1;
+    const char* cfg = getenv("DEVICE_STUB_CARDS");
+    char list[1024];
+    snprintf(list, sizeof list, "%s", (cfg && *cfg) ? cfg : "2");
+    char* end;
+    long n = strtol(list, &end, 10);
+    if (*end == 0) {
+        for (long i = 0; i < n && i < MAX_CARDS; i++) {
+            char serial[32]; snprintf(serial, sizeof serial, "SIM%04ld", i + 1);
+            add_card(new_card(serial, TYPE_USB));
+        }
+    } else {
+        for (char* tok = strtok(list, ", "); tok; tok = strtok(NULL, ", "))
+            if (!card_by_serial(tok)) add_card(new_card(tok, TYPE_USB));
+    }
+    return 1;
+}
+
+static void p_Term(void* pool)
+{
+    for (int i = 0; i < g_pool.count; i++) stop_bits(g_pool.cards[i], 0x0F);
+}
+
+static int32_t p_Count(void* pool) { return g_pool.count; }
+
+static void* p_Open(void* pool, uint32_t n)
+{
+    if ((int)n >= g_pool.count) return NULL;
+    g_pool.cards[n]->open = 1;
+    return g_pool.cards[n];
+}
+
+static int32_t p_Close(void* pool, void* h)
+{
+    if (!h) return 0;
+    ((card_t*)h)->open = 0;
+    return 1;
+}
+
+static int32_t p_CloseByIndex(void* pool, uint32_t n) { return (int)n < g_pool.count ? p_Close(pool, g_pool.cards[n]) : 0; }
+static int32_t p_IsOpen(void* pool, uint32_t n) { return (int)n < g_pool.count ? g_pool.cards[n]->open : 0; }
+
+static int32_t masters_but(card_t* c)
+{
+    int n = 0;
+    for (int i = 0; i < g_pool.count; i++)
+        if (g_pool.cards[i] != c && g_pool.cards[i]->master_slave == 1) n++;
+    return n;
+}
+
+static int32_t p_GetNumberOfMasterDevicesButThis(void* pool, void* h) { return masters_but(h); }
+static int32_t p_GetNumberOfMasterDevicesButThisByIndex(void* pool, uint32_t n) { return masters_but((int)n < g_pool.count ? g_pool.cards[n] : NULL); }
+
+static int32_t p_GetNumberOfPCIMasterDevices(void* pool)
+{
+    int n = 0;
+    for (int i = 0; i < g_pool.count; i++)
+        if (g_pool.cards[i]->type == 1 && g_pool.cards[i]->master_slave == 1) n++;
+    return n;
+}
+
+static int32_t p_SetDevicePoolIndex(void* pool, void* h)
+{
+    for (int i = 0; i < g_pool.count; i++) if (g_pool.cards[i] == h) return i + 1;
+    return 0;
+}
+
+static void* p_Front(void* pool) { return g_pool.count > 0 ? g_pool.cards[0] : NULL; }
+
+static void* p_FrontOfType(void* pool, int32_t type)
+{
+    for (int i = 0; i < g_pool.count; i++) if (type < 0 || g_pool.cards[i]->type == type) return g_pool.cards[i];
+    return NULL;
+}
+
+static void p_SetGPCIFile(void* pool, char* path, uint32_t len) { snprintf(g_pool.gpci_path, sizeof g_pool.gpci_path, "%.*s", (int)len, path); }
+static char* p_GetGPCIFilePath(void* pool) { return g_pool.gpci_path; }
+static void p_SetLicenseFilePath(void* pool, char* path, uint32_t len) { snprintf(g_pool.license_path, sizeof g_pool.license_path, "%.*s", (int)len, path); }
+static void p_SetCreatePCIAsMemoryMapped(void* pool, bool v) { g_pool.pci_memory_mapped = v; }
+static bool p_GetCreatePCIAsMemoryMapped(void* pool) { return g_pool.pci_memory_mapped; }
+static void p_SetCreatePCIDevices(void* pool, bool v) { g_pool.create_pci = v; }
+static void p_SetCreateETHDevices(void* pool, bool v) { g_pool.create_eth = v; }
+static void p_SetCreateUSBDSPDevices(void* pool, bool v) { g_pool.create_usbdsp = v; }
+static void p_SetCreateUSBBASICDevices(void* pool, bool v) { g_pool.create_usbbasic = v; }
+static void p_SetShowMsgBoxOnCreateError(void* pool, bool v) { g_pool.show_msgbox = v; }
+static int32_t p_GetCreatePCIDevices(void* pool) { return g_pool.create_pci; }
+static int32_t p_GetCreateETHDevices(void* pool) { return g_pool.create_eth; }
+static int32_t p_GetCreateUSBDSPDevices(void* pool) { return g_pool.create_usbdsp; }
+static int32_t p_GetCreateUSBBASICDevices(void* pool) { return g_pool.create_usbbasic; }
+static int32_t p_GetShowMsgBoxOnCreateError(void* pool) { return g_pool.show_msgbox; }
+static int32_t p_GetNumberOfUninitializedDevices(void* pool) { return 0; }
+
+static int32_t p_GetDeviceCreationErrorMessage(void* pool, uint32_t n, char* text, uint32_t len)
+{
+    if (text && len) text[0] = 0;
+    return 0;
+}
+
+static int32_t p_GetDeviceHandles(void* pool, uint32_t* handles, uint32_t* count, int32_t type)
+{
+    uint32_t n = 0;
+    for (int i = 0; i < g_pool.count; i++)
+        if (type < 0 || g_pool.cards[i]->type == type) {
+            if (handles && n < *count) handles[n] = (uint32_t)i;
+            n++;
+        }
+    if (!handles) *count = n;
+    return OK;
+}
+
+static int32_t p_GetInternalDeviceVectorAddress(void* pool, void*** addr)
+{
+    *addr = (void**)g_pool.cards;
+    return g_pool.count * (int)sizeof(void*);
+}
+
+static int32_t p_RemoteDeviceConnect(void* pool, char* host, int32_t tcp, int32_t udp, bool* is_new, bool show)
+{
+    char serials[MAX_CARDS][32];
+    if (!g_pool.create_eth) return ERR;
+    int n = discover(host, udp, 200, serials, MAX_CARDS);
+    if (n == 0) return ERR;
+    connect_remote(serials[0], host, tcp, udp, is_new);
+    return OK;
+}
+
+static int32_t p_RemoteDeviceDisconnect(void* pool, uint32_t n)
+{
+    if ((int)n >= g_pool.count || !g_pool.cards[n]->remote) return ERR;
+    card_t* c = g_pool.cards[n];
+    stop_bits(c, 0x0F);
+    c->connected = 0;
+    for (int i = (int)n; i < g_pool.count - 1; i++) { g_pool.cards[i] = g_pool.cards[i + 1]; g_pool.cards[i]->index = i; }
+    g_pool.count--; /* the card object stays: managed wrappers may still point at it */
+    return OK;
+}
+
+static int32_t p_RemoteDevicesSearch(void* pool, int32_t timeout, int32_t port)
+{
+    char serials[MAX_CARDS][32];
+    int n = discover(remote_host(), port, timeout, serials, MAX_CARDS);
+    g_pool.nservers = n;
+    for (int i = 0; i < n; i++) {
+        snprintf(g_pool.servers[i], 64, "%s", remote_host());
+        snprintf(g_pool.server_serials[i], 32, "%.31s", serials[i]);
+    }
+    return n;
+}
+
+static int32_t p_RemoteDevicesSearchAndConnectAll(void* pool, int32_t timeout, int32_t discover_port, int32_t tcp, int32_t udp_in)
+{
+    if (!g_pool.create_eth) return 0;
+    int n = p_RemoteDevicesSearch(pool, timeout, discover_port);
+    for (int i = 0; i < n; i++) connect_remote(g_pool.server_serials[i], g_pool.servers[i], tcp, udp_in, NULL);
+    return n;
+}
+
+static int32_t p_GetMAIServer(void* pool, int32_t n, char* buf, int32_t size)
+{
+    if (n < 0 || n >= g_pool.nservers) return -1;
+    snprintf(buf, (size_t)size, "%s", g_pool.servers[n]);
+    return (int32_t)strlen(buf);
+}
+
+static int32_t p_RemoteDeviceGetIPFromPoolHandle(void* pool, uint32_t n, char* buf, int32_t size, uint32_t* tcp, int32_t* udp)
+{
+    if ((int)n >= g_pool.count || !g_pool.cards[n]->remote) return -1;
+    card_t* c = g_pool.cards[n];
+    snprintf(buf, (size_t)size, "%s", c->host);
+    *tcp = c->tcp_port; *udp = c->udp_port;
+    return (int32_t)strlen(buf);
+}
+
+/* ---------------------------------------------------------------- devices */
+
+#define C ((card_t*)dev)
+#define LOCK pthread_mutex_lock(&C->lock)
+#define UNLOCK pthread_mutex_unlock(&C->lock)
+
+static int32_t d_GetDeviceType(void* dev) { return C->type; }
+static void d_SetDevicePoolNumber(void* dev, int32_t n) { C->index = n; }
+static int32_t d_GetDevicePoolNumber(void* dev) { return C->index; }
+static void d_SetConnectedState(void* dev, bool v) { C->connected = v; }
+static int32_t d_IsConnected(void* dev) { return C->remote ? C->connected : 1; }
+
+/* hands callbacks over; waits until a callback in progress has returned, so that the caller may
+   free the old ones */
+static int set_callbacks(card_t* c, append_fn* data, append_fn* preview, uint32_t* gap, void* d, void* p, uint32_t g)
+{
+    pthread_mutex_lock(&c->lock);
+    *data = (append_fn)d; *preview = (append_fn)p; *gap = g;
+    while (c->in_callback > 0 && !pthread_equal(pthread_self(), c->thread)) pthread_cond_wait(&c->cond, &c->lock);
+    pthread_mutex_unlock(&c->lock);
+    return OK;
+}
+
+static int32_t d_SetEP6FifoParserFunctionpointers(void* dev, void* d, void* p, uint32_t gap) { return set_callbacks(C, &C->ep6_data, &C->ep6_preview, &C->ep6_gap, d, p, gap); }
+static int32_t d_SetEP4FifoParserFunctionpointers(void* dev, void* d, void* p, uint32_t gap) { return set_callbacks(C, &C->ep4_data, &C->ep4_preview, &C->ep4_gap, d, p, gap); }
+static int32_t d_SetEP6FifoParserPreviewGap(void* dev, uint32_t gap) { C->ep6_gap = gap; return OK; }
+static int32_t d_SetEP4FifoParserPreviewGap(void* dev, uint32_t gap) { C->ep4_gap = gap; return OK; }
+
+static uint32_t d_GetEP6FifoParserChannelCount(void* dev)
+{
+    uint32_t n = C->nad + (C->nttl > 0 ? 1 : 0);
+    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ad_sync) n++;
+    return n;
+}
+
+static uint32_t d_GetEP4FifoParserChannelCount(void* dev)
+{
+    uint32_t n = 0;
+    for (uint32_t i = 0; i < C->nct; i++) if (!C->ct[i].ad_sync) n++;
+    return n;
+}
+
+static int32_t d_GetEP6FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* offset, uint32_t* size, uint32_t* type, uint32_t* skip)
+{
+    uint32_t pos = 0, off = 0;
+    *skip = 0;
+    if (C->nttl > 0) {
+        if (ch == pos) { *offset = off; *size = 4; *type = SEG_TTL; return OK; }
+        pos++; off += 4;
+    }
+    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ad_sync) {
+        if (ch == pos) { *offset = off; *size = 4; *type = SEG_CT; return OK; }
+        pos++; off += 4;
+    }
+    for (uint32_t i = 0; i < C->nad; i++) {
+        if (ch == pos) { *offset = off; *size = 2; *type = SEG_AD; return OK; }
+        pos++; off += 2;
+    }
+    return ERR;
+}
+
+static int32_t d_GetEP4FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* offset, uint32_t* size, uint32_t* type, uint32_t* skip)
+{
+    if (ch >= d_GetEP4FifoParserChannelCount(dev)) return ERR;
+    *offset = 4 * ch; *size = 4; *type = SEG_CT; *skip = 0;
+    return OK;
+}
+
+static uint32_t d_GetEP6NumberOfTTLWordsToMerge(void* dev) { return 1; }
+static uint32_t d_GetEP6FifoParserBurstSizeInBytes(void* dev) { return ep6_burst_size(C); }
+static uint32_t d_GetEP4FifoParserBurstSizeInBytes(void* dev) { return ep4_burst_size(C); }
+static uint32_t d_GetEP6FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep6_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ad_rate); }
+static uint32_t d_GetEP4FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep4_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ct_rate); }
+static int32_t d_GetADCScalingType(void* dev) { return 0; }
+static double d_GetICP_Gain(void* dev, uint32_t ch) { return ch < N_AD && C->icp_gain[ch] ? 10.0 : 1.0; }
+static double d_GetRealtime_Gain(void* dev, uint32_t entry) { return 1.0; }
+static int32_t d_IsFPGAAudioDevice(void* dev) { return 0; }
+
+static uint32_t g_registers[4][256];
+static int32_t reg_read(int bank, int32_t addr, uint32_t* v, uint32_t n)
+{
+    for (uint32_t i = 0; i < n; i++) v[i] = g_registers[bank][(uint32_t)(addr + (int32_t)i) & 0xFF];
+    return OK;
+}
+static int32_t d_RegisterRead(void* dev, int32_t a, uint32_t* v) { return reg_read(0, a, v, 1); }
+static int32_t d_RegisterWrite(void* dev, int32_t a, uint32_t v) { g_registers[0][a & 0xFF] = v; return OK; }
+static int32_t d_ReadXMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(1, a, v, n); }
+static int32_t d_WriteXMemory(void* dev, int32_t a, uint32_t v) { g_registers[1][a & 0xFF] = v; return OK; }
+static int32_t d_ReadYMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(2, a, v, n); }
+static int32_t d_WriteYMemory(void* dev, int32_t a, uint32_t v) { g_registers[2][a & 0xFF] = v; return OK; }
+static int32_t d_ReadPMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(3, a, v, n); }
+static int32_t d_WritePMemory(void* dev, int32_t a, uint32_t v) { g_registers[3][a & 0xFF] = v; return OK; }
+
+static int32_t d_Close(void* dev) { C->open = 0; return OK; }
+static int32_t d_IsOpen(void* dev) { return C->open; }
+static int32_t d_Reopen(void* dev) { C->open = 1; return OK; }
+static int32_t d_GetDeviceNumber(void* dev) { return C->index; }
+static int32_t d_DetectCard(void* dev) { return OK; }
+static int32_t d_PreSettings(void* dev) { return OK; }
+static int32_t d_IsHighSpeed(void* dev, uint32_t* v) { *v = 1; return OK; }
+static int32_t d_GetIEPEDevType(void* dev) { return 0; }
+static int32_t d_LoadDeviceFirmware(void* dev) { return OK; }
+
+static int32_t d_AD_ClearChannelList(void* dev) { LOCK; C->nad = 0; C->state &= ~0x10u; UNLOCK; return OK; }
+static int32_t d_TTL_ClearChannelList(void* dev) { LOCK; C->nttl = 0; C->state &= ~0x80u; UNLOCK; return OK; }
+static int32_t d_CT_ClearChannelList(void* dev) { LOCK; C->nct = 0; C->state &= ~0x40u; UNLOCK; return OK; }
+static int32_t d_DA_ClearChannelList(void* dev) { LOCK; C->nda = 0; C->state &= ~0x20u; UNLOCK; return OK; }
+
+static int32_t d_ResetDevice(void* dev)
+{
+    stop_bits(C, 0x0F);
+    LOCK;
+    C->nad = C->nttl = C->nct = C->nda = 0; C->state = 0;
+    C->ttl_out = 0; C->ttl_dir = 0; C->pwm_enabled = false;
+    memset(C->da_volt, 0, sizeof C->da_volt);
+    UNLOCK;
+    return OK;
+}
+
+static int32_t d_ClearAllChannelLists(void* dev)
+{
+    if (C->state & 0x0F) return ERR;
+    d_AD_ClearChannelList(dev); d_TTL_ClearChannelList(dev); d_CT_ClearChannelList(dev); d_DA_ClearChannelList(dev);
+    return OK;
+}
+
+static int32_t d_SetMasterSlaveInfo(void* dev, uint32_t mode, bool multiple)
+{
+    if (mode > 2) return ERR;
+    C->master_slave = mode; C->multiple_masters = multiple;
+    return OK;
+}
+static int32_t d_GetMasterSlaveInfo(void* dev) { return (int32_t)C->master_slave; }
+static int32_t d_SetStreamingMode(void* dev, uint32_t mode) { C->streaming = mode; return OK; }
+static bool d_GetStreamingMode(void* dev) { return C->streaming != 0; }
+static uint32_t g_buffer_modes[3];
+static int32_t d_SetDataBufferModes(void* dev, uint32_t a, uint32_t c, uint32_t t) { g_buffer_modes[0] = a; g_buffer_modes[1] = c; g_buffer_modes[2] = t; return OK; }
+static int32_t d_GetDataBufferModes(void* dev, uint32_t* a, uint32_t* c, uint32_t* t) { *a = g_buffer_modes[0]; *c = g_buffer_modes[1]; *t = g_buffer_modes[2]; return OK; }
+static int32_t d_EnableSoftwareClock(void* dev, uint32_t user_mode, uint32_t bursts) { C->sw_clock = user_mode; C->sw_clock_bursts = bursts; return OK; }
+
+static int32_t d_ConfigCard(void* dev, uint32_t trigger, uint32_t edge, int32_t mode, uint32_t p4)
+{
+    if (trigger > 4 || edge > 1) return ERR;
+    C->trigger_extern = trigger; C->trigger_edge = edge; C->measure_mode = (uint32_t)mode;
+    return OK;
+}
+
+static int32_t d_SetGlobalTriggerValues(void* dev, uint32_t pre, uint32_t post, uint32_t wait) { C->pretrigger = pre; C->posttrigger = post; C->wait_for_start = wait; return OK; }
+
+static int32_t d_ConfigMeasure(void* dev)
+{
+    LOCK;
+    C->state &= 0x0F;
+    if (C->nad) C->state |= 0x10;
+    if (C->nda) C->state |= 0x20;
+    if (C->nct) C->state |= 0x40;
+    if (C->nttl) C->state |= 0x80;
+    UNLOCK;
+    return OK;
+}
+
+/* the stand-in has no trigger input and no sync line: a card set to wait for an external trigger
+   or for its master starts at once */
+static uint32_t configured_bits(card_t* c) { return (c->state >> 4) & 0x0F; }
+
+static int32_t d_StartMeasure(void* dev)
+{
+    uint32_t bits = configured_bits(C);
+    if (bits == 0) return ERR;
+    return start_bits(C, bits);
+}
+static int32_t d_StartMeasureWithT0(void* dev, int64_t t0) { return d_StartMeasure(dev); }
+static int32_t d_StopMeasure(void* dev) { return stop_bits(C, 0x0F); }
+
+static int32_t d_GetMeasureState_Bool(void* dev, bool* ad, bool* da, bool* ct, bool* ttl)
+{
+    *ad = C->state & 1; *da = (C->state >> 1) & 1; *ct = (C->state >> 2) & 1; *ttl = (C->state >> 3) & 1;
+    return OK;
+}
+static int32_t d_GetMeasureState(void* dev, uint32_t* state) { *state = C->state; return OK; }
+static int32_t d_GetConfigurationState(void* dev, bool* ad, bool* da, bool* ct, bool* ttl)
+{
+    *ad = (C->state >> 4) & 1; *da = (C->state >> 5) & 1; *ct = (C->state >> 6) & 1; *ttl = (C->state >> 7) & 1;
+    return OK;
+}
+static int32_t d_GetKernelFifoLevel(void* dev, uint32_t* level) { *level = 0; return OK; }
+
+static int32_t d_ConnectOrReconnectRemoteDevice(void* dev, char* ip, uint32_t port, int32_t udp)
+{
+    if (!C->remote) return ERR;
+    snprintf(C->host, sizeof C->host, "%s", ip);
+    C->tcp_port = port; C->udp_port = udp; C->connected = 1;
+    return OK;
+}
+static int32_t d_DisconnectRemoteDevice(void* dev) { if (!C->remote) return ERR; C->connected = 0; return OK; }
+
+static int32_t d_GetRemoteDeviceConnectionProperties(void* dev, char* ip, int32_t size, uint32_t* port, int32_t* udp)
+{
+    snprintf(ip, (size_t)size, "%s", C->remote ? C->host : "");
+    *port = C->tcp_port; *udp = C->udp_port;
+    return OK;
+}
+
+/* the licence stand-in: no card has a data sink licence, and none can be given one */
+static int32_t d_SetHasDatasinkLicense(void* dev, bool v) { return v ? ERR : OK; }
+static int32_t d_GetHasDatasinkLicense(void* dev, bool* v) { *v = false; return OK; }
+
+static int32_t d_SetLEDs(void* dev, bool a, bool b, bool c) { C->leds[0] = a; C->leds[1] = b; C->leds[2] = c; return OK; }
+static int32_t d_GetControllerFirmwareVersion(void* dev) { return 1; }
+static int32_t d_GetFrontendID(void* dev) { return 1; }
+static int32_t d_GetDigitalExtensionID(void* dev) { return 1; }
+static int32_t d_GetMeasurementProcessorVersion(void* dev) { return 1; }
+static int32_t d_GetSystemDriverVersion(void* dev, char* buf) { strcpy(buf, "1.0.0"); return OK; }
+static int32_t d_GetSystemDriverVersionUINT(void* dev) { return 0x010000; }
+
+static char* d_GetCardName(void* dev) { return C->type == TYPE_ETH ? "Stand-in remote card" : "Stand-in card"; }
+static char* d_GetCardProducer(void* dev) { return "stand-in"; }
+static char* d_GetCardSeller(void* dev) { return "stand-in"; }
+static char* d_GetManufacture_Name(void* dev) { return "stand-in"; }
+static char* d_GetManufacture_Number(void* dev) { return C->serial; }
+static char* d_GetCustomer_Name(void* dev) { return ""; }
+static char* d_GetCustomer_Number(void* dev) { return ""; }
+static char* d_GetCustomer_DateOfPurchase(void* dev) { return ""; }
+
+static int32_t d_GetADChannels(void* dev) { return N_AD; }
+static int32_t d_GetADBits(void* dev) { return 16; }
+static int32_t d_GetADSpeed(void* dev) { return 100000; }
+static int32_t d_GetDAChannels(void* dev) { return N_DA; }
+static int32_t d_GetDABits(void* dev) { return 16; }
+static int32_t d_GetDASpeed(void* dev) { return 100000; }
+static int32_t d_GetTTLChannels(void* dev) { return N_TTL; }
+static int32_t d_GetTTLBits(void* dev) { return 1; }
+static int32_t d_GetTTLSpeed(void* dev) { return 100000; }
+static int32_t d_GetCTChannels(void* dev) { return N_CT; }
+static int32_t d_GetCTBits(void* dev) { return 16; }
+static int32_t d_GetCTSpeed(void* dev) { return 100000; }
+static int32_t d_GetPWMChannels(void* dev) { return N_PWM; }
+static int32_t d_GetPWMBits(void* dev) { return 16; }
+static int32_t d_GetPWMSpeed(void* dev) { return 100000; }
+static int32_t d_GetSWExtention(void* dev, uint32_t* v) { *v = 0x7; return OK; }      /* FFT, filter, PID */
+static int32_t d_GetHWExtention(void* dev, uint32_t* v) { *v = 0; return OK; }
+static bool d_HasSWExtention(void* dev, uint32_t q) { return q < 32 && ((0x7u >> q) & 1); }
+static bool d_HasHWExtention(void* dev, uint32_t q) { return false; }
+static bool d_OnlineFunctionsPossible(void* dev) { return C->remote != 0; }
+static int32_t d_GetDurationOfLastADMeasure(void* dev, int64_t* pc, int64_t* dt) { *pc = *dt = (int64_t)(C->n_ad / C->ad_rate * 1e7); return OK; }
+
+static int32_t d_PrivateFlashDataRead(void* dev, uint8_t* d, uint32_t n) { memcpy(d, C->private_flash, n < 256 ? n : 256); return OK; }
+static int32_t d_PrivateFlashDataWrite(void* dev, uint8_t* d, uint32_t n) { memcpy(C->private_flash, d, n < 256 ? n : 256); return OK; }
+static int32_t d_PrivateFlashDataClear(void* dev) { memset(C->private_flash, 0, 256); return OK; }
+static int32_t d_InternalFlashDataRead(void* dev, uint32_t off, uint8_t* d, uint32_t n) { memset(d, 0xFF, n); return OK; }
+static int32_t d_InternalFlashDataWrite(void* dev, uint32_t off, uint8_t* d, uint32_t n) { return OK; }
+static int32_t d_InternalFlashDataClear(void* dev, uint32_t off) { return OK; }
+
+/* ---- AD */
+
+static int32_t d_AD_GetSingleValue(void* dev, uint32_t ch, uint32_t ovs, uint32_t gain, uint32_t bip, int32_t* raw)
+{
+    if (ch >= N_AD || gain > 3) return ERR;
+    ad_entry e = { .ch = ch, .gain = gain, .bipolar = bip };
+    struct timespec now; clock_gettime(CLOCK_MONOTONIC, &now);
+    *raw = (int16_t)ad_sample(C, &e, now.tv_sec + now.tv_nsec / 1e9);
+    return OK;
+}
+
+static int32_t d_AD_GetSingleVoltage(void* dev, uint32_t ch, uint32_t ovs, uint32_t gain, uint32_t bip, double* v, int32_t* raw)
+{
+    if (d_AD_GetSingleValue(dev, ch, ovs, gain, bip, raw) != OK) return ERR;
+    ad_entry e = { .ch = ch, .gain = gain, .bipolar = bip };
+    *v = ad_raw_to_volt(&e, *raw);
+    return OK;
+}
+
+static int32_t d_AD_AddChannelToListWithUserScaling(void* dev, uint32_t ch, uint32_t ovs, uint32_t gain, uint32_t bip, uint32_t mode, double a, double b)
+{
+    if (ch >= N_AD || gain > 3 || ovs > 4 || C->nad >= N_AD * 4 || (C->state & 1)) return ERR;
+    LOCK;
+    ad_entry* e = &C->ad[C->nad++];
+    e->ch = ch; e->oversampling = ovs; e->gain = gain; e->bipolar = bip; e->scaling_mode = mode; e->a = a; e->b = b;
+    e->buf.head = e->buf.tail = 0;
+    UNLOCK;
+    return OK;
+}
+static int32_t d_AD_AddChannelToList(void* dev, uint32_t ch, uint32_t ovs, uint32_t gain, uint32_t bip) { return d_AD_AddChannelToListWithUserScaling(dev, ch, ovs, gain, bip, 0, 0, 1); }
+static int32_t d_AD_GetChannelListSize(void* dev, uint32_t* n) { *n = C->nad; return OK; }
+
+static int32_t set_rate(double* rate, double f, int max) { if (!(f > 0) || f > max) return ERR; *rate = f; return OK; }
+static int32_t d_AD_SetSampleRate(void* dev, double f) { return set_rate(&C->ad_rate, f, 100000); }
+static int32_t d_AD_GetSampleRate(void* dev, double* f) { *f = C->ad_rate; return OK; }
+
+static double d_AD_RawToDouble(void* dev, uint32_t entry, uint32_t raw)
+{
+    if (entry >= C->nad) return 0;
+    ad_entry* e = &C->ad[entry];
+    return user_scale(e->scaling_mode, e->a, e->b, ad_raw_to_volt(e, (int32_t)raw));
+}
+static double d_AD_RawToDoubleInternal(void* dev, uint32_t entry, uint8_t* raw) { return d_AD_RawToDouble(dev, entry, *(uint16_t*)raw); }
+static uint32_t d_AD_GetWordsize(void* dev) { return 2; }
+
+static uint32_t ad_available(card_t* c)
+{
+    uint32_t n = c->nad ? RING : 0;
+    for (uint32_t i = 0; i < c->nad; i++) { uint32_t k = ring_count(&c->ad[i].buf); if (k < n) n = k; }
+    return n;
+}
+
+/* waits (while measuring) until n values are there */
+static void wait_values(card_t* c, ring_t* r, uint32_t n)
+{
+    for (int i = 0; i < 400 && ring_count(r) < n && (c->state & 0x0F); i++) usleep(5000);
+}
+
+static int32_t d_AD_GetData8(void* dev, uint8_t* buf, uint32_t* bytes, uint32_t part)
+{
+    LOCK;
+    uint32_t bursts = C->nad ? *bytes / (2 * C->nad) : 0, avail = ad_available(C);
+    if (bursts > avail) bursts = avail;
+    for (uint32_t k = 0; k < bursts; k++)
+        for (uint32_t i = 0; i < C->nad; i++) {
+            ring_t* r = &C->ad[i].buf;
+            uint16_t w = (uint16_t)r->values[r->tail % RING]; r->tail++;
+            memcpy(buf + (k * C->nad + i) * 2, &w, 2);
+        }
+    *bytes = bursts * 2 * C->nad;
+    UNLOCK;
+    return OK;
+}
+
+static int32_t read_ring(card_t* c, ring_t* r, double rate, bool partial, uint32_t* n, int64_t* t0, double* dt, int32_t* raw, uint32_t* uraw)
+{
+    if (!partial) wait_values(c, r, *n);
+    pthread_mutex_lock(&c->lock);
+    uint32_t avail = ring_count(r);
+    if (!partial && avail < *n) { pthread_mutex_unlock(&c->lock); *n = 0; return ERR; }
+    if (*n > avail) *n = avail;
+    if (t0) *t0 = (int64_t)(r->tail / rate * 1e7);
+    if (dt) *dt = 1.0 / rate;
+    for (uint32_t i = 0; i < *n; i++) {
+        uint32_t v = r->values[(r->tail + i) % RING];
+        if (raw) raw[i] = (int32_t)v;
+        if (uraw) uraw[i] = v;
+    }
+    r->tail += *n;
+    pthread_mutex_unlock(&c->lock);
+    return OK;
+}
+
+static int32_t ad_get(void* dev, uint32_t entry, int32_t* raw, double* dv, float* fv, bool partial, uint32_t* n, int64_t* t0, double* dt)
+{
+    if (entry >= C->nad) return ERR;
+    int32_t* tmp = malloc(sizeof(int32_t) * (*n ? *n : 1));
+    int32_t rc = read_ring(C, &C->ad[entry].buf, C->ad_rate, partial, n, t0, dt, tmp, NULL);
+    for (uint32_t i = 0; i < *n; i++) {
+        int32_t r = (int16_t)tmp[i];
+        double v = d_AD_RawToDouble(dev, entry, (uint32_t)r);
+        if (raw) raw[i] = r;
+        if (dv) dv[i] = v;
+        if (fv) fv[i] = (float)v;
+    }
+    free(tmp);
+    return rc;
+}
+
+static int32_t d_AD_GetData(void* dev, uint32_t e, int32_t* raw, double* v, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, v, NULL, partial, n, t0, dt); }
+static int32_t d_AD_GetDataFloat(void* dev, uint32_t e, int32_t* raw, float* v, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, NULL, v, partial, n, t0, dt); }
+static int32_t d_AD_GetDataExt(void* dev, uint32_t e, int32_t* raw, double* dv, float* fv, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, dv, fv, partial, n, t0, dt); }
+
+static int32_t d_AD_GetLastBurst(void* dev, int32_t* raw, double* v, uint32_t* n)
+{
+    LOCK;
+    if (*n > C->nad) *n = C->nad;
+    for (uint32_t i = 0; i < *n; i++) {
+        ring_t* r = &C->ad[i].buf;
+        int32_t w = r->head ? (int16_t)r->values[(r->head - 1) % RING] : 0;
+        raw[i] = w;
+        v[i] = d_AD_RawToDouble(dev, i, (uint32_t)w);
+    }
+    UNLOCK;
+    return OK;
+}
+
+static int32_t d_AD_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ad_available(C) / RING; return OK; }
+static int32_t d_AD_GetNumberOfValues(void* dev, uint32_t* n) { *n = ad_available(C); return OK; }
+static int32_t d_AD_GetNumberOfValuesForController(void* dev, uint32_t* n) { *n = ad_available(C) * C->nad; return OK; }
+static int32_t d_AD_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nad) return ERR; *n = ring_count(&C->ad[e].buf); return OK; }
+static int32_t d_AD_GetStreamBufferSizeInBytes(void* dev, uint32_t* n) { *n = RING * 2 * C->nad; return OK; }
+static int32_t d_AD_GetBufferSize(void* dev, uint32_t e, uint32_t* n) { *n = RING; return OK; }
+static int32_t d_AD_StartMeasure(void* dev) { return C->nad ? start_bits(C, 1) : ERR; }
+static int32_t d_AD_StopMeasure(void* dev) { return stop_bits(C, 1); }
+static int32_t d_AD_GetScaledDataSize(void* dev, uint32_t* n) { *n = 8; return OK; }
+
+static int32_t d_AD_SetUserScalingFactors(void* dev, uint32_t e, uint32_t mode, double a, double b)
+{
+    if (e >= C->nad) return ERR;
+    C->ad[e].scaling_mode = mode; C->ad[e].a = a; C->ad[e].b = b;
+    return OK;
+}
+static void d_AD_GetUserScalingFactors(void* dev, uint32_t e, uint32_t* mode, double* a, double* b)
+{
+    if (e >= C->nad) { *mode = 0; *a = 0; *b = 1; return; }
+    *mode = C->ad[e].scaling_mode; *a = C->ad[e].a; *b = C->ad[e].b;
+}
+static int32_t d_AD_IncreaseT0(void* dev, uint32_t e, int64_t t0) { return OK; }
+
+static int32_t d_ICP_ResetAll(void* dev) { memset(C->icp_type, 0, sizeof C->icp_type); memset(C->icp_gain, 0, sizeof C->icp_gain); return OK; }
+static int32_t d_ICP_Set(void* dev, uint32_t ch, int32_t type, bool gain) { if (ch >= N_AD || type < 0 || type > 3) return ERR; C->icp_type[ch] = (uint32_t)type; C->icp_gain[ch] = gain; return OK; }
+static int32_t d_ICP_Set_Bool(void* dev, uint32_t ch, bool on, bool dc, bool current, bool gain)
+{
+    if (ch >= N_AD) return ERR;
+    C->icp_type[ch] = on ? 3 : (dc ? (current ? 0 : 1) : 2); C->icp_gain[ch] = gain;
+    return OK;
+}
+static int32_t d_Audio_SetHPFilter(void* dev, uint32_t ch, bool on) { if (ch >= N_AD) return ERR; C->hp_filter[ch] = on; return OK; }
+static int32_t d_Audio_SetDACMonauralMode(void* dev, bool on) { return OK; }
+static int32_t d_Audio_SetFilterResponseForADC(void* dev, uint32_t adc, bool low) { return OK; }
+static int32_t d_Audio_SetDiffAmpForADC(void* dev, uint32_t adc, bool bit) { return OK; }
+
+/* ---- TTL */
+
+static int32_t d_TTL_InitializeTargetSettings(void* dev) { return OK; }
+static int32_t d_TTL_AddChannelToList(void* dev, uint32_t ch, bool sync, uint32_t type)
+{
+    if (ch >= N_TTL || C->nttl >= N_TTL * 2 || (C->state & 8)) return ERR;
+    LOCK; C->ttl_sync[C->nttl] = sync; C->ttl_list[C->nttl++] = ch; UNLOCK;
+    return OK;
+}
+static int32_t d_TTL_GetChannelListSize(void* dev, uint32_t* n) { *n = C->nttl; return OK; }
+static int32_t d_TTL_SetSampleRate(void* dev, double f) { return set_rate(&C->ttl_rate, f, 100000); }
+static int32_t d_TTL_GetSampleRate(void* dev, double* f) { *f = C->ttl_rate; return OK; }
+static uint32_t ttl_now(card_t* c) { return ((c->ttl_out & c->ttl_dir) | (c->ttl_in & ~c->ttl_dir)) & 0xFFFF; }
+static int32_t d_TTL_GetPort(void* dev, uint32_t port, uint32_t* v) { if (port > 1) return ERR; *v = (ttl_now(C) >> (8 * port)) & 0xFF; return OK; }
+static int32_t d_TTL_SetPort(void* dev, uint32_t port, uint32_t v)
+{
+    if (port > 1) return ERR;
+    LOCK; C->ttl_out = (C->ttl_out & ~(0xFFu << (8 * port))) | ((v & 0xFF) << (8 * port)); UNLOCK;
+    return OK;
+}
+static int32_t d_TTL_GetBit(void* dev, uint32_t ch, uint32_t* v) { if (ch >= N_TTL) return ERR; *v = (ttl_now(C) >> ch) & 1; return OK; }
+static int32_t d_TTL_SetBit(void* dev, uint32_t ch, uint32_t v)
+{
+    if (ch >= N_TTL) return ERR;
+    LOCK; C->ttl_out = v ? (C->ttl_out | (1u << ch)) : (C->ttl_out & ~(1u << ch)); UNLOCK;
+    return OK;
+}
+static int32_t d_TTL_SetChannelDirection(void* dev, uint32_t ch, uint32_t dir)
+{
+    if (ch >= N_TTL) return ERR;
+    LOCK; C->ttl_dir = dir ? (C->ttl_dir | (1u << ch)) : (C->ttl_dir & ~(1u << ch)); UNLOCK;
+    return OK;
+}
+static int32_t d_TTL_GetChannelDirection(void* dev, uint32_t ch, uint32_t* dir) { if (ch >= N_TTL) return ERR; *dir = (C->ttl_dir >> ch) & 1; return OK; }
+static int32_t d_TTL_IsChannelDirectionFixed(void* dev, uint32_t ch, uint32_t* fixed) { *fixed = 0; return OK; }
+
+static int32_t d_TTL_GetData(void* dev, uint8_t* buf, uint32_t* bursts, uint32_t wordsize, int64_t* t0, double* dt)
+{
+    uint32_t* tmp = malloc(sizeof(uint32_t) * (*bursts ? *bursts : 1));
+    double rate = C->ttl_sync[0] ? C->ad_rate : C->ttl_rate;
+    int32_t rc = read_ring(C, &C->ttl_buf, rate, true, bursts, t0, dt, NULL, tmp);
+    for (uint32_t i = 0; i < *bursts; i++) memcpy(buf + (size_t)i * wordsize, &tmp[i], wordsize < 4 ? wordsize : 4);
+    free(tmp);
+    return rc;
+}
+static int32_t d_TTL_GetDataWordSize(void* dev, uint32_t* n) { *n = 4; return OK; }
+static int32_t d_TTL_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ring_count(&C->ttl_buf) / RING; return OK; }
+static int32_t d_TTL_GetNumberOfValues(void* dev, uint32_t* n) { *n = ring_count(&C->ttl_buf); return OK; }
+static int32_t d_TTL_GetBufferSize(void* dev, uint32_t* n) { *n = RING; return OK; }
+static int32_t d_TTL_GetPortInfos(void* dev, uint32_t* ports, uint32_t* width, uint32_t* in, uint32_t* out)
+{
+    *ports = 2; *width = 8; *in = N_TTL; *out = N_TTL;
+    return OK;
+}
+static int32_t d_TTL_GetPortState(void* dev, uint32_t port, uint32_t* width, uint32_t* state, uint32_t* dir)
+{
+    if (port > 1) return ERR;
+    *width = 8; *state = (ttl_now(C) >> (8 * port)) & 0xFF; *dir = (C->ttl_dir >> (8 * port)) & 0xFF;
+    return OK;
+}
+static int32_t d_TTL_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nttl) return ERR; *n = ring_count(&C->ttl_buf); return OK; }
+static int32_t d_TTL_StartMeasure(void* dev) { return C->nttl ? start_bits(C, 8) : ERR; }
+static int32_t d_TTL_StopMeasure(void* dev) { return stop_bits(C, 8); }
+static int32_t d_TTL_IncreaseT0(void* dev, int64_t t0) { return OK; }
+
+/* ---- CT */
+
+static int32_t d_CT_AddChannelToList(void* dev, uint32_t ch, bool sync)
+{
+    if (ch >= N_CT || C->nct >= N_CT * 2 || (C->state & 5)) return ERR;
+    LOCK;
+    ct_entry* e = &C->ct[C->nct++];
+    memset(e, 0, sizeof *e);
+    e->ch = ch; e->ad_sync = sync; e->b = 1;
+    UNLOCK;
+    return OK;
+}
+static int32_t d_CT_GetChannelListSize(void* dev, uint32_t* n) { *n = C->nct; return OK; }
+static int32_t d_CT_SetSampleRate(void* dev, double f) { return set_rate(&C->ct_rate, f, 100000); }
+static int32_t d_CT_GetSampleRate(void* dev, double* f) { *f = C->ct_rate; return OK; }
+static int32_t d_CT_GetType(void* dev, uint32_t ch, uint32_t* type) { if (ch >= N_CT) return ERR; *type = CT_MODES; return OK; }
+
+/* parameters (bits of CounterParameter) each native mode takes */
+static const uint32_t ct_mode_params[] = {
+    0x01C, /* impulse: preset, direction, edge */
+    0x431, /* frequency: resolution, each period, frequency resolution */
+    0x031, /* period */
+    0x031, /* pulse width */
+    0x3D1, /* incremental: resolution, edge, sw reset, hw reset, hw edge, interpolation */
+    0x05C, /* up/down: preset, direction, edge, sw reset */
+    0x801  /* incremental extension timestamp */
+};
+
+static int32_t d_CT_GetCounterParameters(void* dev, uint32_t mode, uint32_t* params)
+{
+    if (mode >= sizeof ct_mode_params / sizeof ct_mode_params[0]) return ERR;
+    *params = ct_mode_params[mode];
+    return OK;
+}
+static int32_t d_CT_SetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t v) { if (e >= C->nct || p >= 16) return ERR; C->ct[e].params[p] = v; if (p == 2) C->ct[e].preset = (uint32_t)v; if (p == 3) C->ct[e].updown = (uint32_t)v; return OK; }
+static int32_t d_CT_GetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t* v) { if (e >= C->nct || p >= 16) return ERR; *v = C->ct[e].params[p]; return OK; }
+static int32_t d_CT_SetCounterMode(void* dev, uint32_t e, uint32_t mode) { if (e >= C->nct || mode > 8) return ERR; C->ct[e].mode = mode; return OK; }
+static int32_t d_CT_GetCounterMode(void* dev, uint32_t e, uint32_t* mode) { if (e >= C->nct) return ERR; *mode = C->ct[e].mode; return OK; }
+static int32_t d_CT_SetCounterBounceSuppression(void* dev, uint32_t v) { if (v > 1) return ERR; C->bounce = v; return OK; }
+static int32_t d_CT_GetCounterBounceSuppression(void* dev, uint32_t* v) { *v = C->bounce; return OK; }
+
+static ct_entry* ct_setup(card_t* c, uint32_t e, uint32_t mode)
+{
+    if (e >= c->nct) return NULL;
+    c->ct[e].mode = mode;
+    return &c->ct[e];
+}
+static int32_t d_CT_ImpulseCounter(void* dev, uint32_t e, uint32_t preset, uint32_t updown, uint32_t edge)
+{
+    ct_entry* c = ct_setup(C, e, 0); if (!c) return ERR;
+    c->preset = preset; c->updown = updown; c->edge = edge; c->params[2] = (int32_t)preset; c->params[3] = (int32_t)updown; c->params[4] = (int32_t)edge;
+    return OK;
+}
+static int32_t timer_counter(card_t* card, uint32_t e, uint32_t mode, uint32_t res, uint32_t edge, uint32_t each)
+{
+    ct_entry* c = ct_setup(card, e, mode); if (!c) return ERR;
+    c->resolution = res; c->edge = edge; c->each_period = each; c->params[0] = (int32_t)res; c->params[4] = (int32_t)edge; c->params[5] = (int32_t)each;
+    return OK;
+}
+static int32_t d_CT_FrequencyCounter(void* dev, uint32_t e, uint32_t res, uint32_t edge, uint32_t each) { return timer_counter(C, e, 1, res, edge, each); }
+static int32_t d_CT_PeriodCounter(void* dev, uint32_t e, uint32_t res, uint32_t edge, uint32_t each) { return timer_counter(C, e, 2, res, edge, each); }
+static int32_t d_CT_PulswidthCounter(void* dev, uint32_t e, uint32_t res, uint32_t edge, uint32_t each) { return timer_counter(C, e, 3, res, edge, each); }
+static int32_t d_CT_IncrementalCounter(void* dev, uint32_t e, uint32_t res, uint32_t edge, uint32_t sw, uint32_t hw, uint32_t hwedge, uint32_t interp)
+{
+    ct_entry* c = ct_setup(C, e, 4); if (!c) return ERR;
+    c->resolution = res; c->edge = edge; c->sw_reset = sw; c->hw_reset = hw; c->hw_edge = hwedge; c->interpolation = interp;
+    c->params[0] = (int32_t)res; c->params[4] = (int32_t)edge; c->params[6] = (int32_t)sw; c->params[7] = (int32_t)hw; c->params[8] = (int32_t)hwedge; c->params[9] = (int32_t)interp;
+    return OK;
+}
+static int32_t d_CT_IncrementalCounterExtension(void* dev, uint32_t e, uint32_t res, uint32_t ext)
+{
+    ct_entry* c = ct_setup(C, e, 6); if (!c) return ERR;
+    c->resolution = res; c->extension = ext; c->params[11] = (int32_t)res;
+    return OK;
+}
+static int32_t d_CT_UpDownCounter(void* dev, uint32_t e, uint32_t preset, uint32_t updown, uint32_t edge, uint32_t sw)
+{
+    ct_entry* c = ct_setup(C, e, 5); if (!c) return ERR;
+    c->preset = preset; c->updown = updown; c->edge = edge; c->sw_reset = sw;
+    c->params[2] = (int32_t)preset; c->params[3] = (int32_t)updown; c->params[4] = (int32_t)edge; c->params[6] = (int32_t)sw;
+    return OK;
+}
+static int32_t d_CT_SetUserScalingFactors(void* dev, uint32_t e, uint32_t mode, double a, double b) { if (e >= C->nct) return ERR; C->ct[e].scaling_mode = mode; C->ct[e].a = a; C->ct[e].b = b; return OK; }
+static int32_t d_CT_GetUserScalingFactors(void* dev, uint32_t e, uint32_t* mode, double* a, double* b) { if (e >= C->nct) return ERR; *mode = C->ct[e].scaling_mode; *a = C->ct[e].a; *b = C->ct[e].b; return OK; }
+static int32_t d_CT_TriggerOneChannel(void* dev, uint32_t e, uint32_t* v)
+{
+    if (e >= C->nct) return ERR;
+    *v = ct_sample(&C->ct[e], (C->state & 0x0F) ? elapsed(C) : 0);
+    return OK;
+}
+static int32_t d_CT_GetCounterParameterValueRange(void* dev, uint32_t p, int32_t* min, int32_t* max)
+{
+    static const int32_t maxima[] = { 1, 32, 65535, 1, 1, 1, 1, 2, 1, 3, 3, 1 };
+    if (p >= sizeof maxima / sizeof maxima[0]) return ERR;
+    *min = 0; *max = maxima[p];
+    return OK;
+}
+
+static uint32_t ct_available(card_t* c)
+{
+    uint32_t n = c->nct ? RING : 0;
+    for (uint32_t i = 0; i < c->nct; i++) { uint32_t k = ring_count(&c->ct[i].buf); if (k < n) n = k; }
+    return n;
+}
+
+static int32_t d_CT_GetData(void* dev, uint32_t* buf, uint32_t* n, uint32_t part, int64_t* t0, double* dt)
+{
+    LOCK;
+    uint32_t bursts = C->nct ? *n / C->nct : 0, avail = ct_available(C);
+    if (bursts > avail) bursts = avail;
+    double rate = C->nct && C->ct[0].ad_sync ? C->ad_rate : C->ct_rate;
+    *t0 = C->nct ? (int64_t)(C->ct[0].buf.tail / rate * 1e7) : 0;
+    *dt = 1.0 / rate;
+    for (uint32_t k = 0; k < bursts; k++)
+        for (uint32_t i = 0; i < C->nct; i++) {
+            ring_t* r = &C->ct[i].buf;
+            buf[k * C->nct + i] = r->values[r->tail % RING]; r->tail++;
+        }
+    *n = bursts * C->nct;
+    UNLOCK;
+    return OK;
+}
+
+static int32_t d_CT_SkipData(void* dev, uint32_t* n)
+{
+    LOCK;
+    uint32_t bursts = ct_available(C);
+    if (*n < bursts) bursts = *n;
+    for (uint32_t i = 0; i < C->nct; i++) C->ct[i].buf.tail += bursts;
+    *n = bursts;
+    UNLOCK;
+    return OK;
+}
+static int32_t d_CT_SkipDataForChannel(void* dev, uint32_t e, uint32_t* n)
+{
+    if (e >= C->nct) return ERR;
+    LOCK;
+    uint32_t k = ring_count(&C->ct[e].buf);
+    if (*n > k) *n = k;
+    C->ct[e].buf.tail += *n;
+    UNLOCK;
+    return OK;
+}
+static int32_t d_CT_GetDataForChannel(void* dev, uint32_t e, uint32_t* buf, uint32_t* n, int64_t* t0, double* dt)
+{
+    if (e >= C->nct) return ERR;
+    return read_ring(C, &C->ct[e].buf, C->ct[e].ad_sync ? C->ad_rate : C->ct_rate, true, n, t0, dt, NULL, buf);
+}
+
+static double ct_scale(ct_entry* e, int32_t raw)
+{
+    double tick = e->resolution == 1 ? 20e-9 : 100e-9, v = raw;
+    if (e->mode == 1) v = raw > 0 ? 1.0 / (raw * tick) : 0.0;
+    else if (e->mode == 2 || e->mode == 3) v = (uint32_t)raw * tick;
+    return e->scaling_mode == 1 ? e->a + e->b * v : v;
+}
+static int32_t d_CT_ScaleData(void* dev, uint32_t e, int32_t* in, double* out, uint32_t n, int32_t* first)
+{
+    if (e >= C->nct) return ERR;
+    for (uint32_t i = 0; i < n; i++) out[i] = ct_scale(&C->ct[e], in[i]);
+    if (first && n) *first = in[n - 1];
+    return OK;
+}
+static int32_t d_CT_ScaleDataFloat(void* dev, uint32_t e, int32_t* in, float* out, uint32_t n, int32_t* first)
+{
+    if (e >= C->nct) return ERR;
+    for (uint32_t i = 0; i < n; i++) out[i] = (float)ct_scale(&C->ct[e], in[i]);
+    if (first && n) *first = in[n - 1];
+    return OK;
+}
+static int32_t d_CT_Reset(void* dev, uint32_t ch)
+{
+    if (ch >= N_CT) return ERR;
+    LOCK;
+    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ch == ch) C->ct[i].buf.head = C->ct[i].buf.tail = 0;
+    UNLOCK;
+    return OK;
+}
+static int32_t d_CT_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ct_available(C) / RING; return OK; }
+static int32_t d_CT_GetBufferSize(void* dev, uint32_t e, uint32_t* n) { *n = RING; return OK; }
+static int32_t d_CT_GetNumberOfValues(void* dev, uint32_t* n) { *n = ct_available(C); return OK; }
+static int32_t d_CT_GetNumberOfValuesForController(void* dev, uint32_t* n) { *n = ct_available(C) * C->nct; return OK; }
+static int32_t d_CT_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nct) return ERR; *n = ring_count(&C->ct[e].buf); return OK; }
+static int32_t d_CT_Has32BitCounters(void* dev) { return 0; }
+static int32_t d_CT_StartMeasure(void* dev) { return C->nct ? start_bits(C, 4) : ERR; }
+static int32_t d_CT_StopMeasure(void* dev) { return stop_bits(C, 4); }
+static int32_t d_CT_IncreaseT0(void* dev, uint32_t e, int64_t t0) { return OK; }
+static int32_t d_CT_GetIncrementalCounterDirections(void* dev, uint32_t* v)
+{
+    *v = 0;
+    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].updown) *v |= 1u << C->ct[i].ch;
+    return OK;
+}
+
+/* ---- DA */
+
+static int32_t d_DA_SetRange(void* dev, uint32_t r) { if (r > 3) return ERR; C->da_range = r; return OK; }
+static int32_t d_DA_WriteChannelVoltage(void* dev, uint32_t ch, double v) { if (ch >= N_DA || v < -10 || v > 10) return ERR; C->da_volt[ch] = v; return OK; }
+static int32_t d_DA_WriteChannelRaw(void* dev, uint32_t ch, int32_t raw) { return d_DA_WriteChannelVoltage(dev, ch, (int16_t)raw * 10.0 / 32768.0); }
+static int32_t d_DA_SetADLoopBackMode(void* dev, bool on) { C->da_loopback = on; return OK; }
+static int32_t d_DA_AddChannelToList(void* dev, uint32_t ch) { if (ch >= N_DA || C->nda >= N_DA) return ERR; C->da_list[C->nda++] = ch; return OK; }
+static int32_t d_DA_GetChannelListSize(void* dev, uint32_t* n) { *n = C->nda; return OK; }
+static int32_t d_DA_SetSampleRate(void* dev, double f) { return set_rate(&C->da_rate, f, 100000); }
+static int32_t d_DA_GetSampleRate(void* dev, double* f) { *f = C->da_rate; return OK; }
+
+/* output values go into the entry's FIFO; the last one written is the channel's output */
+static int32_t da_write(card_t* c, uint32_t e, const double* v, uint32_t* n, uint32_t part)
+{
+    if (e >= c->nda) return ERR;
+    pthread_mutex_lock(&c->lock);
+    uint32_t space = DA_FIFO - c->da_fifo[e];
+    if (*n > space) { if (!part) { *n = 0; pthread_mutex_unlock(&c->lock); return ERR; } *n = space; }
+    for (uint32_t i = 0; i < *n; i++) if (v[i] < -10 || v[i] > 10) { pthread_mutex_unlock(&c->lock); return ERR; }
+    c->da_fifo[e] += *n;
+    if (*n) c->da_volt[c->da_list[e]] = v[*n - 1];
+    pthread_mutex_unlock(&c->lock);
+    return OK;
+}
+static int32_t d_DA_WriteData(void* dev, uint32_t e, double* v, uint32_t* n, uint32_t part) { return da_write(C, e, v, n, part); }
+static int32_t d_DA_WriteRawData(void* dev, uint32_t e, int32_t* raw, uint32_t* n, uint32_t part)
+{
+    double* v = malloc(sizeof(double) * (*n ? *n : 1));
+    for (uint32_t i = 0; i < *n; i++) v[i] = (int16_t)raw[i] * 10.0 / 32768.0;
+    int32_t rc = da_write(C, e, v, n, part);
+    free(v);
+    return rc;
+}
+static int32_t d_DA_GetFifoState(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nda) return ERR; *n = C->da_fifo[e]; return OK; }
+static int32_t d_DA_GetFifoSize(void* dev, uint32_t e, uint32_t* n) { *n = DA_FIFO; return OK; }
+static int32_t d_DA_StartOutput(void* dev) { return C->nda ? start_bits(C, 2) : ERR; }
+static int32_t d_DA_StopOutput(void* dev) { return stop_bits(C, 2); }
+
+/* ---- PWM / SSI */
+
+static int32_t d_PWM_Enable(void* dev) { C->pwm_enabled = true; return OK; }
+static int32_t d_PWM_Disable(void* dev) { C->pwm_enabled = false; return OK; }
+static int32_t d_PWM_PrepareOutput(void* dev, uint32_t ch, uint32_t base, uint32_t ratio, bool is_pwm)
+{
+    if (ch >= N_PWM || ratio > 100) return ERR;
+    C->pwm_base[ch] = base; C->pwm_freq[ch] = base; C->pwm_ratio[ch] = ratio; C->pwm_is_pwm[ch] = is_pwm;
+    return OK;
+}
+static int32_t d_PWM_WriteNewPWMRatio(void* dev, uint32_t ch, uint32_t r) { if (ch >= N_PWM || r > 100) return ERR; C->pwm_ratio[ch] = r; return OK; }
+static int32_t d_PWM_GetPWMRatio(void* dev, uint32_t ch, uint32_t* r) { if (ch >= N_PWM) return ERR; *r = C->pwm_ratio[ch]; return OK; }
+static int32_t d_PWM_WriteNewFrequency(void* dev, uint32_t ch, uint32_t f) { if (ch >= N_PWM || f == 0) return ERR; C->pwm_freq[ch] = f; return OK; }
+static int32_t d_PWM_GetFrequency(void* dev, uint32_t ch, uint32_t* f) { if (ch >= N_PWM) return ERR; *f = C->pwm_freq[ch]; return OK; }
+static int32_t d_PWM_GetOutputType(void* dev, uint32_t ch, bool* is_pwm) { if (ch >= N_PWM) return ERR; *is_pwm = C->pwm_is_pwm[ch]; return OK; }
+static int32_t d_SSI_SetBitWidth(void* dev, uint32_t bits) { if (bits < 5 || bits > 13) return ERR; C->ssi_bits = bits; return OK; }
+static int32_t d_SSI_ConfigSSI(void* dev, uint32_t reset, uint32_t reset_edge, uint32_t mode, uint32_t clock, uint32_t edge)
+{
+    C->ssi_reset = reset; C->ssi_reset_edge = reset_edge; C->ssi_mode = mode; C->ssi_clock = clock; C->ssi_edge = edge;
+    return OK;
+}
+
+/* ---- realtime functions: the entries are kept, their index handed back */
+
+static int32_t rt_entry(card_t* c, uint32_t e, uint32_t* index)
+{
+    if (e >= c->nad) return ERR;
+    *index = c->rt_entries++;
+    return OK;
+}
+static int32_t d_Realtime_PrepareTriggerEntry(void* dev, uint32_t e, uint32_t a1, double a2, double a3, uint32_t a4, uint32_t a5, uint32_t a6, uint32_t a7, uint32_t a8, uint32_t a9, uint32_t a10,
+    uint32_t b1, double b2, double b3, uint32_t b4, uint32_t b5, uint32_t b6, uint32_t b7, uint32_t b8, uint32_t b9, uint32_t b10, uint32_t re, uint32_t* index) { return rt_entry(C, e, index); }
+static int32_t d_Realtime_PrepareFilterEntry(void* dev, uint32_t e, uint32_t mode, uint32_t order, double* coeff, double gain, uint32_t* index) { return rt_entry(C, e, index); }
+static int32_t d_Realtime_PreparePIDEntry(void* dev, uint32_t e, double p, double i, double d, uint32_t kind, double gain, double nominal, double min, double max, uint32_t da, double f, uint32_t* index)
+{
+    if (rt_entry(C, e, index) != OK) return ERR;
+    C->pid_nominal[e] = nominal;
+    return OK;
+}
+static int32_t d_Realtime_ChangePIDEntry_PID(void* dev, uint32_t e, uint32_t index, double p, double i, double d) { return e < C->nad && index < C->rt_entries ? OK : ERR; }
+static int32_t d_Realtime_ChangePIDEntry_NominalValue(void* dev, uint32_t e, uint32_t index, double v)
+{
+    if (e >= C->nad || index >= C->rt_entries) return ERR;
+    C->pid_nominal[e] = v;
+    return OK;
+}
+static int32_t d_Realtime_PrepareFFTEntry(void* dev, uint32_t e, uint32_t points, uint32_t spectrum, double gain, uint32_t window, double param, uint32_t* index)
+{
+    if (points > 3 || spectrum > 3 || rt_entry(C, e, index) != OK) return ERR;
+    C->fft_points[e] = 512u << points; C->fft_spectrum[e] = spectrum; C->fft_gain[e] = gain;
+    return OK;
+}
+
+/* spectrum (magnitude, RMS, power or phase; rectangular window) of the entry's last samples */
+static int32_t d_Realtime_FFT_ReadData(void* dev, uint32_t e, double* out, uint32_t* n)
+{
+    if (e >= C->nad || C->fft_points[e] == 0) return ERR;
+    uint32_t points = C->fft_points[e];
+    double* x = malloc(sizeof(double) * points);
+    LOCK;
+    ring_t* r = &C->ad[e].buf;
+    if (r->head < points) { UNLOCK; free(x); *n = 0; return OK; }
+    for (uint32_t i = 0; i < points; i++) x[i] = d_AD_RawToDouble(dev, e, (uint32_t)(int16_t)r->values[(r->head - points + i) % RING]);
+    UNLOCK;
+    if (*n > points / 2) *n = points / 2;
+    for (uint32_t k = 0; k < *n; k++) {
+        double re = 0, im = 0;
+        for (uint32_t i = 0; i < points; i++) { double a = 2 * M_PI * k * i / points; re += x[i] * cos(a); im -= x[i] * sin(a); }
+        double mag = (k == 0 ? 1.0 : 2.0) * sqrt(re * re + im * im) / points * (C->fft_gain[e] != 0 ? C->fft_gain[e] : 1.0);
+        switch (C->fft_spectrum[e]) {
+        case 1: out[k] = mag / sqrt(2.0); break;
+        case 2: out[k] = mag * mag; break;
+        case 3: out[k] = atan2(im, re); break;
+        default: out[k] = mag;
+        }
+    }
+    free(x);
+    return OK;
+}
+
+static void fill_device_slots(IMAILIB* t)
+{
+#define D(name) t->name = d_##name;
+    D(GetDeviceType) D(SetDevicePoolNumber) D(GetDevicePoolNumber) D(SetConnectedState) D(IsConnected)
+    D(SetEP6FifoParserFunctionpointers) D(SetEP6FifoParserPreviewGap) D(SetEP4FifoParserFunctionpointers) D(SetEP4FifoParserPreviewGap)
+    D(GetEP6FifoParserChannelCount) D(GetEP4FifoParserChannelCount) D(GetEP6NumberOfTTLWordsToMerge)
+    D(GetEP6FifoParserBufferSizeInBytes) D(GetEP4FifoParserBufferSizeInBytes) D(GetEP6FifoParserBurstSizeInBytes) D(GetEP4FifoParserBurstSizeInBytes)
+    D(GetADCScalingType) D(GetEP6FifoParserChannelInfo) D(GetEP4FifoParserChannelInfo) D(GetICP_Gain) D(GetRealtime_Gain) D(IsFPGAAudioDevice)
+    D(RegisterRead) D(RegisterWrite) D(ReadXMemory) D(WriteXMemory) D(ReadYMemory) D(WriteYMemory) D(ReadPMemory) D(WritePMemory)
+    D(Close) D(IsOpen) D(Reopen) D(GetDeviceNumber) D(DetectCard) D(PreSettings) D(IsHighSpeed) D(GetIEPEDevType) D(ResetDevice)
+    D(LoadDeviceFirmware) D(ClearAllChannelLists) D(SetMasterSlaveInfo) D(GetMasterSlaveInfo) D(SetStreamingMode) D(GetStreamingMode)
+    D(SetDataBufferModes) D(GetDataBufferModes) D(EnableSoftwareClock) D(ConfigCard) D(SetGlobalTriggerValues) D(ConfigMeasure)
+    D(StartMeasure) D(StartMeasureWithT0) D(StopMeasure) D(GetMeasureState_Bool) D(GetMeasureState) D(GetConfigurationState)
+    D(GetKernelFifoLevel) D(ConnectOrReconnectRemoteDevice) D(DisconnectRemoteDevice) D(GetRemoteDeviceConnectionProperties)
+    D(SetHasDatasinkLicense) D(GetHasDatasinkLicense) D(SetLEDs) D(GetControllerFirmwareVersion) D(GetFrontendID)
+    D(GetDigitalExtensionID) D(GetMeasurementProcessorVersion) D(GetSystemDriverVersion) D(GetSystemDriverVersionUINT)
+    D(GetCardName) D(GetCardProducer) D(GetCardSeller) D(GetManufacture_Name) D(GetManufacture_Number) D(GetCustomer_Name)
+    D(GetCustomer_Number) D(GetCustomer_DateOfPurchase) D(GetADChannels) D(GetADBits) D(GetADSpeed) D(GetDAChannels) D(GetDABits)
+    D(GetDASpeed) D(GetTTLChannels) D(GetTTLBits) D(GetTTLSpeed) D(GetCTChannels) D(GetCTBits) D(GetCTSpeed) D(GetPWMChannels)
+    D(GetPWMBits) D(GetPWMSpeed) D(GetSWExtention) D(GetHWExtention) D(HasSWExtention) D(HasHWExtention) D(OnlineFunctionsPossible)
+    D(GetDurationOfLastADMeasure) D(PrivateFlashDataRead) D(PrivateFlashDataWrite) D(PrivateFlashDataClear) D(InternalFlashDataRead)
+    D(InternalFlashDataWrite) D(InternalFlashDataClear)
+    D(AD_GetSingleValue) D(AD_GetSingleVoltage) D(AD_ClearChannelList) D(AD_AddChannelToList) D(AD_AddChannelToListWithUserScaling)
+    D(AD_GetChannelListSize) D(AD_SetSampleRate) D(AD_GetSampleRate) D(AD_RawToDouble) D(AD_RawToDoubleInternal) D(AD_GetWordsize)
+    D(AD_GetData8) D(AD_GetData) D(AD_GetDataFloat) D(AD_GetDataExt) D(AD_GetLastBurst) D(AD_GetStreamPipeLevel) D(AD_GetNumberOfValues)
+    D(AD_GetNumberOfValuesForController) D(AD_GetNumberOfValuesForChannel) D(AD_GetStreamBufferSizeInBytes) D(AD_GetBufferSize)
+    D(AD_StartMeasure) D(AD_StopMeasure) D(AD_GetScaledDataSize) D(AD_SetUserScalingFactors) D(AD_GetUserScalingFactors) D(AD_IncreaseT0)
+    D(ICP_ResetAll) D(ICP_Set) D(ICP_Set_Bool) D(Audio_SetHPFilter) D(Audio_SetDACMonauralMode) D(Audio_SetFilterResponseForADC) D(Audio_SetDiffAmpForADC)
+    D(TTL_ClearChannelList) D(TTL_InitializeTargetSettings) D(TTL_AddChannelToList) D(TTL_GetChannelListSize) D(TTL_SetSampleRate)
+    D(TTL_GetSampleRate) D(TTL_GetPort) D(TTL_SetPort) D(TTL_GetBit) D(TTL_SetBit) D(TTL_SetChannelDirection) D(TTL_GetChannelDirection)
+    D(TTL_IsChannelDirectionFixed) D(TTL_GetData) D(TTL_GetDataWordSize) D(TTL_GetStreamPipeLevel) D(TTL_GetNumberOfValues)
+    D(TTL_GetBufferSize) D(TTL_GetPortInfos) D(TTL_GetPortState) D(TTL_GetNumberOfValuesForChannel) D(TTL_StartMeasure) D(TTL_StopMeasure) D(TTL_IncreaseT0)
+    D(CT_ClearChannelList) D(CT_AddChannelToList) D(CT_GetChannelListSize) D(CT_SetSampleRate) D(CT_GetSampleRate) D(CT_GetType)
+    D(CT_GetCounterParameters) D(CT_SetCounterParameter) D(CT_GetCounterParameter) D(CT_SetCounterMode) D(CT_GetCounterMode)
+    D(CT_SetCounterBounceSuppression) D(CT_GetCounterBounceSuppression) D(CT_ImpulseCounter) D(CT_FrequencyCounter) D(CT_PeriodCounter)
+    D(CT_PulswidthCounter) D(CT_IncrementalCounter) D(CT_IncrementalCounterExtension) D(CT_UpDownCounter) D(CT_SetUserScalingFactors)
+    D(CT_GetUserScalingFactors) D(CT_TriggerOneChannel) D(CT_GetCounterParameterValueRange) D(CT_GetData) D(CT_SkipData)
+    D(CT_SkipDataForChannel) D(CT_GetDataForChannel) D(CT_ScaleData) D(CT_ScaleDataFloat) D(CT_Reset) D(CT_GetStreamPipeLevel)
+    D(CT_GetBufferSize) D(CT_GetNumberOfValues) D(CT_GetNumberOfValuesForController) D(CT_GetNumberOfValuesForChannel)
+    D(CT_Has32BitCounters) D(CT_StartMeasure) D(CT_StopMeasure) D(CT_IncreaseT0) D(CT_GetIncrementalCounterDirections)
+    D(DA_SetRange) D(DA_WriteChannelRaw) D(DA_WriteChannelVoltage) D(DA_SetADLoopBackMode) D(DA_ClearChannelList) D(DA_AddChannelToList)
+    D(DA_GetChannelListSize) D(DA_SetSampleRate) D(DA_GetSampleRate) D(DA_WriteData) D(DA_WriteRawData) D(DA_GetFifoState)
+    D(DA_GetFifoSize) D(DA_StartOutput) D(DA_StopOutput)
+    D(PWM_Enable) D(PWM_Disable) D(PWM_PrepareOutput) D(PWM_WriteNewPWMRatio) D(PWM_GetPWMRatio) D(PWM_WriteNewFrequency)
+    D(PWM_GetFrequency) D(PWM_GetOutputType) D(SSI_SetBitWidth) D(SSI_ConfigSSI)
+    D(Realtime_PrepareTriggerEntry) D(Realtime_PrepareFilterEntry) D(Realtime_PreparePIDEntry) D(Realtime_ChangePIDEntry_PID)
+    D(Realtime_ChangePIDEntry_NominalValue) D(Realtime_PrepareFFTEntry) D(Realtime_FFT_ReadData)
+#undef D
+}
+
+int GetMAILIB(IMAILIB* t)
+{
+    memset(t, 0, sizeof *t);
+    t->DevicePool = &g_pool;
+#define P(name) t->Pool_##name = p_##name;
+    P(Open) P(Close) P(CloseByIndex) P(IsOpen) P(GetNumberOfMasterDevicesButThis) P(GetNumberOfMasterDevicesButThisByIndex)
+    P(GetNumberOfPCIMasterDevices) P(SetDevicePoolIndex) P(Init) P(Term) P(Front) P(FrontOfType) P(Count)
+    P(SetGPCIFile) P(GetGPCIFilePath) P(SetLicenseFilePath) P(SetCreatePCIAsMemoryMapped) P(GetCreatePCIAsMemoryMapped)
+    P(SetCreatePCIDevices) P(SetCreateETHDevices) P(SetCreateUSBDSPDevices) P(SetCreateUSBBASICDevices) P(SetShowMsgBoxOnCreateError)
+    P(GetNumberOfUninitializedDevices) P(GetDeviceCreationErrorMessage) P(GetCreatePCIDevices) P(GetCreateETHDevices)
+    P(GetCreateUSBDSPDevices) P(GetCreateUSBBASICDevices) P(GetShowMsgBoxOnCreateError) P(GetDeviceHandles)
+    P(GetInternalDeviceVectorAddress) P(RemoteDeviceConnect) P(RemoteDeviceDisconnect) P(RemoteDevicesSearch)
+    P(RemoteDevicesSearchAndConnectAll) P(GetMAIServer) P(RemoteDeviceGetIPFromPoolHandle)
+#undef P
+    t->Pool_SetGPCIFilePath = p_SetGPCIFile;
+    fill_device_slots(t);
+    return 0;
+}
