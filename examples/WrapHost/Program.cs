@@ -53,6 +53,7 @@ class Program
         Print("DigitalFilter_FIR", filter);
         counter.ImpulsConter(id, 0, 0, 0, 1, false, out object ctChannel);
         counter.SetFrequency(id, 100);
+        da.AddChannelToList(id, 0, out object daChannel);
         card.GetMeasurementChannels_All(id, out uint[] adList, out uint[] daList, out uint[] ctSync, out uint[] ctList, out bool ttlConfigured);
         Print("GetMeasurementChannels_All (AD, DA, CT sync, CT)", adList, daList, ctSync, ctList);
 
@@ -66,13 +67,18 @@ class Program
         ad.ReadData(id, 0, 100, out double[] scaled, out int[] raw, out DateTime t0, out double dt, out uint read);
         Print("AD ReadData channel 0 (read, dt, min, max)", read, dt, scaled.Min(), scaled.Max());
         ad.ReadData_ByReference(adChannel1, 100, out scaled, out raw, out t0, out dt, out read);
-        Print("AD ReadData_ByReference channel 1 (filtered)", scaled);
+        Print("AD ReadData_ByReference channel 1", scaled);
         counter.GetNumberOfValues(id, out uint ctValues);
         counter.ReadData(id, 0, 10, out uint[] counts, out uint ctRead);
         Print("Counter ReadData (available, read, values)", ctValues, ctRead, counts);
 
         da.WriteChannelVoltage(id, 0, 2.5);
-        Print("DA WriteChannelVoltage", "channel 0 = 2.5 V");
+        card.Audio_DAToggleLoopbackMode(id, true);   // the AD channels now measure the DA output
+        Thread.Sleep(200);
+        ad.GetNumberOfValues(id, out adValues);
+        ad.ReadData_ByChannelListIndex_ReturnLastValueOnly(id, 0, adValues, out double lastValue, out _, out _, out _, out _);
+        Print("DA WriteChannelVoltage 2.5 V, AD channel 0 in loopback", lastValue);
+        card.Audio_DAToggleLoopbackMode(id, false);
         ttl.SetChannelDirection(id, 8, 1);
         ttl.WriteBit(id, 8, 1);
         ttl.GetChannelDirection(id, 8, out uint direction);

@@ -75,6 +75,7 @@ namespace Calnoren.Controls.Tests
                 FormDriver.SelectRow(f, 1);
                 ComboBox mode = FormDriver.Find<ComboBox>(f, "comboBoxCounterMode");
                 mode.SelectedIndex = mode.Items.IndexOf("Period");
+                FormDriver.Find<CheckBox>(f, "checkBoxSyncToAD").Checked = false;
 
                 Page(f, "radioButtonTTL");
                 FormDriver.SelectRow(f, 0);
@@ -106,6 +107,8 @@ namespace Calnoren.Controls.Tests
             Assert.Equal("Valve", settings.DA_ChannelList[1].Name);
             Assert.True(settings.CT_ChannelList[1].Active);
             Assert.Equal(CounterMode.Period, settings.CT_ChannelList[1].Countermode);
+            Assert.False(settings.CT_ChannelList[1].SyncToADChannels);
+            Assert.True(settings.CT_SetSampleRate);
             Assert.True(settings.TTL_ChannelList[0].SetDirection);
             Assert.Equal(1, settings.TTL_ChannelList[0].Direction);
             Assert.Equal(1000u, settings.PWM_ChannelList[1].StartFrequency);
