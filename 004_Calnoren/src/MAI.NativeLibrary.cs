@@ -7,7 +7,8 @@ namespace Calnoren
     {
         /// <summary>
         /// Loads the native library (MAINative) into a function table that lives as long as the
-        /// process, and creates the device pool wrapper on the pool of that table.
+        /// process, and creates the device pool wrapper on the pool of that table. The pool is
+        /// terminated (its measurements stopped) when the process ends.
         /// </summary>
         private static unsafe void loadMAILIB()
         {
@@ -32,6 +33,7 @@ namespace Calnoren
                 else
                     m_ThePool = new DevicePoolWrapperB(hMAILIB->DevicePool);
             }
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => m_ThePool.Term();
         }
     }
 }

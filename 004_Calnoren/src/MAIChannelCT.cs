@@ -184,12 +184,6 @@ namespace Calnoren
             m_CounterMode = CounterMode.FREQUENCYCOUNTER;
             m_CounterResoultion = (uint)AIResolution;
         }
-        /// <summary>
-        /// Converts the counter mode bit pattern into the native counter mode number,
-        /// which is the index of the lowest bit set in the pattern.
-        /// </summary>
-        /// <param name="AIMode">The mode of the Counter.</param>
-        /// <returns>The native counter mode, or -1 if no bit is set.</returns>
         internal unsafe uint GetAvailableParams(CounterMode AIMode)
         {
             uint AvailableParams = 0;
@@ -205,6 +199,12 @@ namespace Calnoren
             AOMaxValue = (uint)MaxValue;
         }
 
+        /// <summary>
+        /// Converts the counter mode bit pattern into the native counter mode number,
+        /// which is the index of the lowest bit set in the pattern.
+        /// </summary>
+        /// <param name="AIMode">The mode of the Counter.</param>
+        /// <returns>The native counter mode, or -1 if no bit is set.</returns>
         internal static int GetNativeCounterMode(CounterMode AIMode)
         {
             int retval, counter;

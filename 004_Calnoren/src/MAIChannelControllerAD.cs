@@ -203,6 +203,19 @@ namespace Calnoren
             this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.Audio_SetDiffAmpForADC(AIADCNumber, AIDiffAmpBitOn));
         }
 
+        /// <summary>
+        /// The audio status words are read from the registers: ADC n (channels 2n and 2n+1) at
+        /// AudioStatusRegister + n, the DAC after the ADCs.
+        /// </summary>
+        internal const Int32 AudioStatusRegister = 0x40;
+
+        public unsafe AudioADCStatus GetAudioADCStatus(UInt32 AIADCNumber)
+        {
+            UInt32 RegisterState = 0;
+            this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.RegisterRead(AudioStatusRegister + (Int32)AIADCNumber, &RegisterState));
+            return new AudioADCStatus(RegisterState);
+        }
+
         public void SetPrePostTriggerValues(UInt32 AIPreTriggerValues, UInt32 AIPostTriggerValues, [MarshalAs(UnmanagedType.U1)]Boolean AIWaitForStartTrigger)
         {
             this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.SetGlobalTriggerValues(AIPreTriggerValues, AIPostTriggerValues, (uint)((AIWaitForStartTrigger == true) ? 1 : 0)));

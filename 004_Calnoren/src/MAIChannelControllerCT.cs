@@ -75,6 +75,7 @@ namespace Calnoren
 		{
 			// Clears device measurement channel list.
 			m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.CT_ClearChannelList());
+			InvalidateAndClearMeasurementChannels();
 		}
 
 		public void SetSampleRate(Double AIFrequency)

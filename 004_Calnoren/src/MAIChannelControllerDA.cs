@@ -119,6 +119,7 @@ namespace Calnoren
         public override void DeleteMeasurementChannels()
         {
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.DA_ClearChannelList());
+            InvalidateAndClearMeasurementChannels();
         }
 
         public void SetRange(DARange AIRange)
@@ -141,6 +142,13 @@ namespace Calnoren
         public void SetMonauralAudio([MarshalAs(UnmanagedType.U1)] bool AiMonauralModeOn)
         {
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.Audio_SetDACMonauralMode(AiMonauralModeOn));
+        }
+
+        public unsafe AudioDACStatus GetAudioDACStatus()
+        {
+            UInt32 RegisterState = 0;
+            m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.RegisterRead(MAIChannelControllerAD.AudioStatusRegister + (Int32)m_Device.Info.m_ADChannels / 2, &RegisterState));
+            return new AudioDACStatus(RegisterState);
         }
 
         public void StartOutput()

@@ -275,7 +275,8 @@ namespace Calnoren
 
                     TempDataSinkChannelInfo.Type = MAIGlobalConstants.STREAM_SEGMENT_TYPE_CT;
                     TempDataSinkChannelInfo.WordSizeInBytes = MAIGlobalConstants.MEASUREMENT_SEGMENT_SIZE_CT;
-                    TempDataSinkChannelInfo.CounterMode = (uint)AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterMode;
+                    TempDataSinkChannelInfo.CounterMode = (uint)MAIChannelCT.GetNativeCounterMode(AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterMode);
+                    TempDataSinkChannelInfo.CounterResolution = AIMeasurementChannel.m_Device.CTChannels.get_Item((int)AIMeasurementChannel.HardwareChannelNumber).m_CounterResoultion;
                     TempDataSinkChannelInfo.Name = TempDataSinkChannelInfo.m_Channel.Name;
                     TempDataSinkChannelInfo.Unit = TempDataSinkChannelInfo.m_Channel.Unit;
                     TempDataSinkChannelInfo.HardwareChannelNumber = AIMeasurementChannel.HardwareChannelNumber;

@@ -31,10 +31,6 @@ namespace Calnoren
 
         #region Internal Methods
 
-        /// <summary>
-        /// Stores one cycle of periodic data for automatic output
-        /// </summary>
-        /// <param name="AIScaledValues"></param>
         public unsafe UInt32 GetFifoSpace()
         {
             UInt32 uiNumberOfValues = 0;
@@ -83,6 +79,10 @@ namespace Calnoren
             return uiLength;
         }
 
+        /// <summary>
+        /// Stores one cycle of periodic data for automatic output
+        /// </summary>
+        /// <param name="AIScaledValues"></param>
         internal void SetAutoOutput(Double[] AIScaledValues)
         {
             this.m_AutoOutputBuffer = (Double[])AIScaledValues.Clone();

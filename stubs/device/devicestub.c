@@ -15,7 +15,14 @@
  * pulse (frequency/period/pulse width modes measure it), TTL input bits count up ten times a
  * second and output bits show what was written. The samples go to the EP6 (AD, TTL, AD-synchronous
  * counters) and EP4 (other counters) FIFO parser callbacks in bursts, and to per-channel buffers for
- * the Get*Data calls. DA/PWM/SSI output is accepted and kept. The licence answers always refuse.
+ * the Get*Data calls. The realtime functions of an AD channel act on its samples: FIR/IIR filters
+ * and the PID controller (whose output also goes to its DA channel) replace them, a start/stop
+ * trigger keeps the bursts between its events, the FFT is taken of the last samples. DA/PWM/SSI
+ * output is accepted and kept: written DA values queue in the channel's FIFO, which the running
+ * output empties at the DA rate (at least one value every 5 ms); in DA loopback mode AD channel n
+ * reads DA channel n mod 4. The audio switches (IEPE, highpass, filter response, diff amp,
+ * monaural) are kept and read back as status words through RegisterRead. Counter parameters
+ * outside their value range are refused. The licence answers always refuse.
  */
 #define _GNU_SOURCE
 #include <stdio.h>
@@ -68,6 +75,18 @@ typedef struct {
     ring_t buf;
 } ct_entry;
 
+/* a realtime function of an AD entry; filter, PID and trigger act on the entry's samples in the
+   order they were prepared, the FFT is read with Realtime_FFT_ReadData */
+enum { RT_FILTER = 1, RT_PID, RT_TRIGGER, RT_FFT };
+typedef struct { uint32_t on, type, starts, ttl, bit, ttl_start, ttl_triggered, level; double s1, s2; } rt_trigger;
+typedef struct {
+    uint32_t kind, entry, run;
+    uint32_t mode, order; double *coeff, *x, *y, gain;                 /* filter (FIR 0, IIR 1) */
+    double p, i, d, nominal, min, max, f, sum, last; uint32_t da;     /* PID */
+    rt_trigger start, stop; uint32_t retrigger, armed; double prev, slope; /* trigger */
+} rt_item;
+#define RT_MAX 32
+
 typedef struct {
     int index;
     char serial[32], host[64];
@@ -82,6 +101,7 @@ typedef struct {
     /* AD */
     ad_entry ad[N_AD * 4]; uint32_t nad; double ad_rate;
     uint32_t icp_type[N_AD]; bool icp_gain[N_AD], hp_filter[N_AD];
+    uint32_t audio_ch[N_AD], audio_adc[N_AD / 2]; bool dac_monaural; /* audio switches (status words below) */
     /* TTL */
     uint32_t ttl_list[N_TTL * 2]; bool ttl_sync[N_TTL * 2]; uint32_t nttl; double ttl_rate;
     uint32_t ttl_dir, ttl_out, ttl_in; ring_t ttl_buf;
@@ -89,19 +109,20 @@ typedef struct {
     ct_entry ct[N_CT * 2]; uint32_t nct; double ct_rate; uint32_t bounce;
     /* DA */
     uint32_t da_range, da_list[N_DA], nda; double da_rate; bool da_loopback;
-    double da_volt[N_DA]; uint32_t da_fifo[N_DA]; bool da_running;
+    double da_volt[N_DA]; ring_t da_buf[N_DA];
     /* PWM / SSI */
     bool pwm_enabled; uint32_t pwm_base[N_PWM], pwm_ratio[N_PWM], pwm_freq[N_PWM]; bool pwm_is_pwm[N_PWM];
     uint32_t ssi_bits, ssi_reset, ssi_reset_edge, ssi_mode, ssi_clock, ssi_edge;
     /* realtime entries */
-    uint32_t rt_entries; double pid_nominal[N_AD * 4];
+    uint32_t rt_entries; rt_item rt[RT_MAX]; int gate; /* gate: bursts are kept (a start trigger opens it) */
     uint32_t fft_points[N_AD * 4], fft_spectrum[N_AD * 4]; double fft_gain[N_AD * 4];
-    /* flash */
+    /* flash, registers (plain, X, Y, P memory), data buffer modes */
     uint8_t private_flash[256];
+    uint32_t registers[4][256], buffer_modes[3];
     /* measurement */
     uint32_t state; /* running bits 0..3, configured bits 4..7 */
     pthread_t thread; int thread_on; volatile int stop;
-    struct timespec start; uint64_t n_ad, n_ct, n_ttl;
+    struct timespec start; uint64_t n_ad, n_ct, n_ttl, n_da;
     append_fn ep6_data, ep6_preview, ep4_data, ep4_preview;
     uint32_t ep6_gap, ep4_gap; int in_callback;
     pthread_mutex_t lock; pthread_cond_t cond;
@@ -187,11 +208,120 @@ static double user_scale(uint32_t mode, double a, double b, double v)
 
 /* ---------------------------------------------------------------- the simulated signals */
 
-static uint32_t ad_sample(card_t* c, ad_entry* e, double t)
+static double ad_signal(card_t* c, ad_entry* e, double t)
 {
     double v = sin(2 * M_PI * (e->ch + 1) * t);
-    if (c->da_loopback && c->nda > 0) v = c->da_volt[e->ch % N_DA];
-    return (uint32_t)(uint16_t)ad_volt_to_raw(e, v);
+    if (c->da_loopback) v = c->da_volt[e->ch % N_DA];
+    return v;
+}
+
+static uint32_t ad_sample(card_t* c, ad_entry* e, double t) { return (uint32_t)(uint16_t)ad_volt_to_raw(e, ad_signal(c, e, t)); }
+
+/* ---------------------------------------------------------------- realtime functions on the AD samples */
+
+/* FIR: order taps b[0..order-1]; IIR: b[0..order-1], then a[0..order-1] with a[0] = 1 */
+static double rt_filter(rt_item* r, double v)
+{
+    uint32_t n = r->order;
+    memmove(r->x + 1, r->x, (n - 1) * sizeof(double));
+    r->x[0] = v;
+    double y = 0;
+    for (uint32_t k = 0; k < n; k++) y += r->coeff[k] * r->x[k];
+    if (r->mode == 1) {
+        for (uint32_t k = 1; k < n; k++) y -= r->coeff[n + k] * r->y[k - 1];
+        y /= r->coeff[n] != 0 ? r->coeff[n] : 1;
+        memmove(r->y + 1, r->y, (n - 1) * sizeof(double));
+        r->y[0] = y;
+    }
+    return y * r->gain;
+}
+
+/* parallel PID on (nominal - value), limited to min..max, written to its DA channel */
+static double rt_pid(card_t* c, rt_item* r, double v)
+{
+    double dt = 1.0 / (r->f > 0 ? r->f : c->ad_rate), e = r->nominal - v;
+    if (!r->run) r->last = e;
+    r->sum += e * dt;
+    double out = r->gain * (r->p * e + r->i * r->sum + r->d * (e - r->last) / dt);
+    r->last = e;
+    if (r->max > r->min) out = out < r->min ? r->min : out > r->max ? r->max : out;
+    c->da_volt[r->da % N_DA] = out;
+    return out;
+}
+
+/* trigger types: maximum, minimum, below, above, inside threshold 1..2, then the same on the slope (per second) */
+static int rt_fires(rt_trigger* t, double v, double slope, double prev_slope)
+{
+    int was = t->level;
+    switch (t->type) {
+    case 0: t->level = prev_slope > 0 && slope <= 0; break;
+    case 1: t->level = prev_slope < 0 && slope >= 0; break;
+    case 2: t->level = v < t->s1; break;
+    case 3: t->level = v > t->s1; break;
+    case 4: t->level = v >= t->s1 && v <= t->s2; break;
+    case 5: t->level = slope < t->s1; break;
+    case 6: t->level = slope > t->s1; break;
+    default: t->level = slope >= t->s1 && slope <= t->s2; break;
+    }
+    return t->on && t->level && !was;
+}
+
+static void rt_ttl(card_t* c, rt_trigger* t, uint32_t state)
+{
+    if (t->ttl && t->bit < 32) c->ttl_out = (c->ttl_out & ~(1u << t->bit)) | ((state ? 1u : 0u) << t->bit);
+}
+
+/* start trigger armed (1) until it fires, then the stop trigger (2); a start trigger that starts
+   the measurement opens the gate, a stop trigger that stops it closes it (and re-arms on retrigger) */
+static double rt_trigger_step(card_t* c, rt_item* r, double v)
+{
+    double slope = r->run ? (v - r->prev) * c->ad_rate : 0;
+    int start = rt_fires(&r->start, v, slope, r->slope), stop = rt_fires(&r->stop, v, slope, r->slope);
+    if (r->armed == 1 && start) {
+        r->armed = 2;
+        if (r->start.starts) c->gate = 1;
+        rt_ttl(c, &r->start, r->start.ttl_triggered);
+    } else if (r->armed == 2 && stop) {
+        r->armed = r->retrigger ? 1 : 0;
+        if (r->stop.starts) c->gate = 0;
+        rt_ttl(c, &r->stop, r->stop.ttl_triggered);
+    }
+    r->prev = v; r->slope = slope;
+    return v;
+}
+
+/* at the start of a measurement: fresh states, the gate closed while a start trigger waits */
+static void rt_reset(card_t* c)
+{
+    c->gate = 1;
+    for (uint32_t k = 0; k < c->rt_entries; k++) {
+        rt_item* r = &c->rt[k];
+        r->run = 0; r->sum = 0; r->start.level = r->stop.level = 0;
+        if (r->x) memset(r->x, 0, 2 * r->order * sizeof(double));
+        if (r->kind != RT_TRIGGER) continue;
+        r->armed = r->start.on ? 1 : 2;
+        if (r->start.on && r->start.starts) c->gate = 0;
+        rt_ttl(c, &r->start, r->start.ttl_start);
+        rt_ttl(c, &r->stop, r->stop.ttl_start);
+    }
+}
+
+/* the raw words of one burst with the realtime functions applied; returns whether the burst is kept */
+static int rt_burst(card_t* c, double t, uint32_t* w)
+{
+    for (uint32_t i = 0; i < c->nad; i++) {
+        double v = ad_signal(c, &c->ad[i], t);
+        for (uint32_t k = 0; k < c->rt_entries; k++) {
+            rt_item* r = &c->rt[k];
+            if (r->entry != i) continue;
+            if (r->kind == RT_FILTER) v = rt_filter(r, v);
+            if (r->kind == RT_PID) v = rt_pid(c, r, v);
+            if (r->kind == RT_TRIGGER) v = rt_trigger_step(c, r, v);
+            r->run = 1;
+        }
+        w[i] = (uint32_t)(uint16_t)ad_volt_to_raw(&c->ad[i], v);
+    }
+    return c->gate;
 }
 
 static uint32_t ct_sample(ct_entry* e, double t)
@@ -273,14 +403,15 @@ static void* measure_thread(void* arg)
                     double ts = c->n_ad / c->ad_rate;
                     uint8_t* p = b6 + (size_t)n * s6;
                     pthread_mutex_lock(&c->lock);
+                    uint32_t ad[N_AD * 4];
+                    if (!rt_burst(c, ts, ad)) { pthread_mutex_unlock(&c->lock); c->n_ad++; continue; }
                     if (c->nttl > 0) { uint32_t w = ttl_sample(c, ts); memcpy(p, &w, 4); p += 4; if (c->ttl_sync[0]) ring_put(&c->ttl_buf, w); }
                     for (uint32_t i = 0; i < c->nct; i++)
                         if (c->ct[i].ad_sync) { uint32_t w = ct_sample(&c->ct[i], ts); memcpy(p, &w, 4); p += 4; ring_put(&c->ct[i].buf, w); }
                     for (uint32_t i = 0; i < c->nad; i++) {
-                        uint32_t w = ad_sample(c, &c->ad[i], ts);
-                        uint16_t w16 = (uint16_t)w;
+                        uint16_t w16 = (uint16_t)ad[i];
                         memcpy(p, &w16, 2); p += 2;
-                        ring_put(&c->ad[i].buf, w);
+                        ring_put(&c->ad[i].buf, ad[i]);
                     }
                     pthread_mutex_unlock(&c->lock);
                     c->n_ad++; n++;
@@ -313,11 +444,18 @@ static void* measure_thread(void* arg)
             for (; c->n_ttl < due; c->n_ttl++) ring_put(&c->ttl_buf, ttl_sample(c, c->n_ttl / c->ttl_rate));
             pthread_mutex_unlock(&c->lock);
         }
-        /* DA output consumes the FIFOs */
+        /* DA output: each entry's FIFO is put out at the DA rate, but at least one value a tick */
         if (c->state & 2) {
+            uint64_t due = (uint64_t)(t * c->da_rate);
+            if (due <= c->n_da) due = c->n_da + 1;
             pthread_mutex_lock(&c->lock);
-            uint32_t used = (uint32_t)(c->da_rate * 0.005) + 1;
-            for (uint32_t i = 0; i < N_DA; i++) c->da_fifo[i] = c->da_fifo[i] > used ? c->da_fifo[i] - used : 0;
+            for (; c->n_da < due; c->n_da++)
+                for (uint32_t i = 0; i < c->nda; i++) {
+                    ring_t* r = &c->da_buf[i];
+                    if (ring_count(r) == 0) continue;
+                    float v; memcpy(&v, &r->values[r->tail % RING], 4); r->tail++;
+                    c->da_volt[c->da_list[i]] = v;
+                }
             pthread_mutex_unlock(&c->lock);
         }
     }
@@ -339,7 +477,8 @@ static int start_bits(card_t* c, uint32_t bits)
     pthread_mutex_lock(&c->lock);
     if ((c->state & 0x0F) == 0) {
         clear_buffers(c);
-        c->n_ad = c->n_ct = c->n_ttl = 0;
+        rt_reset(c);
+        c->n_ad = c->n_ct = c->n_ttl = c->n_da = 0;
         clock_gettime(CLOCK_MONOTONIC, &c->start);
     }
     c->state |= bits;
@@ -694,20 +833,31 @@ static double d_GetICP_Gain(void* dev, uint32_t ch) { return ch < N_AD && C->icp
 static double d_GetRealtime_Gain(void* dev, uint32_t entry) { return 1.0; }
 static int32_t d_IsFPGAAudioDevice(void* dev) { return 0; }
 
-static uint32_t g_registers[4][256];
-static int32_t reg_read(int bank, int32_t addr, uint32_t* v, uint32_t n)
+static int32_t reg_read(card_t* c, int bank, int32_t addr, uint32_t* v, uint32_t n)
 {
-    for (uint32_t i = 0; i < n; i++) v[i] = g_registers[bank][(uint32_t)(addr + (int32_t)i) & 0xFF];
+    for (uint32_t i = 0; i < n; i++) v[i] = c->registers[bank][(uint32_t)(addr + (int32_t)i) & 0xFF];
     return OK;
 }
-static int32_t d_RegisterRead(void* dev, int32_t a, uint32_t* v) { return reg_read(0, a, v, 1); }
-static int32_t d_RegisterWrite(void* dev, int32_t a, uint32_t v) { g_registers[0][a & 0xFF] = v; return OK; }
-static int32_t d_ReadXMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(1, a, v, n); }
-static int32_t d_WriteXMemory(void* dev, int32_t a, uint32_t v) { g_registers[1][a & 0xFF] = v; return OK; }
-static int32_t d_ReadYMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(2, a, v, n); }
-static int32_t d_WriteYMemory(void* dev, int32_t a, uint32_t v) { g_registers[2][a & 0xFF] = v; return OK; }
-static int32_t d_ReadPMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(3, a, v, n); }
-static int32_t d_WritePMemory(void* dev, int32_t a, uint32_t v) { g_registers[3][a & 0xFF] = v; return OK; }
+/* the audio status words: ADC n (channels 2n left, 2n+1 right) at REG_AUDIO_ADC + n, the DAC's after them */
+#define REG_AUDIO_ADC 0x40
+static uint32_t audio_status(card_t* c, int32_t a)
+{
+    if (a == REG_AUDIO_ADC + N_AD / 2) return (c->dac_monaural ? 0x1 : 0) | (c->da_loopback ? 0x1000 : 0);
+    uint32_t n = (uint32_t)(a - REG_AUDIO_ADC), l = 2 * n, r = l + 1;
+    return c->audio_ch[r] | c->audio_ch[l] << 4 | (c->hp_filter[r] ? 0 : 0x100) | (c->hp_filter[l] ? 0 : 0x200) | c->audio_adc[n];
+}
+static int32_t d_RegisterRead(void* dev, int32_t a, uint32_t* v)
+{
+    if (a >= REG_AUDIO_ADC && a <= REG_AUDIO_ADC + N_AD / 2) { *v = audio_status(C, a); return OK; }
+    return reg_read(C, 0, a, v, 1);
+}
+static int32_t d_RegisterWrite(void* dev, int32_t a, uint32_t v) { C->registers[0][a & 0xFF] = v; return OK; }
+static int32_t d_ReadXMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 1, a, v, n); }
+static int32_t d_WriteXMemory(void* dev, int32_t a, uint32_t v) { C->registers[1][a & 0xFF] = v; return OK; }
+static int32_t d_ReadYMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 2, a, v, n); }
+static int32_t d_WriteYMemory(void* dev, int32_t a, uint32_t v) { C->registers[2][a & 0xFF] = v; return OK; }
+static int32_t d_ReadPMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 3, a, v, n); }
+static int32_t d_WritePMemory(void* dev, int32_t a, uint32_t v) { C->registers[3][a & 0xFF] = v; return OK; }
 
 static int32_t d_Close(void* dev) { C->open = 0; return OK; }
 static int32_t d_IsOpen(void* dev) { return C->open; }
@@ -719,10 +869,17 @@ static int32_t d_IsHighSpeed(void* dev, uint32_t* v) { *v = 1; return OK; }
 static int32_t d_GetIEPEDevType(void* dev) { return 0; }
 static int32_t d_LoadDeviceFirmware(void* dev) { return OK; }
 
-static int32_t d_AD_ClearChannelList(void* dev) { LOCK; C->nad = 0; C->state &= ~0x10u; UNLOCK; return OK; }
+static int32_t d_AD_ClearChannelList(void* dev) { LOCK; C->nad = 0; C->rt_entries = 0; memset(C->fft_points, 0, sizeof C->fft_points); C->state &= ~0x10u; UNLOCK; return OK; }
 static int32_t d_TTL_ClearChannelList(void* dev) { LOCK; C->nttl = 0; C->state &= ~0x80u; UNLOCK; return OK; }
 static int32_t d_CT_ClearChannelList(void* dev) { LOCK; C->nct = 0; C->state &= ~0x40u; UNLOCK; return OK; }
-static int32_t d_DA_ClearChannelList(void* dev) { LOCK; C->nda = 0; C->state &= ~0x20u; UNLOCK; return OK; }
+static int32_t d_DA_ClearChannelList(void* dev)
+{
+    LOCK;
+    for (uint32_t i = 0; i < N_DA; i++) C->da_buf[i].head = C->da_buf[i].tail = 0;
+    C->nda = 0; C->state &= ~0x20u;
+    UNLOCK;
+    return OK;
+}
 
 static int32_t d_ResetDevice(void* dev)
 {
@@ -751,9 +908,8 @@ static int32_t d_SetMasterSlaveInfo(void* dev, uint32_t mode, bool multiple)
 static int32_t d_GetMasterSlaveInfo(void* dev) { return (int32_t)C->master_slave; }
 static int32_t d_SetStreamingMode(void* dev, uint32_t mode) { C->streaming = mode; return OK; }
 static bool d_GetStreamingMode(void* dev) { return C->streaming != 0; }
-static uint32_t g_buffer_modes[3];
-static int32_t d_SetDataBufferModes(void* dev, uint32_t a, uint32_t c, uint32_t t) { g_buffer_modes[0] = a; g_buffer_modes[1] = c; g_buffer_modes[2] = t; return OK; }
-static int32_t d_GetDataBufferModes(void* dev, uint32_t* a, uint32_t* c, uint32_t* t) { *a = g_buffer_modes[0]; *c = g_buffer_modes[1]; *t = g_buffer_modes[2]; return OK; }
+static int32_t d_SetDataBufferModes(void* dev, uint32_t a, uint32_t c, uint32_t t) { C->buffer_modes[0] = a; C->buffer_modes[1] = c; C->buffer_modes[2] = t; return OK; }
+static int32_t d_GetDataBufferModes(void* dev, uint32_t* a, uint32_t* c, uint32_t* t) { *a = C->buffer_modes[0]; *c = C->buffer_modes[1]; *t = C->buffer_modes[2]; return OK; }
 static int32_t d_EnableSoftwareClock(void* dev, uint32_t user_mode, uint32_t bursts) { C->sw_clock = user_mode; C->sw_clock_bursts = bursts; return OK; }
 
 static int32_t d_ConfigCard(void* dev, uint32_t trigger, uint32_t edge, int32_t mode, uint32_t p4)
@@ -882,9 +1038,11 @@ static int32_t d_AD_GetSingleValue(void* dev, uint32_t ch, uint32_t ovs, uint32_
 
 static int32_t d_AD_GetSingleVoltage(void* dev, uint32_t ch, uint32_t ovs, uint32_t gain, uint32_t bip, double* v, int32_t* raw)
 {
-    if (d_AD_GetSingleValue(dev, ch, ovs, gain, bip, raw) != OK) return ERR;
+    int32_t r; /* the core passes no raw value pointer */
+    if (d_AD_GetSingleValue(dev, ch, ovs, gain, bip, &r) != OK) return ERR;
     ad_entry e = { .ch = ch, .gain = gain, .bipolar = bip };
-    *v = ad_raw_to_volt(&e, *raw);
+    *v = ad_raw_to_volt(&e, r);
+    if (raw) *raw = r;
     return OK;
 }
 
@@ -1019,18 +1177,25 @@ static void d_AD_GetUserScalingFactors(void* dev, uint32_t e, uint32_t* mode, do
 }
 static int32_t d_AD_IncreaseT0(void* dev, uint32_t e, int64_t t0) { return OK; }
 
-static int32_t d_ICP_ResetAll(void* dev) { memset(C->icp_type, 0, sizeof C->icp_type); memset(C->icp_gain, 0, sizeof C->icp_gain); return OK; }
+static int32_t d_ICP_ResetAll(void* dev) { memset(C->icp_type, 0, sizeof C->icp_type); memset(C->icp_gain, 0, sizeof C->icp_gain); memset(C->audio_ch, 0, sizeof C->audio_ch); return OK; }
 static int32_t d_ICP_Set(void* dev, uint32_t ch, int32_t type, bool gain) { if (ch >= N_AD || type < 0 || type > 3) return ERR; C->icp_type[ch] = (uint32_t)type; C->icp_gain[ch] = gain; return OK; }
 static int32_t d_ICP_Set_Bool(void* dev, uint32_t ch, bool on, bool dc, bool current, bool gain)
 {
     if (ch >= N_AD) return ERR;
     C->icp_type[ch] = on ? 3 : (dc ? (current ? 0 : 1) : 2); C->icp_gain[ch] = gain;
+    C->audio_ch[ch] = (gain ? 1 : 0) | (current ? 2 : 0) | (dc ? 4 : 0) | (on ? 8 : 0); /* gain, single ended, DC, IEPE */
     return OK;
 }
 static int32_t d_Audio_SetHPFilter(void* dev, uint32_t ch, bool on) { if (ch >= N_AD) return ERR; C->hp_filter[ch] = on; return OK; }
-static int32_t d_Audio_SetDACMonauralMode(void* dev, bool on) { return OK; }
-static int32_t d_Audio_SetFilterResponseForADC(void* dev, uint32_t adc, bool low) { return OK; }
-static int32_t d_Audio_SetDiffAmpForADC(void* dev, uint32_t adc, bool bit) { return OK; }
+static int32_t d_Audio_SetDACMonauralMode(void* dev, bool on) { C->dac_monaural = on; return OK; }
+static int32_t audio_adc_bit(card_t* c, uint32_t adc, uint32_t bit, bool on)
+{
+    if (adc >= N_AD / 2) return ERR;
+    c->audio_adc[adc] = on ? (c->audio_adc[adc] | bit) : (c->audio_adc[adc] & ~bit);
+    return OK;
+}
+static int32_t d_Audio_SetFilterResponseForADC(void* dev, uint32_t adc, bool low) { return audio_adc_bit(C, adc, 0x800, low); }
+static int32_t d_Audio_SetDiffAmpForADC(void* dev, uint32_t adc, bool bit) { return audio_adc_bit(C, adc, 0x4000, bit); }
 
 /* ---- TTL */
 
@@ -1131,7 +1296,13 @@ static int32_t d_CT_GetCounterParameters(void* dev, uint32_t mode, uint32_t* par
     *params = ct_mode_params[mode];
     return OK;
 }
-static int32_t d_CT_SetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t v) { if (e >= C->nct || p >= 16) return ERR; C->ct[e].params[p] = v; if (p == 2) C->ct[e].preset = (uint32_t)v; if (p == 3) C->ct[e].updown = (uint32_t)v; return OK; }
+static int32_t d_CT_GetCounterParameterValueRange(void* dev, uint32_t p, int32_t* min, int32_t* max);
+static int32_t d_CT_SetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t v)
+{
+    int32_t lo, hi;
+    if (e >= C->nct || d_CT_GetCounterParameterValueRange(dev, p, &lo, &hi) != OK || v < lo || v > hi) return ERR;
+    C->ct[e].params[p] = v; if (p == 2) C->ct[e].preset = (uint32_t)v; if (p == 3) C->ct[e].updown = (uint32_t)v; return OK;
+}
 static int32_t d_CT_GetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t* v) { if (e >= C->nct || p >= 16) return ERR; *v = C->ct[e].params[p]; return OK; }
 static int32_t d_CT_SetCounterMode(void* dev, uint32_t e, uint32_t mode) { if (e >= C->nct || mode > 8) return ERR; C->ct[e].mode = mode; return OK; }
 static int32_t d_CT_GetCounterMode(void* dev, uint32_t e, uint32_t* mode) { if (e >= C->nct) return ERR; *mode = C->ct[e].mode; return OK; }
@@ -1302,16 +1473,15 @@ static int32_t d_DA_GetChannelListSize(void* dev, uint32_t* n) { *n = C->nda; re
 static int32_t d_DA_SetSampleRate(void* dev, double f) { return set_rate(&C->da_rate, f, 100000); }
 static int32_t d_DA_GetSampleRate(void* dev, double* f) { *f = C->da_rate; return OK; }
 
-/* output values go into the entry's FIFO; the last one written is the channel's output */
+/* output values go into the entry's FIFO, which the running output empties at the DA rate */
 static int32_t da_write(card_t* c, uint32_t e, const double* v, uint32_t* n, uint32_t part)
 {
     if (e >= c->nda) return ERR;
+    for (uint32_t i = 0; i < *n; i++) if (v[i] < -10 || v[i] > 10) return ERR;
     pthread_mutex_lock(&c->lock);
-    uint32_t space = DA_FIFO - c->da_fifo[e];
+    uint32_t space = DA_FIFO - ring_count(&c->da_buf[e]);
     if (*n > space) { if (!part) { *n = 0; pthread_mutex_unlock(&c->lock); return ERR; } *n = space; }
-    for (uint32_t i = 0; i < *n; i++) if (v[i] < -10 || v[i] > 10) { pthread_mutex_unlock(&c->lock); return ERR; }
-    c->da_fifo[e] += *n;
-    if (*n) c->da_volt[c->da_list[e]] = v[*n - 1];
+    for (uint32_t i = 0; i < *n; i++) { float f = (float)v[i]; uint32_t w; memcpy(&w, &f, 4); ring_put(&c->da_buf[e], w); }
     pthread_mutex_unlock(&c->lock);
     return OK;
 }
@@ -1324,7 +1494,7 @@ static int32_t d_DA_WriteRawData(void* dev, uint32_t e, int32_t* raw, uint32_t* 
     free(v);
     return rc;
 }
-static int32_t d_DA_GetFifoState(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nda) return ERR; *n = C->da_fifo[e]; return OK; }
+static int32_t d_DA_GetFifoState(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nda) return ERR; *n = DA_FIFO - ring_count(&C->da_buf[e]); return OK; } /* free space */
 static int32_t d_DA_GetFifoSize(void* dev, uint32_t e, uint32_t* n) { *n = DA_FIFO; return OK; }
 static int32_t d_DA_StartOutput(void* dev) { return C->nda ? start_bits(C, 2) : ERR; }
 static int32_t d_DA_StopOutput(void* dev) { return stop_bits(C, 2); }
@@ -1351,33 +1521,83 @@ static int32_t d_SSI_ConfigSSI(void* dev, uint32_t reset, uint32_t reset_edge, u
     return OK;
 }
 
-/* ---- realtime functions: the entries are kept, their index handed back */
+/* ---- realtime functions: the entries are kept in the order prepared, their index handed back */
 
-static int32_t rt_entry(card_t* c, uint32_t e, uint32_t* index)
+static rt_item* rt_entry(card_t* c, uint32_t e, uint32_t kind, uint32_t* index)
 {
-    if (e >= c->nad) return ERR;
+    if (e >= c->nad || c->rt_entries >= RT_MAX) return NULL;
+    rt_item* r = &c->rt[c->rt_entries];
+    free(r->coeff);
+    memset(r, 0, sizeof *r);
+    r->kind = kind; r->entry = e;
     *index = c->rt_entries++;
-    return OK;
+    return r;
+}
+static void rt_trigger_set(rt_trigger* t, uint32_t on, double s1, double s2, uint32_t type, uint32_t starts, uint32_t ttl, uint32_t bit, uint32_t ttl_start, uint32_t ttl_triggered)
+{
+    t->on = on; t->s1 = s1; t->s2 = s2; t->type = type; t->starts = starts;
+    t->ttl = ttl; t->bit = bit; t->ttl_start = ttl_start; t->ttl_triggered = ttl_triggered;
 }
 static int32_t d_Realtime_PrepareTriggerEntry(void* dev, uint32_t e, uint32_t a1, double a2, double a3, uint32_t a4, uint32_t a5, uint32_t a6, uint32_t a7, uint32_t a8, uint32_t a9, uint32_t a10,
-    uint32_t b1, double b2, double b3, uint32_t b4, uint32_t b5, uint32_t b6, uint32_t b7, uint32_t b8, uint32_t b9, uint32_t b10, uint32_t re, uint32_t* index) { return rt_entry(C, e, index); }
-static int32_t d_Realtime_PrepareFilterEntry(void* dev, uint32_t e, uint32_t mode, uint32_t order, double* coeff, double gain, uint32_t* index) { return rt_entry(C, e, index); }
+    uint32_t b1, double b2, double b3, uint32_t b4, uint32_t b5, uint32_t b6, uint32_t b7, uint32_t b8, uint32_t b9, uint32_t b10, uint32_t re, uint32_t* index)
+{
+    if (a4 > 7 || b4 > 7) return ERR;
+    LOCK;
+    rt_item* r = rt_entry(C, e, RT_TRIGGER, index);
+    if (r) {
+        rt_trigger_set(&r->start, a1, a2, a3, a4, a6, a7, a8, a9, a10);
+        rt_trigger_set(&r->stop, b1, b2, b3, b4, b6, b7, b8, b9, b10);
+        r->retrigger = re;
+    }
+    UNLOCK;
+    return r ? OK : ERR;
+}
+static int32_t d_Realtime_PrepareFilterEntry(void* dev, uint32_t e, uint32_t mode, uint32_t order, double* coeff, double gain, uint32_t* index)
+{
+    if (mode > 1 || order == 0 || !coeff) return ERR;
+    LOCK;
+    rt_item* r = rt_entry(C, e, RT_FILTER, index);
+    if (r) {
+        r->mode = mode; r->order = order; r->gain = gain != 0 ? gain : 1.0;
+        r->coeff = calloc(4 * (size_t)order, sizeof(double));
+        memcpy(r->coeff, coeff, (mode == 1 ? 2 : 1) * (size_t)order * sizeof(double));
+        r->x = r->coeff + 2 * order; r->y = r->x + order;
+    }
+    UNLOCK;
+    return r ? OK : ERR;
+}
 static int32_t d_Realtime_PreparePIDEntry(void* dev, uint32_t e, double p, double i, double d, uint32_t kind, double gain, double nominal, double min, double max, uint32_t da, double f, uint32_t* index)
 {
-    if (rt_entry(C, e, index) != OK) return ERR;
-    C->pid_nominal[e] = nominal;
-    return OK;
+    if (kind > 2 || da >= N_DA) return ERR;
+    LOCK;
+    rt_item* r = rt_entry(C, e, RT_PID, index);
+    if (r) { r->p = p; r->i = i; r->d = d; r->gain = gain != 0 ? gain : 1.0; r->nominal = nominal; r->min = min; r->max = max; r->da = da; r->f = f; }
+    UNLOCK;
+    return r ? OK : ERR;
 }
-static int32_t d_Realtime_ChangePIDEntry_PID(void* dev, uint32_t e, uint32_t index, double p, double i, double d) { return e < C->nad && index < C->rt_entries ? OK : ERR; }
+static rt_item* pid_entry(card_t* c, uint32_t e, uint32_t index)
+{
+    return e < c->nad && index < c->rt_entries && c->rt[index].entry == e && c->rt[index].kind == RT_PID ? &c->rt[index] : NULL;
+}
+static int32_t d_Realtime_ChangePIDEntry_PID(void* dev, uint32_t e, uint32_t index, double p, double i, double d)
+{
+    LOCK;
+    rt_item* r = pid_entry(C, e, index);
+    if (r) { r->p = p; r->i = i; r->d = d; }
+    UNLOCK;
+    return r ? OK : ERR;
+}
 static int32_t d_Realtime_ChangePIDEntry_NominalValue(void* dev, uint32_t e, uint32_t index, double v)
 {
-    if (e >= C->nad || index >= C->rt_entries) return ERR;
-    C->pid_nominal[e] = v;
-    return OK;
+    LOCK;
+    rt_item* r = pid_entry(C, e, index);
+    if (r) r->nominal = v;
+    UNLOCK;
+    return r ? OK : ERR;
 }
 static int32_t d_Realtime_PrepareFFTEntry(void* dev, uint32_t e, uint32_t points, uint32_t spectrum, double gain, uint32_t window, double param, uint32_t* index)
 {
-    if (points > 3 || spectrum > 3 || rt_entry(C, e, index) != OK) return ERR;
+    if (points > 3 || spectrum > 3 || !rt_entry(C, e, RT_FFT, index)) return ERR;
     C->fft_points[e] = 512u << points; C->fft_spectrum[e] = spectrum; C->fft_gain[e] = gain;
     return OK;
 }

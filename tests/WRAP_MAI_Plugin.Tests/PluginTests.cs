@@ -53,10 +53,11 @@ public class PluginTests
         IOnline online = new Online();
 
         ad.AddChannelToList(id, 0, 0, 0, 1, out object adChannel);
+        ad.AddChannelToList(id, 1, 0, 0, 1, out object controlledChannel);
         ad.SetFrequency(id, 1000);
-        online.PID_Controller(adChannel, 1, 0.5, 0, 0, 1, 0, -10, 10, 0, 1000, out object pid);
+        online.PID_Controller(controlledChannel, 1, 0.5, 0, 0, 1, 0, -10, 10, 1, 1000, out object pid);
         online.PID_ChangeParameter(pid, 2, 1, 0);
-        online.DigitalFilter_FIR(adChannel, 0, 1000, 50, 0, false, 16, 2, 0, true, out object fir);
+        online.DigitalFilter_FIR(controlledChannel, 0, 1000, 50, 0, false, 16, 2, 0, true, out object fir);
         counter.ImpulsConter(id, 0, 0, 0, 1, false, out _);
         da.AddChannelToList(id, 0, out _);
         da.WriteChannelVoltage(id, 0, 0.5);

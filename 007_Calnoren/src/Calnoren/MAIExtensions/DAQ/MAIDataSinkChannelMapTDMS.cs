@@ -89,13 +89,17 @@ namespace Calnoren.MAIExtensions.DAQ
         }
 
         /// <summary>
-        /// Appends the buffered values of all target channels to their files.
+        /// Appends the buffered values of all target channels and writes them to their files.
         /// </summary>
         internal void AppendAllBufferedValues()
         {
             foreach (NI_DDCChannel LIChannel in GetTargetChannels())
             {
                 LIChannel.AppendBufferedValues();
+            }
+            foreach (NI_DDCFile LIFile in m_InsertDataTargetsContainerList)
+            {
+                LIFile.Write();
             }
         }
 

@@ -255,21 +255,16 @@ namespace Calnoren.MAIExtensions.DAQ
         }
 
         /// <summary>
-        /// Appends the buffered values, writes the number of bursts to the property the map names
-        /// and closes a file this target created.
+        /// Writes the number of bursts to the property the map names, writes the buffered values
+        /// to the files and closes a file this target created.
         /// </summary>
         public override void Deinit(UInt64 AIBurstsRecorded)
         {
-            m_ChannelMap.AppendAllBufferedValues();
-
             foreach (NI_DDCFile LIFile in m_ChannelMap.m_AfterMeasureTargetsContainerList)
             {
                 LIFile.AddProperty(m_ChannelMap.m_NumberOfBurstsChannelTarget, NI_DDCDatatype.DoubleFloat, (Double)AIBurstsRecorded);
             }
-            foreach (NI_DDCFile LIFile in m_ChannelMap.m_InsertDataTargetsContainerList)
-            {
-                LIFile.Write();
-            }
+            m_ChannelMap.AppendAllBufferedValues();
 
             if (m_bCloseFile)
             {
