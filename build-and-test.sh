@@ -9,7 +9,7 @@ rm -rf test-results && mkdir -p test-results
 status=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  xvfb-run -a mono "$RUNNER" "$dll" -noshadow -xml "test-results/$name.xml" || status=1
+  timeout -k 10 900 xvfb-run -a mono "$RUNNER" "$dll" -noshadow -parallel none -xml "test-results/$name.xml" || status=1
 done
 passed=$(cat test-results/*.xml | grep -o '<test [^>]*result="Pass"' | wc -l || true)
 failed=$(cat test-results/*.xml | grep -o '<test [^>]*result="Fail"' | wc -l || true)

@@ -13,7 +13,7 @@ namespace Calnoren.Tests
     [Collection("Device")]
     public class TdmsTargetTests
     {
-        const int Rate = 50000;
+        const int Rate = 20000;
 
         [Fact]
         public void TdmsTargetWritesOneGroupPerChannelKindWithWaveformProperties()
@@ -29,7 +29,7 @@ namespace Calnoren.Tests
                 device.ADChannels.SetSampleRate(Rate);
                 device.ConfigMeasure(MAIDataSinkTarget.CreateTargetTDMS(name, "Run", "Test run", "Title", "Author"), null);
                 device.StartRecording();
-                Thread.Sleep(500);
+                Thread.Sleep(1500);
                 written = new FileInfo(name + ".tdms").Length;
                 device.StopMeasure();
             }
@@ -66,7 +66,7 @@ namespace Calnoren.Tests
                     Assert.Equal(Math.Sin(2 * Math.PI * i / Rate), volts[i], 1e-3);
                 }
                 int[] counts = (int[])ct.GetValues(0, (uint)bursts);
-                Assert.InRange(counts.Last() - counts.First(), (int)bursts / 50 - 5, (int)bursts / 50 + 5);
+                Assert.InRange(counts.Last() - counts.First(), (int)bursts * 1000 / Rate - 5, (int)bursts * 1000 / Rate + 5);   // the 1 kHz pulse
                 int[] words = (int[])ttl.GetValues(0, (uint)bursts);
                 Assert.True(words.Last() > words.First());
             }
