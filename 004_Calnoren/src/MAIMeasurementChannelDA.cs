@@ -45,7 +45,12 @@ namespace Calnoren
             return uiNumberOfValues;
         }
 
-        internal unsafe UInt32 WriteScaledData(Double[] AIScaledValues, UInt32 AIOffset, UInt32 AILength)
+        internal UInt32 WriteScaledData(Double[] AIScaledValues, UInt32 AIOffset, UInt32 AILength)
+        {
+            return WriteScaledData(AIScaledValues, AIOffset, AILength, true);
+        }
+
+        private unsafe UInt32 WriteScaledData(Double[] AIScaledValues, UInt32 AIOffset, UInt32 AILength, Boolean AIPartBlock)
         {
             UInt32 uiLength = AILength;
             if (AIOffset + uiLength > (UInt32)AIScaledValues.Length)
@@ -54,19 +59,14 @@ namespace Calnoren
             }
             fixed (Double* pValues = AIScaledValues)
             {
-                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues + AIOffset, &uiLength, 1));
+                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues + AIOffset, &uiLength, AIPartBlock ? 1u : 0u));
             }
             return uiLength;
         }
 
-        public unsafe UInt32 WriteScaledData(Double[] AIScaledValues, Boolean AIPartBlock)
+        public UInt32 WriteScaledData(Double[] AIScaledValues, Boolean AIPartBlock)
         {
-            UInt32 uiLength = (UInt32)AIScaledValues.Length;
-            fixed (Double* pValues = AIScaledValues)
-            {
-                this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues, &uiLength, AIPartBlock ? 1u : 0u));
-            }
-            return uiLength;
+            return WriteScaledData(AIScaledValues, 0, (UInt32)AIScaledValues.Length, AIPartBlock);
         }
 
         public unsafe UInt32 WriteRawData(Int32[] AIRawValues, Boolean AIPartBlock)

@@ -101,7 +101,7 @@ namespace Calnoren.Tests
             Assert.Equal("AD0.Raw already in use.", inUse.Message);
             Record(map);
 
-            IList<Opc.Ua.Stub.WrittenValue> scaled = server.GetWrites(scaledNode);
+            IList<Opc.Stub.WrittenValue> scaled = server.GetWrites(scaledNode);
             AssertLatestValuesAtUpdateRate(scaled.Select(w => w.Time).ToList(), scaled.Last().Value, server.GetWrites(rawNode).Select(w => w.Value).ToList());
         }
 

@@ -11,25 +11,10 @@ using Opc.Da;
 
 namespace Opc.Stub
 {
-    /// <summary>One value written to an item, with the time it arrived.</summary>
-    public class WrittenValue
-    {
-        public WrittenValue(object value, DateTime time)
-        {
-            Value = value;
-            Time = time;
-        }
-
-        public object Value { get; private set; }
-        public DateTime Time { get; private set; }
-    }
-
     public class DaStandInServer
     {
         /// <summary>Separates the branches of an item name, e.g. "Line1/Speed".</summary>
         public const char BranchSeparator = '/';
-
-        private static readonly Dictionary<string, DaStandInServer> s_Servers = new Dictionary<string, DaStandInServer>();
 
         private readonly SortedDictionary<string, ServerItem> m_Items = new SortedDictionary<string, ServerItem>(StringComparer.Ordinal);
 
@@ -38,36 +23,12 @@ namespace Opc.Stub
         /// <summary>The server at the URL (this machine only), made at the first call.</summary>
         public static DaStandInServer At(string url)
         {
-            string key = Key(new Uri(url));
-            lock (s_Servers)
-            {
-                DaStandInServer server;
-                if (!s_Servers.TryGetValue(key, out server))
-                {
-                    server = new DaStandInServer();
-                    s_Servers.Add(key, server);
-                }
-                return server;
-            }
+            return StandInServers<DaStandInServer>.At(new Uri(url), "OPC", () => new DaStandInServer());
         }
 
         internal static DaStandInServer Find(Uri uri)
         {
-            string key = Key(uri);
-            lock (s_Servers)
-            {
-                DaStandInServer server;
-                if (!s_Servers.TryGetValue(key, out server))
-                    throw new InvalidOperationException("No OPC server answers at " + uri.OriginalString + ".");
-                return server;
-            }
-        }
-
-        private static string Key(Uri uri)
-        {
-            if (!uri.IsLoopback && !string.Equals(uri.Host, Environment.MachineName, StringComparison.OrdinalIgnoreCase))
-                throw new InvalidOperationException("No OPC server answers at " + uri.OriginalString + " (the stand-in serves this machine only).");
-            return uri.GetLeftPart(UriPartial.Path).ToLowerInvariant();
+            return StandInServers<DaStandInServer>.Find(uri, "OPC");
         }
 
         /// <summary>Adds an item of the canonical type, readable and, if asked, writable.</summary>

@@ -5,26 +5,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Opc.Stub;
 
 namespace Opc.Ua.Stub
 {
-    /// <summary>One value written to a node, with the time it arrived.</summary>
-    public class WrittenValue
-    {
-        public WrittenValue(object value, DateTime time)
-        {
-            Value = value;
-            Time = time;
-        }
-
-        public object Value { get; private set; }
-        public DateTime Time { get; private set; }
-    }
-
     public class UaStandInServer
     {
-        private static readonly Dictionary<string, UaStandInServer> s_Servers = new Dictionary<string, UaStandInServer>();
-
         private readonly Dictionary<NodeId, Variable> m_Nodes = new Dictionary<NodeId, Variable>();
 
         private UaStandInServer() { }
@@ -32,36 +18,12 @@ namespace Opc.Ua.Stub
         /// <summary>The server at the endpoint URL (this machine only), made at the first call.</summary>
         public static UaStandInServer At(string endpointUrl)
         {
-            string key = Key(new Uri(endpointUrl));
-            lock (s_Servers)
-            {
-                UaStandInServer server;
-                if (!s_Servers.TryGetValue(key, out server))
-                {
-                    server = new UaStandInServer();
-                    s_Servers.Add(key, server);
-                }
-                return server;
-            }
+            return StandInServers<UaStandInServer>.At(new Uri(endpointUrl), "OPC UA", () => new UaStandInServer());
         }
 
         internal static UaStandInServer Find(Uri uri)
         {
-            string key = Key(uri);
-            lock (s_Servers)
-            {
-                UaStandInServer server;
-                if (!s_Servers.TryGetValue(key, out server))
-                    throw new InvalidOperationException("No OPC UA server answers at " + uri.OriginalString + ".");
-                return server;
-            }
-        }
-
-        private static string Key(Uri uri)
-        {
-            if (!uri.IsLoopback && !string.Equals(uri.Host, Environment.MachineName, StringComparison.OrdinalIgnoreCase))
-                throw new InvalidOperationException("No OPC UA server answers at " + uri.OriginalString + " (the stand-in serves this machine only).");
-            return uri.GetLeftPart(UriPartial.Path).ToLowerInvariant();
+            return StandInServers<UaStandInServer>.Find(uri, "OPC UA");
         }
 
         /// <summary>Adds a variable node whose value is of the data type, writable if asked.</summary>
