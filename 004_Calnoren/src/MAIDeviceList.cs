@@ -269,7 +269,7 @@ namespace Calnoren
 
             /* fetch device list */
 
-            MAIDeviceList.m_InternalDevicelist = GetUnmanagedDevices();
+            GetDevices();
             m_Destroyed = false;
         }
 

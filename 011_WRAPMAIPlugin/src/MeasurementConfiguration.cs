@@ -97,7 +97,7 @@ namespace WRAP_MAI_Plugin
             {
                 if (pwm.Active)
                 {
-                    DA_channels.Add(pwm.HardwareChannelNumber.ToString());
+                    PWM_channels.Add(pwm.HardwareChannelNumber.ToString());
                 }
             }
             if (AD_channels.Count > 0)

@@ -25,6 +25,25 @@ namespace Calnoren.Tests
             Assert.Equal(16u, properties.NumberOfADChannels);
         }
 
+        // J1: the objects of the first GetDeviceList stay those that the later lookups give (run in a fresh
+        // domain, where GetDeviceList is the first call, as in the DeviceInfo example)
+        [Fact]
+        public void DeviceListFetchedFirstKeepsItsDevices()
+        {
+            AppDomain domain = AppDomain.CreateDomain("first call", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.DoCallBack(ListFirstThenLookUp);
+            Assert.Equal(2u, domain.GetData("channels"));
+        }
+
+        static void ListFirstThenLookUp()
+        {
+            MAIDevice first = MAI.GetDeviceList()[0];
+            first.ADChannels.get_Item(0).CreateMeasurementChannel(OversamplingMode.Disabled, GainFactor.Disabled, true);
+            first.ADChannels.get_Item(1).CreateMeasurementChannel(OversamplingMode.Disabled, GainFactor.Disabled, true);
+            AppDomain.CurrentDomain.SetData("channels", MAI.GetDeviceByIndex(0).NumberOfCreatedADMeasurementChannels);
+            first.ADChannels.DeleteMeasurementChannels();
+        }
+
         // J2: a card configured as streaming master with an external start trigger measures and stops
         [Fact]
         public void ConfiguredCardMeasuresAndStops()

@@ -32,6 +32,25 @@ namespace Calnoren.Tests
             Assert.Equal(e.CT_ChannelList.Count, a.CT_ChannelList.Count);
         }
 
+        // the XML string forms keep characters beyond ASCII, as the file forms do
+        [Fact]
+        public void XmlStringFormsKeepNonAsciiText()
+        {
+            MAIProperties properties = TwoChannelCard();
+            properties.AvailableDevices[0].SerialNumber = "Prüfstand";
+            Assert.Equal("Prüfstand", MAIProperties.FromXML(properties.ToXML()).AvailableDevices[0].SerialNumber);
+            Assert.Equal("Prüfstand", MAIPropertiesDevice.FromXML(properties.AvailableDevices[0].ToXML()).SerialNumber);
+
+            MAISettings settings = MAISettings.Create(properties);
+            settings.Devices[0].AD_ChannelList[0].Name = "Öltemperatur";
+            settings.Devices[0].AD_ChannelList[0].Unit = "°C";
+            foreach (MAISettingsDevice device in new[] { MAISettings.FromXML(settings.ToXML()).Devices[0], MAISettingsDevice.FromXML(settings.Devices[0].ToXML()) })
+            {
+                Assert.Equal("Öltemperatur", device.AD_ChannelList[0].Name);
+                Assert.Equal("°C", device.AD_ChannelList[0].Unit);
+            }
+        }
+
         [Fact]
         public void SettingsCreatedFromPropertiesRoundTripThroughXmlStringAndBinary()
         {

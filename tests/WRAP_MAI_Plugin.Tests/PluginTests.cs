@@ -128,6 +128,20 @@ public class PluginTests
     }
 
     [Fact]
+    public void SettingsSummaryListsPWMChannelsApartFromDA()
+    {
+        IMeasurementConfiguration config = new MeasurementConfiguration();
+        config.GetDeviceProperties(id, out object properties);
+        config.CreateMAISettingsDevice(properties, out object created);
+        MAISettingsDevice settings = (MAISettingsDevice)created;
+        settings.PWM_ChannelList[0].Active = true;
+        settings.DA_ChannelList[2].Active = true;
+        config.GetHumanReadableDeviceSettingsDescription(settings, out string description);
+
+        Assert.Contains(") : 2" + Environment.NewLine + "PWM Kanalliste : 0" + Environment.NewLine, description);
+    }
+
+    [Fact]
     public void UnknownCardIDGivesThePluginsError()
     {
         Exception e = Assert.Throws<Exception>(() => card.StartMeasure(99));

@@ -205,14 +205,12 @@ namespace Calnoren.MAITransportClasses
             MemoryStream MyMemoryStream = null;
             XmlSerializer MySerializer = null;
             Type[] Mytypes = new Type[] { typeof(MAIPropertiesDevice), typeof(MAIPropertiesChannelAD), typeof(MAIPropertiesChannelCT), typeof(MAIPropertiesChannelDA), typeof(MAIPropertiesChannelTTL) };
-            System.Text.ASCIIEncoding MyASCIIEncoding = null;
 
             MyMemoryStream = null;
 
             // Create serializer and memory stream
             MySerializer = new XmlSerializer(typeof(MAIProperties), Mytypes);
-            MyASCIIEncoding = new System.Text.ASCIIEncoding();
-            MyMemoryStream = new MemoryStream(MyASCIIEncoding.GetBytes(AIXMLText));
+            MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load
             try

@@ -427,12 +427,10 @@ namespace Calnoren.MAITransportClasses
             MemoryStream MyMemoryStream = null;
             XmlSerializer MySerializer = null;
             Type[] Mytypes = new Type[] { typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof (MAISettingsChannelTTL),  typeof (MAISettingsChannelADRealtimeFunction) };
-            System.Text.ASCIIEncoding MyASCIIEncoding = null;
 
             // Serializer
             MySerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes);
-            MyASCIIEncoding = new System.Text.ASCIIEncoding();
-            MyMemoryStream = new MemoryStream(MyASCIIEncoding.GetBytes(AIXMLText));
+            MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load
             try
@@ -591,12 +589,10 @@ namespace Calnoren.MAITransportClasses
             MemoryStream MyMemoryStream = null;
             XmlSerializer MySerializer = null;
             Type[] Mytypes = new Type[] { typeof(MAISettingsDevice), typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof(MAISettingsChannelTTL), typeof (MAISettingsChannelADRealtimeFunction) };
-            System.Text.ASCIIEncoding MyASCIIEncoding = null;
 
             // Serializer
             MySerializer = new XmlSerializer(typeof(MAISettings), Mytypes);
-            MyASCIIEncoding = new System.Text.ASCIIEncoding();
-            MyMemoryStream = new MemoryStream(MyASCIIEncoding.GetBytes(AIXMLText));
+            MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load
             try

@@ -337,9 +337,7 @@ namespace Calnoren.MAITransportClasses
             System.Xml.Serialization.XmlSerializer MyXmlSerializer =
                 new System.Xml.Serialization.XmlSerializer(typeof(MAIPropertiesDevice), extraTypes);
 
-            System.Text.ASCIIEncoding aiEncoding = new System.Text.ASCIIEncoding();
-
-            System.IO.MemoryStream fr = new System.IO.MemoryStream(aiEncoding.GetBytes(AIXMLText));
+            System.IO.MemoryStream fr = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             MAIPropertiesDevice myDeviceSettings;
 
