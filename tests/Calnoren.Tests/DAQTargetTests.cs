@@ -123,6 +123,14 @@ namespace Calnoren.Tests
             Assert.Contains("NUM_SAMPS " + bursts, header);
             Assert.Contains("RATE 1000", header);
             Assert.Equal((long)bursts * 2 * 4, new FileInfo(File("taff.DAT")).Length);
+
+            // CH_1 (a 2 Hz sine of 1 V) read back through the header's offset and slope, both half-waves
+            double offset = double.Parse(header.Single(l => l.StartsWith("Y_OFFSET")).Split(' ', ',').Last(), CultureInfo.InvariantCulture);
+            double slope = double.Parse(header.Single(l => l.StartsWith("SLOPE")).Split(' ', ',').Last(), CultureInfo.InvariantCulture);
+            byte[] data = System.IO.File.ReadAllBytes(File("taff.DAT"));
+            double[] volts = Enumerable.Range(0, (int)bursts).Select(i => offset + slope * BitConverter.ToInt32(data, i * 8 + 4)).ToArray();
+            Assert.All(volts, v => Assert.InRange(v, -1.01, 1.01));
+            Assert.InRange(volts.Min(), -1.01, -0.5);
         }
 
         [Fact]

@@ -289,7 +289,9 @@ namespace Calnoren.MAIExtensions.DAQ
                 {
                     if (l_Info.VirtualChannel == 0 && l_Info.m_Channel is MAIMeasurementChannelAD)
                     {
-                        l_Writer.Write(MAIDataSink.ConvertToRAW(l_Info, m_uiNumberOfTTLWordsToMerge));
+                        // AD words are signed (the header's slope and offset are made so): a 2 byte word keeps its sign in the LONG
+                        UInt32 l_uiRaw = MAIDataSink.ConvertToRAW(l_Info, m_uiNumberOfTTLWordsToMerge);
+                        l_Writer.Write(l_Info.WordSizeInBytes == 2 ? (Int32)(Int16)l_uiRaw : (Int32)l_uiRaw);
                     }
                 }
             }
