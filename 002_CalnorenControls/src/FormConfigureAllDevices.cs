@@ -32,12 +32,16 @@ namespace Calnoren.Controls
             this.buttonOK = new Button() { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(486, 428) };
             this.buttonCancel = new Button() { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(567, 428) };
             this.buttonOK.Anchor = this.buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(654, 463);
             this.Controls.AddRange(new Control[] { new Label() { Text = "Device", Location = new System.Drawing.Point(6, 9), AutoSize = true }, this.comboBoxDevice, this.deviceConfiguration, this.buttonOK, this.buttonCancel });
             this.AcceptButton = this.buttonOK;
             this.CancelButton = this.buttonCancel;
-            this.ClientSize = new System.Drawing.Size(654, 463);
             this.StartPosition = FormStartPosition.CenterParent;
             this.Name = "FormConfigureAllDevices";
+            this.ResumeLayout(false);
         }
 
         public static DialogResult Show(string AITitle, MAIProperties AIProperties, MAISettings ARSettings)

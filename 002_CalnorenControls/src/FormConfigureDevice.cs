@@ -32,13 +32,17 @@ namespace Calnoren.Controls
             this.buttonOK = new Button() { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(486, 422) };
             this.buttonCancel = new Button() { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(567, 422) };
             this.buttonOK.Anchor = this.buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(654, 457);
             this.Controls.AddRange(new Control[] { this.deviceConfiguration, this.buttonOK, this.buttonCancel, this.menuStrip });
             this.MainMenuStrip = this.menuStrip;
             this.AcceptButton = this.buttonOK;
             this.CancelButton = this.buttonCancel;
-            this.ClientSize = new System.Drawing.Size(654, 457);
             this.StartPosition = FormStartPosition.CenterParent;
             this.Name = "FormConfigureDevice";
+            this.ResumeLayout(false);
         }
 
         /// <summary>

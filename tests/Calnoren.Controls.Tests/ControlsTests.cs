@@ -44,6 +44,16 @@ namespace Calnoren.Controls.Tests
             Application.DoEvents();
         }
 
+        /// <summary>The pages, the rates and OK/Cancel lie inside the dialog's client area.</summary>
+        private static void AssertInside(Form f)
+        {
+            foreach (string name in new[] { "deviceConfiguration", "m_ConfSampleRates", "buttonOK", "buttonCancel" })
+            {
+                Control c = FormDriver.Find<Control>(f, name);
+                Assert.True(f.ClientRectangle.Contains(f.RectangleToClient(c.RectangleToScreen(c.ClientRectangle))), name);
+            }
+        }
+
         [Fact]
         public void J24_ConfigureDevice_EditsEveryPage_OkReturnsEdits_CancelKeepsSettings()
         {
@@ -55,6 +65,7 @@ namespace Calnoren.Controls.Tests
 
             using (new FormDriver("FormConfigureDevice", f =>
             {
+                AssertInside(f);
                 FormDriver.Find<ComboBox>(f, "comboBoxRunningmode").SelectedIndex = 1;
                 FormDriver.Find<CheckBox>(f, "checkBoxStreamingode").Checked = true;
 
@@ -134,6 +145,7 @@ namespace Calnoren.Controls.Tests
 
             using (new FormDriver("FormConfigureAllDevices", f =>
             {
+                AssertInside(f);
                 FormDriver.Find<ComboBox>(f, "comboBoxDevice").SelectedIndex = 1;
                 Application.DoEvents();
                 Assert.Equal("SIM0002", FormDriver.Find<TextBox>(f, "textBoxSN").Text);
