@@ -93,19 +93,11 @@ namespace Calnoren.Controls
         }
 
         /// <summary>
-        /// TTL pins of the device: the bits of all its TTL channels.
+        /// TTL pins of the device: each of its TTL channels is one line.
         /// </summary>
         private uint NumberOfTTLPins()
         {
-            uint pins = 0;
-            if (MyDeviceProperties != null && MyDeviceProperties.TTLChannels != null)
-            {
-                foreach (MAIPropertiesChannelTTL ttl in MyDeviceProperties.TTLChannels)
-                {
-                    pins += (uint)ttl.BitWidth;
-                }
-            }
-            return pins;
+            return (MyDeviceProperties != null && MyDeviceProperties.TTLChannels != null) ? (uint)MyDeviceProperties.TTLChannels.Count : 0;
         }
 
         /// <summary>

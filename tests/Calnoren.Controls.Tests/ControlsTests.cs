@@ -183,7 +183,7 @@ namespace Calnoren.Controls.Tests
         [Fact]
         public void J25_UserScaling_RealtimeList_AndTriggerDialog_ChangeTheChannel()
         {
-            MAIPropertiesDevice card = Card("SIM0001");
+            MAIPropertiesDevice card = MAI.Properties.AvailableDevices[0];   // the device stand-in's first card, 16 TTL lines
             MAISettingsDevice settings = MAISettingsDevice.Create(card);
             using (Form host = HostOnAdPage(card, settings))
             {
@@ -206,13 +206,21 @@ namespace Calnoren.Controls.Tests
                     "FormConfigRealtimeList", f => FormDriver.Find<Button>(f, "buttonAddTrigger").PerformClick(),
                     "FormConfigTrigger", f =>
                     {
-                        FormDriver.Find<CheckBox>(f, "checkBoxActive1").Checked = true;
-                        FormDriver.Find<ComboBox>(f, "comboBoxType1").SelectedIndex = 3;
-                        FormDriver.Find<TextBox>(f, "textBoxTrig1Thresh1").Text = "1.5";
-                        FormDriver.Find<ComboBox>(f, "comboBoxTTLPin1").SelectedIndex = 9;
-                        FormDriver.Find<Button>(f, "buttonOK").PerformClick();
                         Form list = Application.OpenForms.OfType<Form>().Single(o => o.Name == "FormConfigRealtimeList");
-                        FormDriver.Find<Button>(list, "buttonClose").PerformClick();
+                        try
+                        {
+                            FormDriver.Find<CheckBox>(f, "checkBoxActive1").Checked = true;
+                            FormDriver.Find<ComboBox>(f, "comboBoxType1").SelectedIndex = 3;
+                            FormDriver.Find<TextBox>(f, "textBoxTrig1Thresh1").Text = "1.5";
+                            Assert.Equal(16, FormDriver.Find<ComboBox>(f, "comboBoxTTLPin1").Items.Count);
+                            FormDriver.Find<ComboBox>(f, "comboBoxTTLPin1").SelectedIndex = 9;
+                            FormDriver.Find<Button>(f, "buttonOK").PerformClick();
+                        }
+                        finally
+                        {
+                            f.Close();
+                            FormDriver.Find<Button>(list, "buttonClose").PerformClick();
+                        }
                     }))
                 {
                     FormDriver.Find<Button>(host, "buttonSetRealtimeFN").PerformClick();
