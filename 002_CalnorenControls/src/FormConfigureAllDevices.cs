@@ -49,7 +49,7 @@ namespace Calnoren.Controls
             using (FormConfigureAllDevices dlg = new FormConfigureAllDevices())
             {
                 dlg.Text = AITitle;
-                MAISettings edited = ARSettings != null ? FormConfigureDevice.DeepCopy(ARSettings) : MAISettings.Create(AIProperties);
+                MAISettings edited = FormConfigureDevice.DeepCopy(ARSettings);
                 if (edited.Devices == null) edited.Devices = new List<MAISettingsDevice>();
                 dlg.m_Properties = AIProperties;
 
@@ -70,7 +70,7 @@ namespace Calnoren.Controls
                 if (dlg.comboBoxDevice.Items.Count > 0) dlg.comboBoxDevice.SelectedIndex = 0;
 
                 DialogResult result = dlg.ShowDialog();
-                if (result == DialogResult.OK && ARSettings != null)
+                if (result == DialogResult.OK)
                 {
                     FormConfigureDevice.CopyFields(edited, ARSettings);
                 }

@@ -46,8 +46,7 @@ namespace Calnoren.Controls
         }
 
         /// <summary>
-        /// Edits ARSettings for the device AIProperties describes; a null ARSettings edits new
-        /// settings created from the properties, which the caller does not get back.
+        /// Edits ARSettings for the device AIProperties describes.
         /// </summary>
         public static DialogResult Show(string AITitle, MAIPropertiesDevice AIProperties, MAISettingsDevice ARSettings, bool AIFileMenuVisible)
         {
@@ -56,10 +55,10 @@ namespace Calnoren.Controls
                 dlg.Text = AITitle;
                 dlg.menuStrip.Visible = AIFileMenuVisible;
                 dlg.deviceConfiguration.DeviceProperties = AIProperties;
-                dlg.deviceConfiguration.DeviceSettings = ARSettings != null ? DeepCopy(ARSettings) : MAISettingsDevice.Create(AIProperties);
+                dlg.deviceConfiguration.DeviceSettings = DeepCopy(ARSettings);
 
                 DialogResult result = dlg.ShowDialog();
-                if (result == DialogResult.OK && ARSettings != null)
+                if (result == DialogResult.OK)
                 {
                     CopyFields(dlg.deviceConfiguration.DeviceSettings, ARSettings);
                 }

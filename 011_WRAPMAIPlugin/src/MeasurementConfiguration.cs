@@ -393,6 +393,7 @@ namespace WRAP_MAI_Plugin
         {
             SettingsDeviceWritten = null;
             UserCancelled = true;
+            SettingsDeviceToEdit = SettingsDeviceToEdit ?? MAISettingsDevice.Create(PropertiesDevice as MAIPropertiesDevice);
             if (FormConfigureDevice.Show(FormTitle, PropertiesDevice as MAIPropertiesDevice, SettingsDeviceToEdit as MAISettingsDevice, FileMenuVisible) == DialogResult.OK)
             {
                 UserCancelled = false;
@@ -404,6 +405,7 @@ namespace WRAP_MAI_Plugin
         {
             SettingsWritten = null;
             UserCancelled = true;
+            SettingsToEdit = SettingsToEdit ?? MAISettings.Create(Properties as MAIProperties);
 
             if (FormConfigureAllDevices.Show(FormTitle, Properties as MAIProperties, SettingsToEdit as MAISettings) == DialogResult.OK)
             {

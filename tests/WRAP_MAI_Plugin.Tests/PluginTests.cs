@@ -111,20 +111,44 @@ public class PluginTests
         Assert.Equal(1u, listSize);
         Assert.Equal(2000, rate);
 
+        ChooseMasterAndOK();
+        config.EditOrCreateDeviceSettings(properties, loaded, "Edit", false, out bool cancelled, out object written);
+        Assert.False(cancelled);
+        Assert.Same(loaded, written);
+        Assert.Equal(1, ((MAISettingsDevice)written).RunningMode);
+    }
+
+    // the next dialog: running mode "Master" on the first card, then OK
+    static void ChooseMasterAndOK()
+    {
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 500 };
         timer.Tick += (s, e) =>
         {
             foreach (Form form in Application.OpenForms)
             {
                 timer.Stop();
+                ((ComboBox)form.Controls.Find("comboBoxRunningmode", true)[0]).SelectedIndex = 1;
                 form.AcceptButton.PerformClick();
                 return;
             }
         };
         timer.Start();
-        config.EditOrCreateDeviceSettings(properties, loaded, "Edit", false, out bool cancelled, out object written);
+    }
+
+    [Fact]
+    public void J30_EditOrCreateWithNoSettingsReturnsTheCreatedOnes()
+    {
+        IMeasurementConfiguration config = new MeasurementConfiguration();
+        config.GetDeviceProperties(id, out object properties);
+        ChooseMasterAndOK();
+        config.EditOrCreateDeviceSettings(properties, null, "Create", false, out bool cancelled, out object written);
         Assert.False(cancelled);
-        Assert.Same(loaded, written);
+        Assert.Equal(1, ((MAISettingsDevice)written).RunningMode);
+
+        ChooseMasterAndOK();
+        config.EditOrCreateMAISettings(Calnoren.MAI.Properties, null, "Create", out cancelled, out written);
+        Assert.False(cancelled);
+        Assert.Equal(1, ((MAISettings)written).Devices[0].RunningMode);
     }
 
     [Fact]
