@@ -116,9 +116,8 @@ typedef struct {
     /* realtime entries */
     uint32_t rt_entries; rt_item rt[RT_MAX]; int gate; /* gate: bursts are kept (a start trigger opens it) */
     uint32_t fft_points[N_AD * 4], fft_spectrum[N_AD * 4]; double fft_gain[N_AD * 4];
-    /* flash, registers (plain, X, Y, P memory), data buffer modes */
+    /* flash */
     uint8_t private_flash[256];
-    uint32_t registers[4][256], buffer_modes[3];
     /* measurement */
     uint32_t state; /* running bits 0..3, configured bits 4..7 */
     pthread_t thread; int thread_on; volatile int stop;
@@ -130,9 +129,7 @@ typedef struct {
 
 typedef struct {
     card_t* cards[MAX_CARDS]; int count; int initialized;
-    bool create_pci, create_eth, create_usbdsp, create_usbbasic, show_msgbox, pci_memory_mapped;
-    char gpci_path[512], license_path[512];
-    char servers[MAX_CARDS][64]; char server_serials[MAX_CARDS][32]; int nservers;
+    bool create_pci, create_eth, create_usbdsp, create_usbbasic, show_msgbox;
 } pool_t;
 
 static pool_t g_pool = { .create_pci = true, .create_eth = true, .create_usbdsp = true, .create_usbbasic = true };
@@ -621,9 +618,6 @@ static int32_t p_Close(void* pool, void* h)
     return 1;
 }
 
-static int32_t p_CloseByIndex(void* pool, uint32_t n) { return (int)n < g_pool.count ? p_Close(pool, g_pool.cards[n]) : 0; }
-static int32_t p_IsOpen(void* pool, uint32_t n) { return (int)n < g_pool.count ? g_pool.cards[n]->open : 0; }
-
 static int32_t masters_but(card_t* c)
 {
     int n = 0;
@@ -632,7 +626,6 @@ static int32_t masters_but(card_t* c)
     return n;
 }
 
-static int32_t p_GetNumberOfMasterDevicesButThis(void* pool, void* h) { return masters_but(h); }
 static int32_t p_GetNumberOfMasterDevicesButThisByIndex(void* pool, uint32_t n) { return masters_but((int)n < g_pool.count ? g_pool.cards[n] : NULL); }
 
 static int32_t p_GetNumberOfPCIMasterDevices(void* pool)
@@ -643,25 +636,6 @@ static int32_t p_GetNumberOfPCIMasterDevices(void* pool)
     return n;
 }
 
-static int32_t p_SetDevicePoolIndex(void* pool, void* h)
-{
-    for (int i = 0; i < g_pool.count; i++) if (g_pool.cards[i] == h) return i + 1;
-    return 0;
-}
-
-static void* p_Front(void* pool) { return g_pool.count > 0 ? g_pool.cards[0] : NULL; }
-
-static void* p_FrontOfType(void* pool, int32_t type)
-{
-    for (int i = 0; i < g_pool.count; i++) if (type < 0 || g_pool.cards[i]->type == type) return g_pool.cards[i];
-    return NULL;
-}
-
-static void p_SetGPCIFile(void* pool, char* path, uint32_t len) { snprintf(g_pool.gpci_path, sizeof g_pool.gpci_path, "%.*s", (int)len, path); }
-static char* p_GetGPCIFilePath(void* pool) { return g_pool.gpci_path; }
-static void p_SetLicenseFilePath(void* pool, char* path, uint32_t len) { snprintf(g_pool.license_path, sizeof g_pool.license_path, "%.*s", (int)len, path); }
-static void p_SetCreatePCIAsMemoryMapped(void* pool, bool v) { g_pool.pci_memory_mapped = v; }
-static bool p_GetCreatePCIAsMemoryMapped(void* pool) { return g_pool.pci_memory_mapped; }
 static void p_SetCreatePCIDevices(void* pool, bool v) { g_pool.create_pci = v; }
 static void p_SetCreateETHDevices(void* pool, bool v) { g_pool.create_eth = v; }
 static void p_SetCreateUSBDSPDevices(void* pool, bool v) { g_pool.create_usbdsp = v; }
@@ -678,24 +652,6 @@ static int32_t p_GetDeviceCreationErrorMessage(void* pool, uint32_t n, char* tex
 {
     if (text && len) text[0] = 0;
     return 0;
-}
-
-static int32_t p_GetDeviceHandles(void* pool, uint32_t* handles, uint32_t* count, int32_t type)
-{
-    uint32_t n = 0;
-    for (int i = 0; i < g_pool.count; i++)
-        if (type < 0 || g_pool.cards[i]->type == type) {
-            if (handles && n < *count) handles[n] = (uint32_t)i;
-            n++;
-        }
-    if (!handles) *count = n;
-    return OK;
-}
-
-static int32_t p_GetInternalDeviceVectorAddress(void* pool, void*** addr)
-{
-    *addr = (void**)g_pool.cards;
-    return g_pool.count * (int)sizeof(void*);
 }
 
 static int32_t p_RemoteDeviceConnect(void* pool, char* host, int32_t tcp, int32_t udp, bool* is_new, bool show)
@@ -719,40 +675,13 @@ static int32_t p_RemoteDeviceDisconnect(void* pool, uint32_t n)
     return OK;
 }
 
-static int32_t p_RemoteDevicesSearch(void* pool, int32_t timeout, int32_t port)
-{
-    char serials[MAX_CARDS][32];
-    int n = discover(remote_host(), port, timeout, serials, MAX_CARDS);
-    g_pool.nservers = n;
-    for (int i = 0; i < n; i++) {
-        snprintf(g_pool.servers[i], 64, "%s", remote_host());
-        snprintf(g_pool.server_serials[i], 32, "%.31s", serials[i]);
-    }
-    return n;
-}
-
 static int32_t p_RemoteDevicesSearchAndConnectAll(void* pool, int32_t timeout, int32_t discover_port, int32_t tcp, int32_t udp_in)
 {
+    char serials[MAX_CARDS][32];
     if (!g_pool.create_eth) return 0;
-    int n = p_RemoteDevicesSearch(pool, timeout, discover_port);
-    for (int i = 0; i < n; i++) connect_remote(g_pool.server_serials[i], g_pool.servers[i], tcp, udp_in, NULL);
+    int n = discover(remote_host(), discover_port, timeout, serials, MAX_CARDS);
+    for (int i = 0; i < n; i++) connect_remote(serials[i], remote_host(), tcp, udp_in, NULL);
     return n;
-}
-
-static int32_t p_GetMAIServer(void* pool, int32_t n, char* buf, int32_t size)
-{
-    if (n < 0 || n >= g_pool.nservers) return -1;
-    snprintf(buf, (size_t)size, "%s", g_pool.servers[n]);
-    return (int32_t)strlen(buf);
-}
-
-static int32_t p_RemoteDeviceGetIPFromPoolHandle(void* pool, uint32_t n, char* buf, int32_t size, uint32_t* tcp, int32_t* udp)
-{
-    if ((int)n >= g_pool.count || !g_pool.cards[n]->remote) return -1;
-    card_t* c = g_pool.cards[n];
-    snprintf(buf, (size_t)size, "%s", c->host);
-    *tcp = c->tcp_port; *udp = c->udp_port;
-    return (int32_t)strlen(buf);
 }
 
 /* ---------------------------------------------------------------- devices */
@@ -762,10 +691,7 @@ static int32_t p_RemoteDeviceGetIPFromPoolHandle(void* pool, uint32_t n, char* b
 #define UNLOCK pthread_mutex_unlock(&C->lock)
 
 static int32_t d_GetDeviceType(void* dev) { return C->type; }
-static void d_SetDevicePoolNumber(void* dev, int32_t n) { C->index = n; }
 static int32_t d_GetDevicePoolNumber(void* dev) { return C->index; }
-static void d_SetConnectedState(void* dev, bool v) { C->connected = v; }
-static int32_t d_IsConnected(void* dev) { return C->remote ? C->connected : 1; }
 
 /* hands callbacks over; waits until a callback in progress has returned, so that the caller may
    free the old ones */
@@ -790,13 +716,6 @@ static uint32_t d_GetEP6FifoParserChannelCount(void* dev)
     return n;
 }
 
-static uint32_t d_GetEP4FifoParserChannelCount(void* dev)
-{
-    uint32_t n = 0;
-    for (uint32_t i = 0; i < C->nct; i++) if (!C->ct[i].ad_sync) n++;
-    return n;
-}
-
 static int32_t d_GetEP6FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* offset, uint32_t* size, uint32_t* type, uint32_t* skip)
 {
     uint32_t pos = 0, off = 0;
@@ -816,16 +735,7 @@ static int32_t d_GetEP6FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* o
     return ERR;
 }
 
-static int32_t d_GetEP4FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* offset, uint32_t* size, uint32_t* type, uint32_t* skip)
-{
-    if (ch >= d_GetEP4FifoParserChannelCount(dev)) return ERR;
-    *offset = 4 * ch; *size = 4; *type = SEG_CT; *skip = 0;
-    return OK;
-}
-
 static uint32_t d_GetEP6NumberOfTTLWordsToMerge(void* dev) { return 1; }
-static uint32_t d_GetEP6FifoParserBurstSizeInBytes(void* dev) { return ep6_burst_size(C); }
-static uint32_t d_GetEP4FifoParserBurstSizeInBytes(void* dev) { return ep4_burst_size(C); }
 static uint32_t d_GetEP6FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep6_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ad_rate); }
 static uint32_t d_GetEP4FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep4_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ct_rate); }
 static int32_t d_GetADCScalingType(void* dev) { return 0; }
@@ -833,11 +743,6 @@ static double d_GetICP_Gain(void* dev, uint32_t ch) { return ch < N_AD && C->icp
 static double d_GetRealtime_Gain(void* dev, uint32_t entry) { return 1.0; }
 static int32_t d_IsFPGAAudioDevice(void* dev) { return 0; }
 
-static int32_t reg_read(card_t* c, int bank, int32_t addr, uint32_t* v, uint32_t n)
-{
-    for (uint32_t i = 0; i < n; i++) v[i] = c->registers[bank][(uint32_t)(addr + (int32_t)i) & 0xFF];
-    return OK;
-}
 /* the audio status words: ADC n (channels 2n left, 2n+1 right) at REG_AUDIO_ADC + n, the DAC's after them */
 #define REG_AUDIO_ADC 0x40
 static uint32_t audio_status(card_t* c, int32_t a)
@@ -848,26 +753,14 @@ static uint32_t audio_status(card_t* c, int32_t a)
 }
 static int32_t d_RegisterRead(void* dev, int32_t a, uint32_t* v)
 {
-    if (a >= REG_AUDIO_ADC && a <= REG_AUDIO_ADC + N_AD / 2) { *v = audio_status(C, a); return OK; }
-    return reg_read(C, 0, a, v, 1);
+    if (a < REG_AUDIO_ADC || a > REG_AUDIO_ADC + N_AD / 2) return ERR;
+    *v = audio_status(C, a);
+    return OK;
 }
-static int32_t d_RegisterWrite(void* dev, int32_t a, uint32_t v) { C->registers[0][a & 0xFF] = v; return OK; }
-static int32_t d_ReadXMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 1, a, v, n); }
-static int32_t d_WriteXMemory(void* dev, int32_t a, uint32_t v) { C->registers[1][a & 0xFF] = v; return OK; }
-static int32_t d_ReadYMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 2, a, v, n); }
-static int32_t d_WriteYMemory(void* dev, int32_t a, uint32_t v) { C->registers[2][a & 0xFF] = v; return OK; }
-static int32_t d_ReadPMemory(void* dev, int32_t a, uint32_t* v, uint32_t n) { return reg_read(C, 3, a, v, n); }
-static int32_t d_WritePMemory(void* dev, int32_t a, uint32_t v) { C->registers[3][a & 0xFF] = v; return OK; }
 
-static int32_t d_Close(void* dev) { C->open = 0; return OK; }
-static int32_t d_IsOpen(void* dev) { return C->open; }
-static int32_t d_Reopen(void* dev) { C->open = 1; return OK; }
 static int32_t d_GetDeviceNumber(void* dev) { return C->index; }
-static int32_t d_DetectCard(void* dev) { return OK; }
-static int32_t d_PreSettings(void* dev) { return OK; }
 static int32_t d_IsHighSpeed(void* dev, uint32_t* v) { *v = 1; return OK; }
 static int32_t d_GetIEPEDevType(void* dev) { return 0; }
-static int32_t d_LoadDeviceFirmware(void* dev) { return OK; }
 
 static int32_t d_AD_ClearChannelList(void* dev) { LOCK; C->nad = 0; C->rt_entries = 0; memset(C->fft_points, 0, sizeof C->fft_points); C->state &= ~0x10u; UNLOCK; return OK; }
 static int32_t d_TTL_ClearChannelList(void* dev) { LOCK; C->nttl = 0; C->state &= ~0x80u; UNLOCK; return OK; }
@@ -905,11 +798,8 @@ static int32_t d_SetMasterSlaveInfo(void* dev, uint32_t mode, bool multiple)
     C->master_slave = mode; C->multiple_masters = multiple;
     return OK;
 }
-static int32_t d_GetMasterSlaveInfo(void* dev) { return (int32_t)C->master_slave; }
 static int32_t d_SetStreamingMode(void* dev, uint32_t mode) { C->streaming = mode; return OK; }
 static bool d_GetStreamingMode(void* dev) { return C->streaming != 0; }
-static int32_t d_SetDataBufferModes(void* dev, uint32_t a, uint32_t c, uint32_t t) { C->buffer_modes[0] = a; C->buffer_modes[1] = c; C->buffer_modes[2] = t; return OK; }
-static int32_t d_GetDataBufferModes(void* dev, uint32_t* a, uint32_t* c, uint32_t* t) { *a = C->buffer_modes[0]; *c = C->buffer_modes[1]; *t = C->buffer_modes[2]; return OK; }
 static int32_t d_EnableSoftwareClock(void* dev, uint32_t user_mode, uint32_t bursts) { C->sw_clock = user_mode; C->sw_clock_bursts = bursts; return OK; }
 
 static int32_t d_ConfigCard(void* dev, uint32_t trigger, uint32_t edge, int32_t mode, uint32_t p4)
@@ -946,27 +836,7 @@ static int32_t d_StartMeasure(void* dev)
 static int32_t d_StartMeasureWithT0(void* dev, int64_t t0) { return d_StartMeasure(dev); }
 static int32_t d_StopMeasure(void* dev) { return stop_bits(C, 0x0F); }
 
-static int32_t d_GetMeasureState_Bool(void* dev, bool* ad, bool* da, bool* ct, bool* ttl)
-{
-    *ad = C->state & 1; *da = (C->state >> 1) & 1; *ct = (C->state >> 2) & 1; *ttl = (C->state >> 3) & 1;
-    return OK;
-}
 static int32_t d_GetMeasureState(void* dev, uint32_t* state) { *state = C->state; return OK; }
-static int32_t d_GetConfigurationState(void* dev, bool* ad, bool* da, bool* ct, bool* ttl)
-{
-    *ad = (C->state >> 4) & 1; *da = (C->state >> 5) & 1; *ct = (C->state >> 6) & 1; *ttl = (C->state >> 7) & 1;
-    return OK;
-}
-static int32_t d_GetKernelFifoLevel(void* dev, uint32_t* level) { *level = 0; return OK; }
-
-static int32_t d_ConnectOrReconnectRemoteDevice(void* dev, char* ip, uint32_t port, int32_t udp)
-{
-    if (!C->remote) return ERR;
-    snprintf(C->host, sizeof C->host, "%s", ip);
-    C->tcp_port = port; C->udp_port = udp; C->connected = 1;
-    return OK;
-}
-static int32_t d_DisconnectRemoteDevice(void* dev) { if (!C->remote) return ERR; C->connected = 0; return OK; }
 
 static int32_t d_GetRemoteDeviceConnectionProperties(void* dev, char* ip, int32_t size, uint32_t* port, int32_t* udp)
 {
@@ -975,8 +845,7 @@ static int32_t d_GetRemoteDeviceConnectionProperties(void* dev, char* ip, int32_
     return OK;
 }
 
-/* the licence stand-in: no card has a data sink licence, and none can be given one */
-static int32_t d_SetHasDatasinkLicense(void* dev, bool v) { return v ? ERR : OK; }
+/* the licence stand-in: no card has a data sink licence */
 static int32_t d_GetHasDatasinkLicense(void* dev, bool* v) { *v = false; return OK; }
 
 static int32_t d_SetLEDs(void* dev, bool a, bool b, bool c) { C->leds[0] = a; C->leds[1] = b; C->leds[2] = c; return OK; }
@@ -985,7 +854,6 @@ static int32_t d_GetFrontendID(void* dev) { return 1; }
 static int32_t d_GetDigitalExtensionID(void* dev) { return 1; }
 static int32_t d_GetMeasurementProcessorVersion(void* dev) { return 1; }
 static int32_t d_GetSystemDriverVersion(void* dev, char* buf) { strcpy(buf, "1.0.0"); return OK; }
-static int32_t d_GetSystemDriverVersionUINT(void* dev) { return 0x010000; }
 
 static char* d_GetCardName(void* dev) { return C->type == TYPE_ETH ? "Stand-in remote card" : "Stand-in card"; }
 static char* d_GetCardProducer(void* dev) { return "stand-in"; }
@@ -1016,14 +884,10 @@ static int32_t d_GetHWExtention(void* dev, uint32_t* v) { *v = 0; return OK; }
 static bool d_HasSWExtention(void* dev, uint32_t q) { return q < 32 && ((0x7u >> q) & 1); }
 static bool d_HasHWExtention(void* dev, uint32_t q) { return false; }
 static bool d_OnlineFunctionsPossible(void* dev) { return C->remote != 0; }
-static int32_t d_GetDurationOfLastADMeasure(void* dev, int64_t* pc, int64_t* dt) { *pc = *dt = (int64_t)(C->n_ad / C->ad_rate * 1e7); return OK; }
 
 static int32_t d_PrivateFlashDataRead(void* dev, uint8_t* d, uint32_t n) { memcpy(d, C->private_flash, n < 256 ? n : 256); return OK; }
 static int32_t d_PrivateFlashDataWrite(void* dev, uint8_t* d, uint32_t n) { memcpy(C->private_flash, d, n < 256 ? n : 256); return OK; }
 static int32_t d_PrivateFlashDataClear(void* dev) { memset(C->private_flash, 0, 256); return OK; }
-static int32_t d_InternalFlashDataRead(void* dev, uint32_t off, uint8_t* d, uint32_t n) { memset(d, 0xFF, n); return OK; }
-static int32_t d_InternalFlashDataWrite(void* dev, uint32_t off, uint8_t* d, uint32_t n) { return OK; }
-static int32_t d_InternalFlashDataClear(void* dev, uint32_t off) { return OK; }
 
 /* ---- AD */
 
@@ -1120,7 +984,7 @@ static int32_t read_ring(card_t* c, ring_t* r, double rate, bool partial, uint32
     return OK;
 }
 
-static int32_t ad_get(void* dev, uint32_t entry, int32_t* raw, double* dv, float* fv, bool partial, uint32_t* n, int64_t* t0, double* dt)
+static int32_t d_AD_GetData(void* dev, uint32_t entry, int32_t* raw, double* dv, bool partial, uint32_t* n, int64_t* t0, double* dt)
 {
     if (entry >= C->nad) return ERR;
     int32_t* tmp = malloc(sizeof(int32_t) * (*n ? *n : 1));
@@ -1130,15 +994,10 @@ static int32_t ad_get(void* dev, uint32_t entry, int32_t* raw, double* dv, float
         double v = d_AD_RawToDouble(dev, entry, (uint32_t)r);
         if (raw) raw[i] = r;
         if (dv) dv[i] = v;
-        if (fv) fv[i] = (float)v;
     }
     free(tmp);
     return rc;
 }
-
-static int32_t d_AD_GetData(void* dev, uint32_t e, int32_t* raw, double* v, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, v, NULL, partial, n, t0, dt); }
-static int32_t d_AD_GetDataFloat(void* dev, uint32_t e, int32_t* raw, float* v, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, NULL, v, partial, n, t0, dt); }
-static int32_t d_AD_GetDataExt(void* dev, uint32_t e, int32_t* raw, double* dv, float* fv, bool partial, uint32_t* n, int64_t* t0, double* dt) { return ad_get(dev, e, raw, dv, fv, partial, n, t0, dt); }
 
 static int32_t d_AD_GetLastBurst(void* dev, int32_t* raw, double* v, uint32_t* n)
 {
@@ -1156,13 +1015,9 @@ static int32_t d_AD_GetLastBurst(void* dev, int32_t* raw, double* v, uint32_t* n
 
 static int32_t d_AD_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ad_available(C) / RING; return OK; }
 static int32_t d_AD_GetNumberOfValues(void* dev, uint32_t* n) { *n = ad_available(C); return OK; }
-static int32_t d_AD_GetNumberOfValuesForController(void* dev, uint32_t* n) { *n = ad_available(C) * C->nad; return OK; }
 static int32_t d_AD_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nad) return ERR; *n = ring_count(&C->ad[e].buf); return OK; }
-static int32_t d_AD_GetStreamBufferSizeInBytes(void* dev, uint32_t* n) { *n = RING * 2 * C->nad; return OK; }
-static int32_t d_AD_GetBufferSize(void* dev, uint32_t e, uint32_t* n) { *n = RING; return OK; }
 static int32_t d_AD_StartMeasure(void* dev) { return C->nad ? start_bits(C, 1) : ERR; }
 static int32_t d_AD_StopMeasure(void* dev) { return stop_bits(C, 1); }
-static int32_t d_AD_GetScaledDataSize(void* dev, uint32_t* n) { *n = 8; return OK; }
 
 static int32_t d_AD_SetUserScalingFactors(void* dev, uint32_t e, uint32_t mode, double a, double b)
 {
@@ -1175,7 +1030,6 @@ static void d_AD_GetUserScalingFactors(void* dev, uint32_t e, uint32_t* mode, do
     if (e >= C->nad) { *mode = 0; *a = 0; *b = 1; return; }
     *mode = C->ad[e].scaling_mode; *a = C->ad[e].a; *b = C->ad[e].b;
 }
-static int32_t d_AD_IncreaseT0(void* dev, uint32_t e, int64_t t0) { return OK; }
 
 static int32_t d_ICP_ResetAll(void* dev) { memset(C->icp_type, 0, sizeof C->icp_type); memset(C->icp_gain, 0, sizeof C->icp_gain); memset(C->audio_ch, 0, sizeof C->audio_ch); return OK; }
 static int32_t d_ICP_Set(void* dev, uint32_t ch, int32_t type, bool gain) { if (ch >= N_AD || type < 0 || type > 3) return ERR; C->icp_type[ch] = (uint32_t)type; C->icp_gain[ch] = gain; return OK; }
@@ -1199,7 +1053,6 @@ static int32_t d_Audio_SetDiffAmpForADC(void* dev, uint32_t adc, bool bit) { ret
 
 /* ---- TTL */
 
-static int32_t d_TTL_InitializeTargetSettings(void* dev) { return OK; }
 static int32_t d_TTL_AddChannelToList(void* dev, uint32_t ch, bool sync, uint32_t type)
 {
     if (ch >= N_TTL || C->nttl >= N_TTL * 2 || (C->state & 8)) return ERR;
@@ -1231,7 +1084,6 @@ static int32_t d_TTL_SetChannelDirection(void* dev, uint32_t ch, uint32_t dir)
     return OK;
 }
 static int32_t d_TTL_GetChannelDirection(void* dev, uint32_t ch, uint32_t* dir) { if (ch >= N_TTL) return ERR; *dir = (C->ttl_dir >> ch) & 1; return OK; }
-static int32_t d_TTL_IsChannelDirectionFixed(void* dev, uint32_t ch, uint32_t* fixed) { *fixed = 0; return OK; }
 
 static int32_t d_TTL_GetData(void* dev, uint8_t* buf, uint32_t* bursts, uint32_t wordsize, int64_t* t0, double* dt)
 {
@@ -1245,22 +1097,13 @@ static int32_t d_TTL_GetData(void* dev, uint8_t* buf, uint32_t* bursts, uint32_t
 static int32_t d_TTL_GetDataWordSize(void* dev, uint32_t* n) { *n = 4; return OK; }
 static int32_t d_TTL_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ring_count(&C->ttl_buf) / RING; return OK; }
 static int32_t d_TTL_GetNumberOfValues(void* dev, uint32_t* n) { *n = ring_count(&C->ttl_buf); return OK; }
-static int32_t d_TTL_GetBufferSize(void* dev, uint32_t* n) { *n = RING; return OK; }
 static int32_t d_TTL_GetPortInfos(void* dev, uint32_t* ports, uint32_t* width, uint32_t* in, uint32_t* out)
 {
     *ports = 2; *width = 8; *in = N_TTL; *out = N_TTL;
     return OK;
 }
-static int32_t d_TTL_GetPortState(void* dev, uint32_t port, uint32_t* width, uint32_t* state, uint32_t* dir)
-{
-    if (port > 1) return ERR;
-    *width = 8; *state = (ttl_now(C) >> (8 * port)) & 0xFF; *dir = (C->ttl_dir >> (8 * port)) & 0xFF;
-    return OK;
-}
-static int32_t d_TTL_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nttl) return ERR; *n = ring_count(&C->ttl_buf); return OK; }
 static int32_t d_TTL_StartMeasure(void* dev) { return C->nttl ? start_bits(C, 8) : ERR; }
 static int32_t d_TTL_StopMeasure(void* dev) { return stop_bits(C, 8); }
-static int32_t d_TTL_IncreaseT0(void* dev, int64_t t0) { return OK; }
 
 /* ---- CT */
 
@@ -1305,7 +1148,6 @@ static int32_t d_CT_SetCounterParameter(void* dev, uint32_t e, uint32_t p, int32
 }
 static int32_t d_CT_GetCounterParameter(void* dev, uint32_t e, uint32_t p, int32_t* v) { if (e >= C->nct || p >= 16) return ERR; *v = C->ct[e].params[p]; return OK; }
 static int32_t d_CT_SetCounterMode(void* dev, uint32_t e, uint32_t mode) { if (e >= C->nct || mode > 8) return ERR; C->ct[e].mode = mode; return OK; }
-static int32_t d_CT_GetCounterMode(void* dev, uint32_t e, uint32_t* mode) { if (e >= C->nct) return ERR; *mode = C->ct[e].mode; return OK; }
 static int32_t d_CT_SetCounterBounceSuppression(void* dev, uint32_t v) { if (v > 1) return ERR; C->bounce = v; return OK; }
 static int32_t d_CT_GetCounterBounceSuppression(void* dev, uint32_t* v) { *v = C->bounce; return OK; }
 
@@ -1391,26 +1233,6 @@ static int32_t d_CT_GetData(void* dev, uint32_t* buf, uint32_t* n, uint32_t part
     return OK;
 }
 
-static int32_t d_CT_SkipData(void* dev, uint32_t* n)
-{
-    LOCK;
-    uint32_t bursts = ct_available(C);
-    if (*n < bursts) bursts = *n;
-    for (uint32_t i = 0; i < C->nct; i++) C->ct[i].buf.tail += bursts;
-    *n = bursts;
-    UNLOCK;
-    return OK;
-}
-static int32_t d_CT_SkipDataForChannel(void* dev, uint32_t e, uint32_t* n)
-{
-    if (e >= C->nct) return ERR;
-    LOCK;
-    uint32_t k = ring_count(&C->ct[e].buf);
-    if (*n > k) *n = k;
-    C->ct[e].buf.tail += *n;
-    UNLOCK;
-    return OK;
-}
 static int32_t d_CT_GetDataForChannel(void* dev, uint32_t e, uint32_t* buf, uint32_t* n, int64_t* t0, double* dt)
 {
     if (e >= C->nct) return ERR;
@@ -1431,13 +1253,6 @@ static int32_t d_CT_ScaleData(void* dev, uint32_t e, int32_t* in, double* out, u
     if (first && n) *first = in[n - 1];
     return OK;
 }
-static int32_t d_CT_ScaleDataFloat(void* dev, uint32_t e, int32_t* in, float* out, uint32_t n, int32_t* first)
-{
-    if (e >= C->nct) return ERR;
-    for (uint32_t i = 0; i < n; i++) out[i] = (float)ct_scale(&C->ct[e], in[i]);
-    if (first && n) *first = in[n - 1];
-    return OK;
-}
 static int32_t d_CT_Reset(void* dev, uint32_t ch)
 {
     if (ch >= N_CT) return ERR;
@@ -1447,20 +1262,10 @@ static int32_t d_CT_Reset(void* dev, uint32_t ch)
     return OK;
 }
 static int32_t d_CT_GetStreamPipeLevel(void* dev, double* level) { *level = (double)ct_available(C) / RING; return OK; }
-static int32_t d_CT_GetBufferSize(void* dev, uint32_t e, uint32_t* n) { *n = RING; return OK; }
 static int32_t d_CT_GetNumberOfValues(void* dev, uint32_t* n) { *n = ct_available(C); return OK; }
-static int32_t d_CT_GetNumberOfValuesForController(void* dev, uint32_t* n) { *n = ct_available(C) * C->nct; return OK; }
 static int32_t d_CT_GetNumberOfValuesForChannel(void* dev, uint32_t e, uint32_t* n) { if (e >= C->nct) return ERR; *n = ring_count(&C->ct[e].buf); return OK; }
-static int32_t d_CT_Has32BitCounters(void* dev) { return 0; }
 static int32_t d_CT_StartMeasure(void* dev) { return C->nct ? start_bits(C, 4) : ERR; }
 static int32_t d_CT_StopMeasure(void* dev) { return stop_bits(C, 4); }
-static int32_t d_CT_IncreaseT0(void* dev, uint32_t e, int64_t t0) { return OK; }
-static int32_t d_CT_GetIncrementalCounterDirections(void* dev, uint32_t* v)
-{
-    *v = 0;
-    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].updown) *v |= 1u << C->ct[i].ch;
-    return OK;
-}
 
 /* ---- DA */
 
@@ -1510,10 +1315,7 @@ static int32_t d_PWM_PrepareOutput(void* dev, uint32_t ch, uint32_t base, uint32
     return OK;
 }
 static int32_t d_PWM_WriteNewPWMRatio(void* dev, uint32_t ch, uint32_t r) { if (ch >= N_PWM || r > 100) return ERR; C->pwm_ratio[ch] = r; return OK; }
-static int32_t d_PWM_GetPWMRatio(void* dev, uint32_t ch, uint32_t* r) { if (ch >= N_PWM) return ERR; *r = C->pwm_ratio[ch]; return OK; }
 static int32_t d_PWM_WriteNewFrequency(void* dev, uint32_t ch, uint32_t f) { if (ch >= N_PWM || f == 0) return ERR; C->pwm_freq[ch] = f; return OK; }
-static int32_t d_PWM_GetFrequency(void* dev, uint32_t ch, uint32_t* f) { if (ch >= N_PWM) return ERR; *f = C->pwm_freq[ch]; return OK; }
-static int32_t d_PWM_GetOutputType(void* dev, uint32_t ch, bool* is_pwm) { if (ch >= N_PWM) return ERR; *is_pwm = C->pwm_is_pwm[ch]; return OK; }
 static int32_t d_SSI_SetBitWidth(void* dev, uint32_t bits) { if (bits < 5 || bits > 13) return ERR; C->ssi_bits = bits; return OK; }
 static int32_t d_SSI_ConfigSSI(void* dev, uint32_t reset, uint32_t reset_edge, uint32_t mode, uint32_t clock, uint32_t edge)
 {
@@ -1632,48 +1434,47 @@ static int32_t d_Realtime_FFT_ReadData(void* dev, uint32_t e, double* out, uint3
 static void fill_device_slots(IMAILIB* t)
 {
 #define D(name) t->name = d_##name;
-    D(GetDeviceType) D(SetDevicePoolNumber) D(GetDevicePoolNumber) D(SetConnectedState) D(IsConnected)
+    D(GetDeviceType) D(GetDevicePoolNumber)
     D(SetEP6FifoParserFunctionpointers) D(SetEP6FifoParserPreviewGap) D(SetEP4FifoParserFunctionpointers) D(SetEP4FifoParserPreviewGap)
-    D(GetEP6FifoParserChannelCount) D(GetEP4FifoParserChannelCount) D(GetEP6NumberOfTTLWordsToMerge)
-    D(GetEP6FifoParserBufferSizeInBytes) D(GetEP4FifoParserBufferSizeInBytes) D(GetEP6FifoParserBurstSizeInBytes) D(GetEP4FifoParserBurstSizeInBytes)
-    D(GetADCScalingType) D(GetEP6FifoParserChannelInfo) D(GetEP4FifoParserChannelInfo) D(GetICP_Gain) D(GetRealtime_Gain) D(IsFPGAAudioDevice)
-    D(RegisterRead) D(RegisterWrite) D(ReadXMemory) D(WriteXMemory) D(ReadYMemory) D(WriteYMemory) D(ReadPMemory) D(WritePMemory)
-    D(Close) D(IsOpen) D(Reopen) D(GetDeviceNumber) D(DetectCard) D(PreSettings) D(IsHighSpeed) D(GetIEPEDevType) D(ResetDevice)
-    D(LoadDeviceFirmware) D(ClearAllChannelLists) D(SetMasterSlaveInfo) D(GetMasterSlaveInfo) D(SetStreamingMode) D(GetStreamingMode)
-    D(SetDataBufferModes) D(GetDataBufferModes) D(EnableSoftwareClock) D(ConfigCard) D(SetGlobalTriggerValues) D(ConfigMeasure)
-    D(StartMeasure) D(StartMeasureWithT0) D(StopMeasure) D(GetMeasureState_Bool) D(GetMeasureState) D(GetConfigurationState)
-    D(GetKernelFifoLevel) D(ConnectOrReconnectRemoteDevice) D(DisconnectRemoteDevice) D(GetRemoteDeviceConnectionProperties)
-    D(SetHasDatasinkLicense) D(GetHasDatasinkLicense) D(SetLEDs) D(GetControllerFirmwareVersion) D(GetFrontendID)
-    D(GetDigitalExtensionID) D(GetMeasurementProcessorVersion) D(GetSystemDriverVersion) D(GetSystemDriverVersionUINT)
+    D(GetEP6FifoParserChannelCount) D(GetEP6NumberOfTTLWordsToMerge)
+    D(GetEP6FifoParserBufferSizeInBytes) D(GetEP4FifoParserBufferSizeInBytes)
+    D(GetADCScalingType) D(GetEP6FifoParserChannelInfo) D(GetICP_Gain) D(GetRealtime_Gain) D(IsFPGAAudioDevice)
+    D(RegisterRead)
+    D(GetDeviceNumber) D(IsHighSpeed) D(GetIEPEDevType) D(ResetDevice)
+    D(ClearAllChannelLists) D(SetMasterSlaveInfo) D(SetStreamingMode) D(GetStreamingMode)
+    D(EnableSoftwareClock) D(ConfigCard) D(SetGlobalTriggerValues) D(ConfigMeasure)
+    D(StartMeasure) D(StartMeasureWithT0) D(StopMeasure) D(GetMeasureState)
+    D(GetRemoteDeviceConnectionProperties)
+    D(GetHasDatasinkLicense) D(SetLEDs) D(GetControllerFirmwareVersion) D(GetFrontendID)
+    D(GetDigitalExtensionID) D(GetMeasurementProcessorVersion) D(GetSystemDriverVersion)
     D(GetCardName) D(GetCardProducer) D(GetCardSeller) D(GetManufacture_Name) D(GetManufacture_Number) D(GetCustomer_Name)
     D(GetCustomer_Number) D(GetCustomer_DateOfPurchase) D(GetADChannels) D(GetADBits) D(GetADSpeed) D(GetDAChannels) D(GetDABits)
     D(GetDASpeed) D(GetTTLChannels) D(GetTTLBits) D(GetTTLSpeed) D(GetCTChannels) D(GetCTBits) D(GetCTSpeed) D(GetPWMChannels)
     D(GetPWMBits) D(GetPWMSpeed) D(GetSWExtention) D(GetHWExtention) D(HasSWExtention) D(HasHWExtention) D(OnlineFunctionsPossible)
-    D(GetDurationOfLastADMeasure) D(PrivateFlashDataRead) D(PrivateFlashDataWrite) D(PrivateFlashDataClear) D(InternalFlashDataRead)
-    D(InternalFlashDataWrite) D(InternalFlashDataClear)
+    D(PrivateFlashDataRead) D(PrivateFlashDataWrite) D(PrivateFlashDataClear)
     D(AD_GetSingleValue) D(AD_GetSingleVoltage) D(AD_ClearChannelList) D(AD_AddChannelToList) D(AD_AddChannelToListWithUserScaling)
     D(AD_GetChannelListSize) D(AD_SetSampleRate) D(AD_GetSampleRate) D(AD_RawToDouble) D(AD_RawToDoubleInternal) D(AD_GetWordsize)
-    D(AD_GetData8) D(AD_GetData) D(AD_GetDataFloat) D(AD_GetDataExt) D(AD_GetLastBurst) D(AD_GetStreamPipeLevel) D(AD_GetNumberOfValues)
-    D(AD_GetNumberOfValuesForController) D(AD_GetNumberOfValuesForChannel) D(AD_GetStreamBufferSizeInBytes) D(AD_GetBufferSize)
-    D(AD_StartMeasure) D(AD_StopMeasure) D(AD_GetScaledDataSize) D(AD_SetUserScalingFactors) D(AD_GetUserScalingFactors) D(AD_IncreaseT0)
+    D(AD_GetData8) D(AD_GetData) D(AD_GetLastBurst) D(AD_GetStreamPipeLevel) D(AD_GetNumberOfValues)
+    D(AD_GetNumberOfValuesForChannel)
+    D(AD_StartMeasure) D(AD_StopMeasure) D(AD_SetUserScalingFactors) D(AD_GetUserScalingFactors)
     D(ICP_ResetAll) D(ICP_Set) D(ICP_Set_Bool) D(Audio_SetHPFilter) D(Audio_SetDACMonauralMode) D(Audio_SetFilterResponseForADC) D(Audio_SetDiffAmpForADC)
-    D(TTL_ClearChannelList) D(TTL_InitializeTargetSettings) D(TTL_AddChannelToList) D(TTL_GetChannelListSize) D(TTL_SetSampleRate)
+    D(TTL_ClearChannelList) D(TTL_AddChannelToList) D(TTL_GetChannelListSize) D(TTL_SetSampleRate)
     D(TTL_GetSampleRate) D(TTL_GetPort) D(TTL_SetPort) D(TTL_GetBit) D(TTL_SetBit) D(TTL_SetChannelDirection) D(TTL_GetChannelDirection)
-    D(TTL_IsChannelDirectionFixed) D(TTL_GetData) D(TTL_GetDataWordSize) D(TTL_GetStreamPipeLevel) D(TTL_GetNumberOfValues)
-    D(TTL_GetBufferSize) D(TTL_GetPortInfos) D(TTL_GetPortState) D(TTL_GetNumberOfValuesForChannel) D(TTL_StartMeasure) D(TTL_StopMeasure) D(TTL_IncreaseT0)
+    D(TTL_GetData) D(TTL_GetDataWordSize) D(TTL_GetStreamPipeLevel) D(TTL_GetNumberOfValues)
+    D(TTL_GetPortInfos) D(TTL_StartMeasure) D(TTL_StopMeasure)
     D(CT_ClearChannelList) D(CT_AddChannelToList) D(CT_GetChannelListSize) D(CT_SetSampleRate) D(CT_GetSampleRate) D(CT_GetType)
-    D(CT_GetCounterParameters) D(CT_SetCounterParameter) D(CT_GetCounterParameter) D(CT_SetCounterMode) D(CT_GetCounterMode)
+    D(CT_GetCounterParameters) D(CT_SetCounterParameter) D(CT_GetCounterParameter) D(CT_SetCounterMode)
     D(CT_SetCounterBounceSuppression) D(CT_GetCounterBounceSuppression) D(CT_ImpulseCounter) D(CT_FrequencyCounter) D(CT_PeriodCounter)
     D(CT_PulswidthCounter) D(CT_IncrementalCounter) D(CT_IncrementalCounterExtension) D(CT_UpDownCounter) D(CT_SetUserScalingFactors)
-    D(CT_GetUserScalingFactors) D(CT_TriggerOneChannel) D(CT_GetCounterParameterValueRange) D(CT_GetData) D(CT_SkipData)
-    D(CT_SkipDataForChannel) D(CT_GetDataForChannel) D(CT_ScaleData) D(CT_ScaleDataFloat) D(CT_Reset) D(CT_GetStreamPipeLevel)
-    D(CT_GetBufferSize) D(CT_GetNumberOfValues) D(CT_GetNumberOfValuesForController) D(CT_GetNumberOfValuesForChannel)
-    D(CT_Has32BitCounters) D(CT_StartMeasure) D(CT_StopMeasure) D(CT_IncreaseT0) D(CT_GetIncrementalCounterDirections)
+    D(CT_GetUserScalingFactors) D(CT_TriggerOneChannel) D(CT_GetCounterParameterValueRange) D(CT_GetData)
+    D(CT_GetDataForChannel) D(CT_ScaleData) D(CT_Reset) D(CT_GetStreamPipeLevel)
+    D(CT_GetNumberOfValues) D(CT_GetNumberOfValuesForChannel)
+    D(CT_StartMeasure) D(CT_StopMeasure)
     D(DA_SetRange) D(DA_WriteChannelRaw) D(DA_WriteChannelVoltage) D(DA_SetADLoopBackMode) D(DA_ClearChannelList) D(DA_AddChannelToList)
     D(DA_GetChannelListSize) D(DA_SetSampleRate) D(DA_GetSampleRate) D(DA_WriteData) D(DA_WriteRawData) D(DA_GetFifoState)
     D(DA_GetFifoSize) D(DA_StartOutput) D(DA_StopOutput)
-    D(PWM_Enable) D(PWM_Disable) D(PWM_PrepareOutput) D(PWM_WriteNewPWMRatio) D(PWM_GetPWMRatio) D(PWM_WriteNewFrequency)
-    D(PWM_GetFrequency) D(PWM_GetOutputType) D(SSI_SetBitWidth) D(SSI_ConfigSSI)
+    D(PWM_Enable) D(PWM_Disable) D(PWM_PrepareOutput) D(PWM_WriteNewPWMRatio) D(PWM_WriteNewFrequency)
+    D(SSI_SetBitWidth) D(SSI_ConfigSSI)
     D(Realtime_PrepareTriggerEntry) D(Realtime_PrepareFilterEntry) D(Realtime_PreparePIDEntry) D(Realtime_ChangePIDEntry_PID)
     D(Realtime_ChangePIDEntry_NominalValue) D(Realtime_PrepareFFTEntry) D(Realtime_FFT_ReadData)
 #undef D
@@ -1684,16 +1485,14 @@ int GetMAILIB(IMAILIB* t)
     memset(t, 0, sizeof *t);
     t->DevicePool = &g_pool;
 #define P(name) t->Pool_##name = p_##name;
-    P(Open) P(Close) P(CloseByIndex) P(IsOpen) P(GetNumberOfMasterDevicesButThis) P(GetNumberOfMasterDevicesButThisByIndex)
-    P(GetNumberOfPCIMasterDevices) P(SetDevicePoolIndex) P(Init) P(Term) P(Front) P(FrontOfType) P(Count)
-    P(SetGPCIFile) P(GetGPCIFilePath) P(SetLicenseFilePath) P(SetCreatePCIAsMemoryMapped) P(GetCreatePCIAsMemoryMapped)
+    P(Open) P(Close) P(GetNumberOfMasterDevicesButThisByIndex)
+    P(GetNumberOfPCIMasterDevices) P(Init) P(Term) P(Count)
     P(SetCreatePCIDevices) P(SetCreateETHDevices) P(SetCreateUSBDSPDevices) P(SetCreateUSBBASICDevices) P(SetShowMsgBoxOnCreateError)
     P(GetNumberOfUninitializedDevices) P(GetDeviceCreationErrorMessage) P(GetCreatePCIDevices) P(GetCreateETHDevices)
-    P(GetCreateUSBDSPDevices) P(GetCreateUSBBASICDevices) P(GetShowMsgBoxOnCreateError) P(GetDeviceHandles)
-    P(GetInternalDeviceVectorAddress) P(RemoteDeviceConnect) P(RemoteDeviceDisconnect) P(RemoteDevicesSearch)
-    P(RemoteDevicesSearchAndConnectAll) P(GetMAIServer) P(RemoteDeviceGetIPFromPoolHandle)
+    P(GetCreateUSBDSPDevices) P(GetCreateUSBBASICDevices) P(GetShowMsgBoxOnCreateError)
+    P(RemoteDeviceConnect) P(RemoteDeviceDisconnect)
+    P(RemoteDevicesSearchAndConnectAll)
 #undef P
-    t->Pool_SetGPCIFilePath = p_SetGPCIFile;
     fill_device_slots(t);
     return 0;
 }
