@@ -9,20 +9,25 @@
  *                             RemoteDevicesSearch / RemoteDeviceConnect (none by default).
  *   DEVICE_STUB_REMOTE_HOST   the address the discovery goes to and the remote units listen on;
  *                             default 127.0.0.1 (this machine).
+ *   DEVICE_STUB_IEPE_CARDS    the IEPE device type of chosen cards, serial=type pairs
+ *                             ("SIM0001=dsp,SIM0002=audio"): dsp reports the DSP-IEPE type, audio
+ *                             the audio type (an FPGA audio device); other cards none.
  *
  * While a card measures, a thread makes the samples at the set rates: AD channel n gives a sine
  * of (n+1) Hz and 1 V amplitude (or, in DA loopback mode, the DA output), counters count a 1 kHz
  * pulse (frequency/period/pulse width modes measure it), TTL input bits count up ten times a
  * second and output bits show what was written. The samples go to the EP6 (AD, TTL, AD-synchronous
- * counters) and EP4 (other counters) FIFO parser callbacks in bursts, and to per-channel buffers for
- * the Get*Data calls. The realtime functions of an AD channel act on its samples: FIR/IIR filters
+ * counters; an audio card's bursts hold the AD words, then the counters, no TTL word) and EP4
+ * (other counters) FIFO parser callbacks in bursts, and to per-channel buffers for the Get*Data
+ * calls. The realtime functions of an AD channel act on its samples: FIR/IIR filters
  * and the PID controller (whose output also goes to its DA channel) replace them, a start/stop
  * trigger keeps the bursts between its events, the FFT is taken of the last samples. DA/PWM/SSI
  * output is accepted and kept: written DA values queue in the channel's FIFO, which the running
  * output empties at the DA rate (at least one value every 5 ms); in DA loopback mode AD channel n
- * reads DA channel n mod 4. The audio switches (IEPE, highpass, filter response, diff amp,
- * monaural) are kept and read back as status words through RegisterRead. Counter parameters
- * outside their value range are refused. The licence answers always refuse.
+ * reads DA channel n mod 4. The audio switches (IEPE, DC, single ended, gain, highpass, filter
+ * response, diff amp, monaural; an ICP type sets the first three) are kept and read back as status
+ * words through RegisterRead. Counter parameters outside their value range are refused. The
+ * licence answers always refuse.
  */
 #define _GNU_SOURCE
 #include <stdio.h>
@@ -53,6 +58,8 @@
 #define SEG_TTL 1
 #define SEG_CT 2
 #define SEG_AD 3
+#define IEPE_DSP 1   /* IEPE device types, the numbers of the core's MAIChannelMode.IEPEMode */
+#define IEPE_AUDIO 2
 #define CT_MODES 0x3F
 #define DA_FIFO 8192
 
@@ -90,7 +97,7 @@ typedef struct {
 typedef struct {
     int index;
     char serial[32], host[64];
-    int type, remote, connected, open;
+    int type, remote, connected, open, iepe;
     uint32_t tcp_port; int32_t udp_port;
     /* card configuration */
     uint32_t master_slave; bool multiple_masters;
@@ -152,11 +159,29 @@ static double elapsed(card_t* c)
     return (now.tv_sec - c->start.tv_sec) + (now.tv_nsec - c->start.tv_nsec) / 1e9;
 }
 
+/* the IEPE device type DEVICE_STUB_IEPE_CARDS gives the card ("SIM0001=dsp,SIM0002=audio"), or none */
+static int iepe_setting(const char* serial)
+{
+    const char* cfg = getenv("DEVICE_STUB_IEPE_CARDS");
+    char list[1024], *save;
+    snprintf(list, sizeof list, "%s", cfg ? cfg : "");
+    for (char* tok = strtok_r(list, ", ", &save); tok; tok = strtok_r(NULL, ", ", &save)) {
+        char* kind = strchr(tok, '=');
+        if (!kind) continue;
+        *kind++ = 0;
+        if (strcmp(tok, serial) != 0) continue;
+        if (strcmp(kind, "dsp") == 0) return IEPE_DSP;
+        if (strcmp(kind, "audio") == 0) return IEPE_AUDIO;
+    }
+    return 0;
+}
+
 static card_t* new_card(const char* serial, int type)
 {
     card_t* c = calloc(1, sizeof(card_t));
     snprintf(c->serial, sizeof c->serial, "%s", serial);
     c->type = type;
+    c->iepe = iepe_setting(serial);
     c->ad_rate = c->ct_rate = c->ttl_rate = c->da_rate = 1000.0;
     c->ssi_bits = 13;
     pthread_mutex_init(&c->lock, NULL);
@@ -341,10 +366,17 @@ static uint32_t ttl_sample(card_t* c, double t)
 }
 
 /* EP6 burst: TTL word (if TTL channels), AD-synchronous counters, AD words (the order the
-   managed data sink uses for USB/ETH cards) */
+   managed data sink uses for USB/ETH cards); an audio card sends its AD words, then the
+   counters, and no TTL word (the data sink's order for audio devices) */
+static const uint32_t* ep6_order(card_t* c)
+{
+    static const uint32_t order[2][3] = { { SEG_TTL, SEG_CT, SEG_AD }, { SEG_AD, SEG_CT, 0 } };
+    return order[c->iepe == IEPE_AUDIO];
+}
+
 static uint32_t ep6_burst_size(card_t* c)
 {
-    uint32_t size = c->nttl > 0 ? 4 : 0;
+    uint32_t size = c->nttl > 0 && c->iepe != IEPE_AUDIO ? 4 : 0;
     for (uint32_t i = 0; i < c->nct; i++) if (c->ct[i].ad_sync) size += 4;
     return size + 2 * c->nad;
 }
@@ -402,13 +434,19 @@ static void* measure_thread(void* arg)
                     pthread_mutex_lock(&c->lock);
                     uint32_t ad[N_AD * 4];
                     if (!rt_burst(c, ts, ad)) { pthread_mutex_unlock(&c->lock); c->n_ad++; continue; }
-                    if (c->nttl > 0) { uint32_t w = ttl_sample(c, ts); memcpy(p, &w, 4); p += 4; if (c->ttl_sync[0]) ring_put(&c->ttl_buf, w); }
-                    for (uint32_t i = 0; i < c->nct; i++)
-                        if (c->ct[i].ad_sync) { uint32_t w = ct_sample(&c->ct[i], ts); memcpy(p, &w, 4); p += 4; ring_put(&c->ct[i].buf, w); }
-                    for (uint32_t i = 0; i < c->nad; i++) {
-                        uint16_t w16 = (uint16_t)ad[i];
-                        memcpy(p, &w16, 2); p += 2;
-                        ring_put(&c->ad[i].buf, ad[i]);
+                    uint32_t ttl = c->nttl > 0 ? ttl_sample(c, ts) : 0;
+                    if (c->nttl > 0 && c->ttl_sync[0]) ring_put(&c->ttl_buf, ttl);
+                    for (const uint32_t* seg = ep6_order(c); seg < ep6_order(c) + 3; seg++) {
+                        if (*seg == SEG_TTL && c->nttl > 0) { memcpy(p, &ttl, 4); p += 4; }
+                        if (*seg == SEG_CT)
+                            for (uint32_t i = 0; i < c->nct; i++)
+                                if (c->ct[i].ad_sync) { uint32_t w = ct_sample(&c->ct[i], ts); memcpy(p, &w, 4); p += 4; ring_put(&c->ct[i].buf, w); }
+                        if (*seg == SEG_AD)
+                            for (uint32_t i = 0; i < c->nad; i++) {
+                                uint16_t w16 = (uint16_t)ad[i];
+                                memcpy(p, &w16, 2); p += 2;
+                                ring_put(&c->ad[i].buf, ad[i]);
+                            }
                     }
                     pthread_mutex_unlock(&c->lock);
                     c->n_ad++; n++;
@@ -711,7 +749,7 @@ static int32_t d_SetEP4FifoParserPreviewGap(void* dev, uint32_t gap) { C->ep4_ga
 
 static uint32_t d_GetEP6FifoParserChannelCount(void* dev)
 {
-    uint32_t n = C->nad + (C->nttl > 0 ? 1 : 0);
+    uint32_t n = C->nad + (C->nttl > 0 && C->iepe != IEPE_AUDIO ? 1 : 0);
     for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ad_sync) n++;
     return n;
 }
@@ -720,17 +758,21 @@ static int32_t d_GetEP6FifoParserChannelInfo(void* dev, uint32_t ch, uint32_t* o
 {
     uint32_t pos = 0, off = 0;
     *skip = 0;
-    if (C->nttl > 0) {
-        if (ch == pos) { *offset = off; *size = 4; *type = SEG_TTL; return OK; }
-        pos++; off += 4;
-    }
-    for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ad_sync) {
-        if (ch == pos) { *offset = off; *size = 4; *type = SEG_CT; return OK; }
-        pos++; off += 4;
-    }
-    for (uint32_t i = 0; i < C->nad; i++) {
-        if (ch == pos) { *offset = off; *size = 2; *type = SEG_AD; return OK; }
-        pos++; off += 2;
+    for (const uint32_t* seg = ep6_order(C); seg < ep6_order(C) + 3; seg++) {
+        if (*seg == SEG_TTL && C->nttl > 0) {
+            if (ch == pos) { *offset = off; *size = 4; *type = SEG_TTL; return OK; }
+            pos++; off += 4;
+        }
+        if (*seg == SEG_CT)
+            for (uint32_t i = 0; i < C->nct; i++) if (C->ct[i].ad_sync) {
+                if (ch == pos) { *offset = off; *size = 4; *type = SEG_CT; return OK; }
+                pos++; off += 4;
+            }
+        if (*seg == SEG_AD)
+            for (uint32_t i = 0; i < C->nad; i++) {
+                if (ch == pos) { *offset = off; *size = 2; *type = SEG_AD; return OK; }
+                pos++; off += 2;
+            }
     }
     return ERR;
 }
@@ -741,7 +783,7 @@ static uint32_t d_GetEP4FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep
 static int32_t d_GetADCScalingType(void* dev) { return 0; }
 static double d_GetICP_Gain(void* dev, uint32_t ch) { return ch < N_AD && C->icp_gain[ch] ? 10.0 : 1.0; }
 static double d_GetRealtime_Gain(void* dev, uint32_t entry) { return 1.0; }
-static int32_t d_IsFPGAAudioDevice(void* dev) { return 0; }
+static int32_t d_IsFPGAAudioDevice(void* dev) { return C->iepe == IEPE_AUDIO; }
 
 /* the audio status words: ADC n (channels 2n left, 2n+1 right) at REG_AUDIO_ADC + n, the DAC's after them */
 #define REG_AUDIO_ADC 0x40
@@ -760,7 +802,7 @@ static int32_t d_RegisterRead(void* dev, int32_t a, uint32_t* v)
 
 static int32_t d_GetDeviceNumber(void* dev) { return C->index; }
 static int32_t d_IsHighSpeed(void* dev, uint32_t* v) { *v = 1; return OK; }
-static int32_t d_GetIEPEDevType(void* dev) { return 0; }
+static int32_t d_GetIEPEDevType(void* dev) { return C->iepe; }
 
 static int32_t d_AD_ClearChannelList(void* dev) { LOCK; C->nad = 0; C->rt_entries = 0; memset(C->fft_points, 0, sizeof C->fft_points); C->state &= ~0x10u; UNLOCK; return OK; }
 static int32_t d_TTL_ClearChannelList(void* dev) { LOCK; C->nttl = 0; C->state &= ~0x80u; UNLOCK; return OK; }
@@ -1032,7 +1074,6 @@ static void d_AD_GetUserScalingFactors(void* dev, uint32_t e, uint32_t* mode, do
 }
 
 static int32_t d_ICP_ResetAll(void* dev) { memset(C->icp_type, 0, sizeof C->icp_type); memset(C->icp_gain, 0, sizeof C->icp_gain); memset(C->audio_ch, 0, sizeof C->audio_ch); return OK; }
-static int32_t d_ICP_Set(void* dev, uint32_t ch, int32_t type, bool gain) { if (ch >= N_AD || type < 0 || type > 3) return ERR; C->icp_type[ch] = (uint32_t)type; C->icp_gain[ch] = gain; return OK; }
 static int32_t d_ICP_Set_Bool(void* dev, uint32_t ch, bool on, bool dc, bool current, bool gain)
 {
     if (ch >= N_AD) return ERR;
@@ -1040,6 +1081,8 @@ static int32_t d_ICP_Set_Bool(void* dev, uint32_t ch, bool on, bool dc, bool cur
     C->audio_ch[ch] = (gain ? 1 : 0) | (current ? 2 : 0) | (dc ? 4 : 0) | (on ? 8 : 0); /* gain, single ended, DC, IEPE */
     return OK;
 }
+/* an ICP type sets the same switches: DC single ended, DC differential, AC single ended, AC single ended with IEPE */
+static int32_t d_ICP_Set(void* dev, uint32_t ch, int32_t type, bool gain) { if (type < 0 || type > 3) return ERR; return d_ICP_Set_Bool(dev, ch, type == 3, type <= 1, type != 1, gain); }
 static int32_t d_Audio_SetHPFilter(void* dev, uint32_t ch, bool on) { if (ch >= N_AD) return ERR; C->hp_filter[ch] = on; return OK; }
 static int32_t d_Audio_SetDACMonauralMode(void* dev, bool on) { C->dac_monaural = on; return OK; }
 static int32_t audio_adc_bit(card_t* c, uint32_t adc, uint32_t bit, bool on)

@@ -223,22 +223,35 @@ namespace Calnoren.Tests
             }
         }
 
-        // J11: the audio switches set on the card come back in the ADC and DAC status words and decode per side
+        // J11: on the audio card (SIM0002, StandInCards) the audio settings applied from a settings object and the
+        // card's other audio switches come back in the ADC and DAC status words and decode per side; its AD
+        // channels are read through the data sink in the audio card's stream (AD, then counters, no TTL)
         [Fact]
-        public void AudioSettingsReachTheCardAndItsStatusWordsDecode()
+        public void AudioCardSettingsReachTheCardItsStatusWordsDecodeAndItsSineIsRead()
         {
-            MAIDevice device = MAI.GetDeviceByIndex(0);
+            MAIDevice device = MAI.GetDeviceBySerialNumber("SIM0002");
             MAIChannelControllerAD ad = device.ADChannels;
             MAIChannelControllerDA da = device.DAChannels;
+            MAISettingsDevice card = MAISettings.Create(MAI.Properties).Devices.Single(d => d.SerialNumber == "SIM0002");
+            card.AD_ChannelList[2].Audio_IEPEOn = true;                   // ADC 1, left side
+            card.AD_ChannelList[2].Audio_SingleEnded = true;
+            card.AD_ChannelList[2].IEPE_Gain = true;
+            card.AD_ChannelList[3].Audio_DCOn = true;                     // ADC 1, right side
+            card.AD_SetSampleRate = true;
+            card.AD_SampleRate = 2000;
+            card.AD_ChannelList[9].Active = true;
+            card.CT_ChannelList[0].Active = true;
+            card.CT_ChannelList[0].SyncToADChannels = true;
+            card.TTL_ChannelList[0].Active = true;
             try
             {
-                ad.get_Item(2).SetIEPEMode(true, false, true, true);          // ADC 1, left side
-                ad.get_Item(3).SetIEPEMode(false, true, false, false);        // ADC 1, right side
+                device.ApplySetting(card);
                 ad.get_Item(3).SetAudioHighPassFilter(true);
                 ad.SetDFFilterResponse(1, DFFilterResponse.LowGroupDelay);
                 ad.SetDiffAmpBit(1, true);
                 da.SetMonauralAudio(true);
 
+                Assert.True(device.IsAudioDevice);
                 AudioADCStatus adc = ad.GetAudioADCStatus(1);
                 Assert.Equal(new[] { true, true, false, true, false }, new[] { adc.LeftChannel_IEPE, adc.LeftChannel_SingleEnded,
                     adc.LeftChannel_DC, adc.LeftChannel_GainEnabled, adc.LeftChannel_Highpass });
@@ -256,9 +269,20 @@ namespace Calnoren.Tests
                 Assert.False(dac.LoopBack);
                 da.SetADLoopBackMode(true);
                 Assert.True(da.GetAudioDACStatus().LoopBack);
+                da.SetADLoopBackMode(false);
+
+                MAIDataSinkPreview preview = MeasurementTests.RecordPreview(device);
+                Assert.Equal(Math.Sqrt(0.5), preview.GetRootMeanSquare("AD_9"), 2);
+                preview.GetBufferMaxMin("AD_9", out double max, out double min);
+                Assert.Equal(1, max, 3);
+                Assert.Equal(-1, min, 3);
+                preview.GetBufferMaxMin("CT_0", out double highestCount, out double lowestCount);
+                Assert.InRange(highestCount - lowestCount, 150, 250);         // one count a millisecond
             }
             finally
             {
+                device.StopMeasure();
+                device.ClearAllChannelLists();
                 ad.ResetIEPE();
                 ad.get_Item(3).SetAudioHighPassFilter(false);
                 ad.SetDFFilterResponse(1, DFFilterResponse.Classic);

@@ -105,21 +105,28 @@ namespace Calnoren.Tests
             Assert.InRange(values.Min(), -0.5, 0);
         }
 
+        /// <summary>Records 350 ms on the configured channels and gives the data sink's preview of 40 ticks at 200 Hz.</summary>
+        internal static MAIDataSinkPreview RecordPreview(MAIDevice device)
+        {
+            device.ConfigMeasure();
+            MAIDataSinkPreview preview = device.ADChannels.DataSink.Preview;
+            preview.Enabled = true;
+            preview.TickFrequency = 200;
+            preview.MaxTickCount = 40;
+            device.StartRecording();
+            Thread.Sleep(350);
+            preview.Update();
+            device.StopMeasure();
+            return preview;
+        }
+
         // J9: the preview keeps the last ticks of a 10 Hz sine (20 ticks a period, two periods)
         [Fact]
         public void DataSinkPreviewGivesAverageRmsAndMinMaxOfRecentBursts()
         {
             Channel(9);
             m_Device.ADChannels.SetSampleRate(2000);
-            m_Device.ConfigMeasure();
-            MAIDataSinkPreview preview = m_Device.ADChannels.DataSink.Preview;
-            preview.Enabled = true;
-            preview.TickFrequency = 200;
-            preview.MaxTickCount = 40;
-            m_Device.StartRecording();
-            Thread.Sleep(350);
-            preview.Update();
-            m_Device.StopMeasure();
+            MAIDataSinkPreview preview = RecordPreview(m_Device);
 
             Assert.Equal(40, preview.Timestamps.Length);
             Assert.Equal(0, preview.GetAverage("AD_9"), 2);
