@@ -448,7 +448,7 @@ namespace Calnoren
                         }
 
                         // set ICP mode
-                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == (int)MAIChannelMode.IEPEMode.DspIEPE)
+                        if (this.get_Item((int)Channel.HardwareChannelNumber).GetIEPEMode() == (int)MAIChannelMode.IEPEMode.DspIEPE && Channel.DSP_IEPEMode >= 0)
                         {
                             this.get_Item((int)Channel.HardwareChannelNumber).SetIEPEMode((IEPEMode)Channel.DSP_IEPEMode, Channel.IEPE_Gain);
                         }

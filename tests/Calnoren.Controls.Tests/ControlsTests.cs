@@ -152,6 +152,65 @@ namespace Calnoren.Controls.Tests
             Assert.Equal(0, settings.Devices[0].ExternTrigger);
         }
 
+        // the AD page shows the IEPE panels of the card's IEPE type (StandInCards: SIM0001 DSP-IEPE, SIM0002
+        // audio); a choice made there for channel 2 survives OK, and the applied settings set it on the card,
+        // whose status word of that channel (ADC 1, left side) gives it back
+        [Fact]
+        public void J24_ConfigureDevice_ShowsTheCardsIEPEPanels_AndTheChoiceReachesTheCard()
+        {
+            MAISettingsDevice EditAndApply(string serial, bool audio, Action<Control> choose)
+            {
+                MAIPropertiesDevice card = MAI.Properties.AvailableDevices.Single(p => p.SerialNumber == serial);
+                MAISettingsDevice settings = MAISettingsDevice.Create(card);
+                using (new FormDriver("FormConfigureDevice", f =>
+                {
+                    Page(f, "radioButtonAD");
+                    FormDriver.SelectRow(f, 2);
+                    Assert.Equal(audio, FormDriver.Find<Control>(f, "AudioIEPE").Visible);
+                    Assert.Equal(audio, FormDriver.Find<Control>(f, "Audio_ADC_DAC").Visible);
+                    Assert.Equal(!audio, FormDriver.Find<Control>(f, "DSP_IEPE").Visible);
+                    choose(FormDriver.Find<Control>(f, audio ? "AudioIEPE" : "DSP_IEPE"));
+                    FormDriver.Find<Button>(f, "buttonOK").PerformClick();
+                }))
+                {
+                    Assert.Equal(DialogResult.OK, FormConfigureDevice.Show(serial, card, settings, false));
+                }
+                MAI.GetDeviceBySerialNumber(serial).ApplySetting(settings);
+                return settings;
+            }
+
+            MAIDevice dspCard = MAI.GetDeviceBySerialNumber("SIM0001"), audioCard = MAI.GetDeviceBySerialNumber("SIM0002");
+            try
+            {
+                MAISettingsDevice audio = EditAndApply("SIM0002", true, panel =>
+                {
+                    FormDriver.Find<CheckBox>(panel, "checkBoxIEPE").Checked = true;
+                    FormDriver.Find<CheckBox>(panel, "checkBoxGain").Checked = true;
+                });
+                Assert.True(audio.AD_ChannelList[2].Audio_IEPEOn && audio.AD_ChannelList[2].IEPE_Gain);
+                AudioADCStatus status = audioCard.ADChannels.GetAudioADCStatus(1);
+                Assert.True(status.LeftChannel_IEPE && status.LeftChannel_GainEnabled && !status.RightChannel_IEPE);
+
+                MAISettingsDevice dsp = EditAndApply("SIM0001", false, panel =>
+                {
+                    FormDriver.Find<ComboBox>(panel, "comboBoxIEPEMode").SelectedIndex = (int)IEPEMode.DC_Diff_IEPE_off;
+                    FormDriver.Find<CheckBox>(panel, "checkBoxGain").Checked = true;
+                });
+                Assert.Equal((int)IEPEMode.DC_Diff_IEPE_off, dsp.AD_ChannelList[2].DSP_IEPEMode);
+                status = dspCard.ADChannels.GetAudioADCStatus(1);
+                Assert.Equal(new[] { false, true, false, true }, new[] { status.LeftChannel_IEPE, status.LeftChannel_DC,
+                    status.LeftChannel_SingleEnded, status.LeftChannel_GainEnabled });
+            }
+            finally
+            {
+                foreach (MAIDevice device in new[] { dspCard, audioCard })
+                {
+                    device.ADChannels.ResetIEPE();
+                    device.ClearAllChannelLists();
+                }
+            }
+        }
+
         /// <summary>
         /// A DeviceConfiguration hosted in a form shown non-modally, on the AD page with channel 0
         /// selected.
