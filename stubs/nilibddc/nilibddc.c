@@ -1,11 +1,10 @@
 /*
  * Stand-in for nilibddc, National Instruments' TDMS C library, which cannot be had here.
- * It holds only the DDC_* functions that the NI_DDC_NET20_DLL wrapper calls and writes and reads
- * real TDMS files (version 4713, little endian, non-interleaved) after the public description of
+ * It holds only the DDC_* functions that the NI_DDC_NET20_DLL wrapper calls and writes real TDMS
+ * files (version 4713, little endian, non-interleaved) after the public description of
  * the TDMS file format: every DDC_SaveFile appends one segment (lead-in, metadata with all objects
- * and properties, raw data of the values appended since the last save); DDC_OpenFileEx reads all
- * segments back. Values already saved are not kept in memory by a file that is being written, so
- * reading them needs the file to be opened again. Error codes match DDCError_E of the wrapper.
+ * and properties, raw data of the values appended since the last save). Values already saved leave
+ * memory, so only values not yet saved can be read back. Error codes match DDCError_E of the wrapper.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -16,17 +15,14 @@
 #include <pthread.h>
 
 enum { DDC_Int16 = 2, DDC_Int32 = 3, DDC_UInt8 = 5, DDC_Float = 9, DDC_Double = 10, DDC_String = 23, DDC_Timestamp = 30 };
-enum { ALLOCATION = -1, ARGUMENT = -2, BAD_DATA_TYPE = -3, INTERNAL = -4, INVALID_FILE = -6, INVALID_GROUP = -7,
-       INVALID_CHANNEL = -8, FILE_NOT_EXIST = -9, FILE_READ_ONLY = -10, OPEN_STORAGE = -11, FILE_EXISTS = -12,
-       PROPERTY_NOT_FOUND = -13, NOT_SUPPORTED = -17, SAVE_FILE = -18, DUPLICATE_CHANNEL = -21,
-       UNSUPPORTED_TYPE = -22, INVALID_TIME = -24, REPLACEMENT = -25, PROPERTY_TYPE = -26, CHANNEL_TYPE = -27 };
+enum { ALLOCATION = -1, ARGUMENT = -2, INVALID_FILE = -6, INVALID_GROUP = -7, INVALID_CHANNEL = -8,
+       OPEN_STORAGE = -11, FILE_EXISTS = -12, PROPERTY_NOT_FOUND = -13, NOT_SUPPORTED = -17, SAVE_FILE = -18,
+       DUPLICATE_CHANNEL = -21, UNSUPPORTED_TYPE = -22, INVALID_TIME = -24, REPLACEMENT = -25, PROPERTY_TYPE = -26,
+       CHANNEL_TYPE = -27 };
 enum { KFILE = 1, KGROUP, KCHANNEL };
 #define TOC_META 0x2
 #define TOC_NEWOBJ 0x4
 #define TOC_RAW 0x8
-#define TOC_INTERLEAVED 0x20
-#define TOC_BIGENDIAN 0x40
-#define TOC_DAQMX 0x80
 #define EPOCH_1904 2082844800LL /* seconds from 1904-01-01 to 1970-01-01 */
 
 typedef struct { char *name; int type; uint8_t v[16]; char *s; } prop;
@@ -34,14 +30,12 @@ typedef struct obj {
     int kind; char *name; struct obj *parent;
     prop *props; unsigned nprops;
     struct obj **kids; unsigned nkids;
-    int type; uint8_t *data; uint64_t base, nvals, nsaved, segn; int active; /* channels */
-    char *path; int readonly, dirty;                                         /* files */
+    int type; uint8_t *data; uint64_t base, nvals, nsaved; /* channels */
+    char *path; int dirty;                                 /* files */
 } obj;
 
 static int ddc_size(int t) { return t == DDC_UInt8 ? 1 : t == DDC_Int16 ? 2 : t == DDC_Int32 || t == DDC_Float ? 4 : t == DDC_Double ? 8 : t == DDC_Timestamp ? 16 : 0; }
 static int tdms_code(int t) { return t == DDC_String ? 0x20 : t == DDC_Timestamp ? 0x44 : t; }
-static int ddc_type(uint32_t c) { return c == 0x20 ? DDC_String : c == 0x44 ? DDC_Timestamp : (c == 2 || c == 3 || c == 5 || c == 9 || c == 10) ? (int)c : 0; }
-static int tdms_size(uint32_t c) { static const int s[] = {0, 1, 2, 4, 8, 1, 2, 4, 8, 4, 8, 16}; return c < 12 ? s[c] : c == 0x21 ? 1 : c == 0x44 ? 16 : c == 0x19 ? 4 : c == 0x1A ? 8 : 0; }
 static char *dupstr(const char *s) { return strdup(s ? s : ""); }
 static obj *file_of(obj *o) { while (o->parent) o = o->parent; return o; }
 static void touch(obj *o) { file_of(o)->dirty = 1; }
@@ -226,21 +220,6 @@ int DDC_AddChannel(obj *group, int type, const char *name, const char *descripti
     *channel = c;
     return 0;
 }
-static int list_kids(obj *o, int kind, obj **out, unsigned n, unsigned *count)
-{
-    int err = check(o, kind); if (err) return err;
-    if (count) { *count = o->nkids; return 0; }
-    if (!out || n > o->nkids) return ARGUMENT;
-    memcpy(out, o->kids, n * sizeof(obj *));
-    return 0;
-}
-int DDC_GetNumChannelGroups(obj *f, unsigned *n) { return list_kids(f, KFILE, NULL, 0, n); }
-int DDC_GetChannelGroups(obj *f, obj **g, unsigned n) { return list_kids(f, KFILE, g, n, NULL); }
-int DDC_GetNumChannels(obj *g, unsigned *n) { return list_kids(g, KGROUP, NULL, 0, n); }
-int DDC_GetChannels(obj *g, obj **c, unsigned n) { return list_kids(g, KGROUP, c, n, NULL); }
-int DDC_GetDataType(obj *c, int *t) { int err = check(c, KCHANNEL); if (!err) *t = c->type; return err; }
-int DDC_GetNumDataValues(obj *c, uint64_t *n) { int err = check(c, KCHANNEL); if (!err) *n = c->nvals; return err; }
-
 /* ---- channel values; data holds values base..nvals ---- */
 static int put_values(obj *c, uint64_t start, const void *v, uint64_t n, int stamps)
 {
@@ -349,16 +328,15 @@ static void put_tree(buf *meta, buf *raw, obj *o, uint32_t *count)
     put_object(meta, raw, o); ++*count;
     for (unsigned i = 0; i < o->nkids; i++) put_tree(meta, raw, o->kids[i], count);
 }
-/* After a save the written values leave memory; after an open they stay, for reading. */
-static void mark_saved(obj *o, int drop)
+/* After a save the written values leave memory. */
+static void mark_saved(obj *o)
 {
-    if (o->kind == KCHANNEL) { o->nsaved = o->nvals; if (drop) { o->base = o->nvals; free(o->data); o->data = NULL; } }
-    for (unsigned i = 0; i < o->nkids; i++) mark_saved(o->kids[i], drop);
+    if (o->kind == KCHANNEL) { o->nsaved = o->nvals; o->base = o->nvals; free(o->data); o->data = NULL; }
+    for (unsigned i = 0; i < o->nkids; i++) mark_saved(o->kids[i]);
 }
 int DDC_SaveFile(obj *file)
 {
     int err = check(file, KFILE); if (err) return err;
-    if (file->readonly) return FILE_READ_ONLY;
     if (!file->dirty) return 0;
     buf meta = {0}, raw = {0}, lead = {0};
     uint32_t count = 0;
@@ -376,140 +354,15 @@ int DDC_SaveFile(obj *file)
         if (fwrite(lead.p, 1, lead.n, f) != lead.n || fwrite(meta.p, 1, meta.n, f) != meta.n || (raw.n && fwrite(raw.p, 1, raw.n, f) != raw.n)) err = SAVE_FILE;
         if (fclose(f)) err = SAVE_FILE;
     }
-    if (!err) { mark_saved(file, 1); file->dirty = 0; }
+    if (!err) { mark_saved(file); file->dirty = 0; }
     free(meta.p); free(raw.p); free(lead.p);
     return err;
 }
 int DDC_CloseFile(obj *file)
 {
     int err = check(file, KFILE); if (err) return err;
-    if (!file->readonly) err = DDC_SaveFile(file);
+    err = DDC_SaveFile(file);
     is_open(file, 0, 1);
     free_obj(file);
     return err;
-}
-
-/* ---- reading ---- */
-typedef struct { const uint8_t *p; size_t n, at; int bad; } rd;
-static const uint8_t *take(rd *r, size_t n)
-{
-    if (r->bad || r->n - r->at < n) { r->bad = 1; return NULL; }
-    r->at += n; return r->p + r->at - n;
-}
-static uint32_t get32(rd *r) { uint32_t v = 0; const uint8_t *p = take(r, 4); if (p) memcpy(&v, p, 4); return v; }
-static uint64_t get64(rd *r) { uint64_t v = 0; const uint8_t *p = take(r, 8); if (p) memcpy(&v, p, 8); return v; }
-static char *get_str(rd *r)
-{
-    uint32_t n = get32(r); const uint8_t *p = take(r, n);
-    char *s = malloc(n + 1);
-    if (p) memcpy(s, p, n);
-    s[p ? n : 0] = 0;
-    return s;
-}
-static obj *find_kid(obj *o, int kind, const char *name)
-{
-    for (unsigned i = 0; i < o->nkids; i++) if (!strcmp(o->kids[i]->name, name)) return o->kids[i];
-    obj *k = new_obj(kind, o, name);
-    put_prop(k, "name", DDC_String)->s = dupstr(name);
-    return k;
-}
-/* "/", "/'group'" or "/'group'/'channel'", with '' standing for ' inside a name */
-static obj *find_path(obj *file, const char *path)
-{
-    obj *o = file; const char *s = path;
-    while (*s == '/' && s[1] == '\'') {
-        char *name = malloc(strlen(s)), *d = name;
-        for (s += 2; *s && !(*s == '\'' && s[1] != '\''); s++) { if (*s == '\'') s++; *d++ = *s; }
-        *d = 0;
-        if (*s) s++;
-        if (o->kind != KCHANNEL) o = find_kid(o, o->kind == KFILE ? KGROUP : KCHANNEL, name);
-        free(name);
-    }
-    return o;
-}
-static int read_segments(obj *file, rd *r)
-{
-    obj **list = NULL; unsigned nlist = 0; int err = 0;
-    while (!err && r->n - r->at >= 28) {
-        const uint8_t *tag = take(r, 4);
-        if (memcmp(tag, "TDSm", 4)) { err = OPEN_STORAGE; break; }
-        uint32_t toc = get32(r); get32(r);
-        uint64_t next = get64(r), rawoff = get64(r);
-        size_t start = r->at;
-        if (next == 0xFFFFFFFFFFFFFFFFULL || next > r->n - start) next = r->n - start;
-        if (toc & (TOC_INTERLEAVED | TOC_BIGENDIAN | TOC_DAQMX)) { err = NOT_SUPPORTED; break; }
-        if (toc & TOC_META) {
-            if (toc & TOC_NEWOBJ) { for (unsigned i = 0; i < nlist; i++) list[i]->active = 0; nlist = 0; }
-            uint32_t nobj = get32(r);
-            for (uint32_t i = 0; i < nobj && !r->bad && !err; i++) {
-                char *path = get_str(r);
-                obj *o = find_path(file, path);
-                free(path);
-                uint32_t idx = get32(r);
-                if (idx != 0xFFFFFFFF && idx != 0 && o->kind == KCHANNEL) {
-                    int type = ddc_type(get32(r)); get32(r);
-                    o->segn = get64(r);
-                    if (idx > 20) take(r, idx - 20);
-                    if (!ddc_size(type) || (o->type && o->type != type)) err = UNSUPPORTED_TYPE;
-                    o->type = type;
-                } else if (idx != 0xFFFFFFFF && idx != 0) take(r, idx - 4);
-                if (o->kind == KCHANNEL && idx != 0xFFFFFFFF && !o->active) {
-                    o->active = 1; list = realloc(list, (nlist + 1) * sizeof(obj *)); list[nlist++] = o;
-                } else if (idx == 0xFFFFFFFF && o->active) {
-                    for (unsigned k = 0; k < nlist; k++) if (list[k] == o) { memmove(list + k, list + k + 1, (--nlist - k) * sizeof(obj *)); break; }
-                    o->active = 0;
-                }
-                uint32_t nprops = get32(r);
-                for (uint32_t k = 0; k < nprops && !r->bad; k++) {
-                    char *name = get_str(r);
-                    uint32_t code = get32(r); int type = ddc_type(code);
-                    if (type == DDC_String) put_prop(o, name, type)->s = get_str(r);
-                    else if (code == 0x20) free(get_str(r));
-                    else if (!tdms_size(code)) err = UNSUPPORTED_TYPE, r->bad = 1;
-                    else { const uint8_t *v = take(r, tdms_size(code)); if (type && v) memcpy(put_prop(o, name, type)->v, v, ddc_size(type)); }
-                    free(name);
-                }
-            }
-        }
-        if (!err && (toc & TOC_RAW)) {
-            r->at = start + rawoff;
-            uint64_t chunk = 0;
-            for (unsigned i = 0; i < nlist; i++) chunk += list[i]->segn * ddc_size(list[i]->type);
-            for (uint64_t c = 0; chunk && c < (next - rawoff) / chunk && !err; c++)
-                for (unsigned i = 0; i < nlist && !err; i++) {
-                    const uint8_t *v = take(r, list[i]->segn * ddc_size(list[i]->type));
-                    err = v ? put_values(list[i], list[i]->nvals, v, list[i]->segn, list[i]->type == DDC_Timestamp) : OPEN_STORAGE;
-                }
-        }
-        if (r->bad && !err) err = OPEN_STORAGE;
-        r->at = start + next;
-    }
-    free(list);
-    return err;
-}
-int DDC_OpenFileEx(const char *path, const char *fileType, int readOnly, obj **file)
-{
-    if (!path || !file) return ARGUMENT;
-    if (fileType && strcmp(fileType, "TDMS")) return NOT_SUPPORTED;
-    FILE *f = fopen(path, "rb");
-    if (!f) return access(path, F_OK) ? FILE_NOT_EXIST : OPEN_STORAGE;
-    fseek(f, 0, SEEK_END);
-    long size = ftell(f);
-    fseek(f, 0, SEEK_SET);
-    uint8_t *data = malloc(size + 1);
-    size_t got = fread(data, 1, size, f);
-    fclose(f);
-    obj *o = new_obj(KFILE, NULL, "");
-    rd r = { data, got, 0, 0 };
-    int err = read_segments(o, &r);
-    free(data);
-    if (err) { free_obj(o); return err; }
-    o->path = dupstr(path);
-    if (!readOnly && access(path, W_OK)) { free_obj(o); return FILE_READ_ONLY; }
-    o->readonly = readOnly;
-    mark_saved(o, 0);
-    o->dirty = 0;
-    is_open(o, 1, 0);
-    *file = o;
-    return 0;
 }

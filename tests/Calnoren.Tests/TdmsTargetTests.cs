@@ -3,13 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Calnoren.MAIExtensions.DAQ;
-using NI_DDC_NET20_DLL;
 using Xunit;
 
 namespace Calnoren.Tests
 {
     // J17: the TDMS target records an AD channel, a counter and the TTL word of the stand-in device
-    // (AD 0: 1 Hz sine of 1 V, counter: 1 kHz pulse) into a file read back through the wrapper
+    // (AD 0: 1 Hz sine of 1 V, counter: 1 kHz pulse) into a TDMS file read back from its bytes
     [Collection("Device")]
     public class TdmsTargetTests
     {
@@ -44,35 +43,35 @@ namespace Calnoren.Tests
             Assert.True(bursts > 20000);
             Assert.True(written > 50000 * 4);   // more than 50000 buffered values reach the file while recording
 
-            NI_DDCFile file = NI_DDC.OpenNIDDCFile(name + ".tdms", true);
             try
             {
-                Assert.Equal("Author", file.GetPropertyValue("author"));
-                Assert.IsType<DateTime>(file.GetPropertyValue("Starttime"));
-                Assert.Equal(new[] { "AD Channels", "CT Channels", "TTL" }, file.ChannelGroups.Select(g => g.GetPropertyValue("name")));
-                Assert.All(file.ChannelGroups.Take(2), g => Assert.Equal("None", g.GetPropertyValue("wf_xcolumns")));
-                NI_DDCChannel ad = Assert.Single(file.ChannelGroups[0].Channels);
-                NI_DDCChannel ct = Assert.Single(file.ChannelGroups[1].Channels);
-                NI_DDCChannel ttl = Assert.Single(file.ChannelGroups[2].Channels);
-                Assert.Equal("AD0", ad.GetPropertyValue("name"));
-                Assert.Equal(1.0 / Rate, ad.GetPropertyValue("wf_increment"));
-                Assert.Equal("relative", ct.GetPropertyValue("wf_time_pref"));
-                Assert.IsType<DateTime>(ttl.GetPropertyValue("wf_start_time"));
+                TdmsFile file = new TdmsFile(name + ".tdms");
+                Assert.Equal("Author", file.Property("/", "author"));
+                Assert.IsType<DateTime>(file.Property("/", "Starttime"));
+                string[] groups = file.Groups.ToArray();
+                Assert.Equal(new[] { "AD Channels", "CT Channels", "TTL" }, groups.Select(g => file.Property(g, "name")));
+                Assert.All(groups.Take(2), g => Assert.Equal("None", file.Property(g, "wf_xcolumns")));
+                string ad = Assert.Single(file.Channels(groups[0]));
+                string ct = Assert.Single(file.Channels(groups[1]));
+                string ttl = Assert.Single(file.Channels(groups[2]));
+                Assert.Equal("AD0", file.Property(ad, "name"));
+                Assert.Equal(1.0 / Rate, file.Property(ad, "wf_increment"));
+                Assert.Equal("relative", file.Property(ct, "wf_time_pref"));
+                Assert.IsType<DateTime>(file.Property(ttl, "wf_start_time"));
 
-                Assert.All(new[] { ad, ct, ttl }, c => Assert.Equal(bursts, c.GetNumberOfValues()));
-                double[] volts = (double[])ad.GetValues(0, (uint)bursts);
+                double[] volts = file.Values<double>(ad);
+                int[] counts = file.Values<int>(ct);
+                int[] words = file.Values<int>(ttl);
+                Assert.All(new[] { volts.Length, counts.Length, words.Length }, n => Assert.Equal(bursts, (ulong)n));
                 for (int i = 0; i < volts.Length; i++)
                 {
                     Assert.Equal(Math.Sin(2 * Math.PI * i / Rate), volts[i], 1e-3);
                 }
-                int[] counts = (int[])ct.GetValues(0, (uint)bursts);
                 Assert.InRange(counts.Last() - counts.First(), (int)bursts * 1000 / Rate - 5, (int)bursts * 1000 / Rate + 5);   // the 1 kHz pulse
-                int[] words = (int[])ttl.GetValues(0, (uint)bursts);
                 Assert.True(words.Last() > words.First());
             }
             finally
             {
-                file.Close();
                 File.Delete(name + ".tdms");
             }
         }

@@ -13,7 +13,7 @@ public class TdmsWrapperTests : IDisposable
     }
 
     [Fact]
-    public void FileWithGroupChannelsPropertiesAndValuesReadsBackAfterReopen()
+    public void FileWithGroupChannelsPropertiesAndValuesIsWrittenAsTdms()
     {
         DateTime start = new DateTime(2024, 2, 29, 13, 14, 15, 678);
         NI_DDCFile file = NI_DDC.CreateNIDDCFile(m_Path, true, "Run 1", "test run", "Title", "Author");
@@ -28,32 +28,31 @@ public class TdmsWrapperTests : IDisposable
             double scaled = i * 1.5;
             int raw = -i;
             ad.BufferValue(ref scaled);
-            ct.AppendValue(ref raw);
+            ct.BufferValue(ref raw);
         }
         ad.AppendBufferedValues();
+        ct.AppendBufferedValues();
         file.Write();
         double last = 7.25;
-        ad.AppendValue(ref last);
+        ad.BufferValue(ref last);
+        ad.AppendBufferedValues();
         file.Close();
 
-        file = NI_DDC.OpenNIDDCFile(m_Path, true);
-        Assert.Equal("Author", file.GetPropertyValue("author"));
-        Assert.Equal(start, file.GetPropertyValue("Starttime"));
-        group = Assert.Single(file.ChannelGroups);
-        Assert.Equal("AD Channels", group.GetPropertyValue("name"));
-        Assert.Equal("None", group.GetPropertyValue("wf_xcolumns"));
-        Assert.Equal(2, group.Channels.Count);
-        ad = group.Channels[0];
-        ct = group.Channels[1];
-        Assert.Equal(NI_DDCDatatype.Double, ad.GetDataType());
-        Assert.Equal("V", ad.GetPropertyValue("unit_string"));
-        Assert.Equal(0.001, ad.GetPropertyValue("wf_increment"));
-        Assert.Equal(0, ad.GetPropertyValue("wf_samples"));
-        Assert.Equal(start, ad.GetPropertyValue("wf_start_time"));
-        Assert.Equal(4UL, ad.GetNumberOfValues());
-        Assert.Equal(new[] { 0.0, 1.5, 3.0, 7.25 }, (double[])ad.GetValues(0, 4));
-        Assert.Equal(new[] { 0, -1, -2 }, (int[])ct.GetValues(0, 3));
-        file.Close();
+        TdmsFile tdms = new TdmsFile(m_Path);
+        Assert.Equal("Author", tdms.Property("/", "author"));
+        Assert.Equal(start, tdms.Property("/", "Starttime"));
+        string groupPath = Assert.Single(tdms.Groups);
+        Assert.Equal("AD Channels", tdms.Property(groupPath, "name"));
+        Assert.Equal("None", tdms.Property(groupPath, "wf_xcolumns"));
+        Assert.Equal(new[] { "/'AD Channels'/'AD0'", "/'AD Channels'/'CT0'" }, tdms.Channels(groupPath));
+        string adPath = "/'AD Channels'/'AD0'";
+        Assert.Equal((uint)NI_DDCDatatype.Double, tdms.DataType(adPath));
+        Assert.Equal("V", tdms.Property(adPath, "unit_string"));
+        Assert.Equal(0.001, tdms.Property(adPath, "wf_increment"));
+        Assert.Equal(0, tdms.Property(adPath, "wf_samples"));
+        Assert.Equal(start, tdms.Property(adPath, "wf_start_time"));
+        Assert.Equal(new[] { 0.0, 1.5, 3.0, 7.25 }, tdms.Values<double>(adPath));
+        Assert.Equal(new[] { 0, -1, -2 }, tdms.Values<int>("/'AD Channels'/'CT0'"));
     }
 
     [Fact]

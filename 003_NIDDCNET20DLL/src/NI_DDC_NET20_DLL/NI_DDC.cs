@@ -223,51 +223,6 @@ namespace NI_DDC_NET20_DLL
         }
 
         /// <summary>
-        /// Opens an existing TDMS file with its groups and channels; with AIReadOnly false, values
-        /// and properties added later are written on Write and Close.
-        /// </summary>
-        public static unsafe NI_DDCFile OpenNIDDCFile(String AIFilePath, Boolean AIReadOnly)
-        {
-            NI_DDCFile file = new NI_DDCFile();
-            int* handle;
-            fixed (sbyte* path = Helper.ToAnsi(AIFilePath), type = Helper.ToAnsi("TDMS"))
-            {
-                Helper.HandleError(Module1.DDC_OpenFileEx(path, type, AIReadOnly ? 1 : 0, &handle));
-            }
-            file.m_Handle = handle;
-            file.m_bOpen = true;
-            uint count;
-            Helper.HandleError(Module1.DDC_GetNumChannelGroups(handle, &count));
-            int*[] groups = new int*[count];
-            fixed (int** g = groups)
-            {
-                Helper.HandleError(Module1.DDC_GetChannelGroups(handle, g, count));
-            }
-            foreach (int* groupHandle in groups)
-            {
-                NI_DDCChannelGroup group = new NI_DDCChannelGroup();
-                group.m_Handle = groupHandle;
-                Helper.HandleError(Module1.DDC_GetNumChannels(groupHandle, &count));
-                int*[] channels = new int*[count];
-                fixed (int** c = channels)
-                {
-                    Helper.HandleError(Module1.DDC_GetChannels(groupHandle, c, count));
-                }
-                foreach (int* channelHandle in channels)
-                {
-                    NI_DDCChannel channel = new NI_DDCChannel();
-                    channel.m_Handle = channelHandle;
-                    DDCDataType dataType;
-                    Helper.HandleError(Module1.DDC_GetDataType(channelHandle, &dataType));
-                    channel.m_MyType = dataType;
-                    group.m_Channels.Add(channel);
-                }
-                file.m_channelGroups.Add(group);
-            }
-            return file;
-        }
-
-        /// <summary>
         /// Each getter returns a static field of Module1 as it stands at call time. Because the
         /// field is static, any code that changes it between calls changes what every caller reads,
         /// and two calls can return values from different moments.

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace NI_DDC_NET20_DLL
 {
     /// <summary>
-    /// The half of NI_DDCChannel that reads values back, the buffered and single appends the DAQ
+    /// The half of NI_DDCChannel that reads values back, the buffered appends the DAQ
     /// targets use, and the NI channel and waveform properties.
     /// </summary>
     public partial class NI_DDCChannel
@@ -66,13 +66,6 @@ namespace NI_DDC_NET20_DLL
             ARValue = new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second).AddMilliseconds(milliSecond);
         }
 
-        public unsafe UInt64 GetNumberOfValues()
-        {
-            UInt64 count;
-            Helper.HandleError(Module1.DDC_GetNumDataValues(m_Handle, &count));
-            return count;
-        }
-
         /// <summary>
         /// Keeps the value until AppendBufferedValues; nothing reaches the library here.
         /// </summary>
@@ -115,21 +108,6 @@ namespace NI_DDC_NET20_DLL
                 pin.Free();
             }
             m_Buffer.Clear();
-        }
-
-        /// <summary>
-        /// Appends one value at once, after any that are buffered.
-        /// </summary>
-        public void AppendValue(ref Int32 AIValue)
-        {
-            BufferValue(ref AIValue);
-            AppendBufferedValues();
-        }
-
-        public void AppendValue(ref Double AIValue)
-        {
-            BufferValue(ref AIValue);
-            AppendBufferedValues();
         }
 
         /// <summary>
