@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -5,6 +6,7 @@ using Xunit;
 using Xi.Client.ApiClasses;
 using Xi.Client.ClassApiDialogs;
 using Xi.Client.CommonDialogs;
+using Xi.Contracts;
 
 namespace Xi.Client.Tests
 {
@@ -126,15 +128,21 @@ namespace Xi.Client.Tests
             using (Form form = new Form())
             using (UiDriver driver = new UiDriver())
             {
-                TabControl tc = new TabControl { Dock = DockStyle.Fill };
-                CommsEndpointsTabPage tp = new CommsEndpointsTabPage(server.Context, server.EndpointDiscovery);
-                tc.TabPages.Add(new TabPage("General"));
-                tc.TabPages.Add(tp);
-                form.Controls.Add(tc);
+                // The panel's controls: rate and skip count boxes and the endpoint list with one
+                // group a contract, in the order the panel reads them.
+                ComboBox rate = new ComboBox();
+                rate.Items.Add("1");
+                ComboBox skip = new ComboBox();
+                skip.Items.Add("0");
+                ListView lv = new ListView { CheckBoxes = true, View = View.Details, Dock = DockStyle.Fill };
+                foreach (string contract in new[] { typeof(IRead).Name, typeof(IWrite).Name, typeof(IRegisterForCallback).Name, typeof(IPoll).Name })
+                    lv.Groups.Add(new ListViewGroup(contract, contract));
+                form.Controls.AddRange(new Control[] { lv, rate, skip });
+                PanelsForCommsEndpoints panels = new PanelsForCommsEndpoints(server.Context, server.EndpointDiscovery, rate, skip, lv);
+                lv.ItemCheck += panels.lvEndpoint_Check;
+                lv.ItemChecked += panels.lvEndpoint_Checked;
                 form.Show();
-                // Mono enters the page when the tab is selected.
-                tc.SelectedTab = tp;
-                ListView lv = UiDriver.Find<ListView>(tp, "lvEndpointList");
+                panels.tpCommsEndpoints_Enter(form, EventArgs.Empty);
                 Assert.Equal(8, lv.Items.Count);
 
                 ListViewItem read = lv.Items.Cast<ListViewItem>().First(i => i.Group.Name == "IRead");

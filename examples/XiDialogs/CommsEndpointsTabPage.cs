@@ -1,19 +1,20 @@
 /*
- * The tab page tpCommsEndpoints that PanelsForCommsEndpoints serves: the callback rate and keep
- * alive skip count boxes and the endpoint list, with one group a contract in the order the panel
- * reads them (read, write, callback, poll). Each group is named by its contract, and the five
- * columns are the ones MakeLVI fills. Entering the page lists the endpoints, leaving clears them,
- * and ticking or unticking an endpoint opens or closes it.
+ * The example's host of PanelsForCommsEndpoints: the tab page tpCommsEndpoints with the callback
+ * rate and keep alive skip count boxes and the endpoint list, with one group a contract in the
+ * order the panel reads them (read, write, callback, poll). Each group is named by its contract,
+ * and the five columns are the ones MakeLVI fills. Entering the page lists the endpoints, leaving
+ * clears them, and ticking or unticking an endpoint opens or closes it.
  */
 using System.Drawing;
 using System.Windows.Forms;
 
 using Xi.Client.Base.API;
+using Xi.Client.CommonDialogs;
 using Xi.Contracts;
 
-namespace Xi.Client.CommonDialogs
+namespace XiDialogs
 {
-    public class CommsEndpointsTabPage : TabPage
+    internal class CommsEndpointsTabPage : TabPage
     {
         private PanelsForCommsEndpoints _panels;
         private ComboBox cbCallbackRate;
