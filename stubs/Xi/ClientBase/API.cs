@@ -60,7 +60,7 @@ namespace Xi.Client.Base.API
         /// <summary>Polls the poll endpoint every periodMs; pollNow polls once at once.</summary>
         void StartPolling(int periodMs, bool pollNow);
         void StopPolling();
-        /// <summary>How many polls the context has made.</summary>
+        /// <summary>How many polls the context has made: the stand-in's hook for tests and runs.</summary>
         int PollCount { get; }
         /// <summary>A new, empty data list of the server, updated every updateRate milliseconds.</summary>
         IXiDataList NewDataList(uint updateRate);
