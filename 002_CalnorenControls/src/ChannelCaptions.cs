@@ -1,6 +1,6 @@
 /*
  * Edits the name and unit of the channels selected in the MasterControl channel list, in the
- * channel list of the detail view shown (AD, CT, DA, TTL or PWM). SetStateFromPropertiesAndConfigs
+ * channel list of the detail view shown (AD, CT, DA or TTL). SetStateFromPropertiesAndConfigs
  * shows the first selected channel's name and unit under m_bInternalUpdate; after that each edit
  * is written into every channel of m_LastSelectedIndices.
  */
@@ -46,7 +46,6 @@ namespace Calnoren.Controls
                 case DetailViewType.CTChannel: return new[] { s.CT_ChannelList[AIIndex].Name, s.CT_ChannelList[AIIndex].Unit };
                 case DetailViewType.DAChannel: return new[] { s.DA_ChannelList[AIIndex].Name, s.DA_ChannelList[AIIndex].Unit };
                 case DetailViewType.TTLChannel: return new[] { s.TTL_ChannelList[AIIndex].Name, s.TTL_ChannelList[AIIndex].Unit };
-                case DetailViewType.PWMChannel: return new[] { s.PWM_ChannelList[AIIndex].Name, s.PWM_ChannelList[AIIndex].Unit };
             }
             return null;
         }
@@ -63,7 +62,6 @@ namespace Calnoren.Controls
                 case DetailViewType.CTChannel: if (AIIsName) s.CT_ChannelList[AIIndex].Name = AIText; else s.CT_ChannelList[AIIndex].Unit = AIText; break;
                 case DetailViewType.DAChannel: if (AIIsName) s.DA_ChannelList[AIIndex].Name = AIText; else s.DA_ChannelList[AIIndex].Unit = AIText; break;
                 case DetailViewType.TTLChannel: if (AIIsName) s.TTL_ChannelList[AIIndex].Name = AIText; else s.TTL_ChannelList[AIIndex].Unit = AIText; break;
-                case DetailViewType.PWMChannel: if (AIIsName) s.PWM_ChannelList[AIIndex].Name = AIText; else s.PWM_ChannelList[AIIndex].Unit = AIText; break;
             }
         }
 

@@ -19,7 +19,6 @@ namespace Calnoren.Controls
         private ListBox listBoxFunctions;
         private Button buttonAddTrigger;
         private Button buttonEdit;
-        private Button buttonRemove;
         private Button buttonClose;
 
         internal FormConfigRealtimeList()
@@ -27,13 +26,11 @@ namespace Calnoren.Controls
             this.listBoxFunctions = new ListBox() { Name = "listBoxFunctions", Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(200, 121) };
             this.buttonAddTrigger = new Button() { Name = "buttonAddTrigger", Text = "Add trigger...", Location = new System.Drawing.Point(222, 12), Size = new System.Drawing.Size(95, 23) };
             this.buttonEdit = new Button() { Name = "buttonEdit", Text = "Edit...", Location = new System.Drawing.Point(222, 41), Size = new System.Drawing.Size(95, 23) };
-            this.buttonRemove = new Button() { Name = "buttonRemove", Text = "Remove", Location = new System.Drawing.Point(222, 70), Size = new System.Drawing.Size(95, 23) };
             this.buttonClose = new Button() { Name = "buttonClose", Text = "Close", Location = new System.Drawing.Point(222, 110), Size = new System.Drawing.Size(95, 23), DialogResult = DialogResult.OK };
             this.listBoxFunctions.SelectedIndexChanged += (s, e) => EnableButtons();
             this.buttonAddTrigger.Click += new EventHandler(this.buttonAddTrigger_Click);
             this.buttonEdit.Click += new EventHandler(this.buttonEdit_Click);
-            this.buttonRemove.Click += new EventHandler(this.buttonRemove_Click);
-            this.Controls.AddRange(new Control[] { this.listBoxFunctions, this.buttonAddTrigger, this.buttonEdit, this.buttonRemove, this.buttonClose });
+            this.Controls.AddRange(new Control[] { this.listBoxFunctions, this.buttonAddTrigger, this.buttonEdit, this.buttonClose });
             this.AcceptButton = this.buttonClose;
             this.CancelButton = this.buttonClose;
             this.ClientSize = new System.Drawing.Size(329, 145);
@@ -65,7 +62,6 @@ namespace Calnoren.Controls
             int sel = this.listBoxFunctions.SelectedIndex;
             this.buttonAddTrigger.Enabled = !ContainsTriggerEntry();
             this.buttonEdit.Enabled = sel >= 0 && m_Functions[sel].Type == RTFunctionType.Trigger;
-            this.buttonRemove.Enabled = sel >= 0;
         }
 
         internal bool ContainsTriggerEntry()
@@ -143,15 +139,6 @@ namespace Calnoren.Controls
             {
                 m_Functions[sel] = function;
             }
-            EnableButtons();
-        }
-
-        private void buttonRemove_Click(object sender, EventArgs e)
-        {
-            int sel = this.listBoxFunctions.SelectedIndex;
-            if (sel < 0) return;
-            m_Functions.RemoveAt(sel);
-            this.listBoxFunctions.Items.RemoveAt(sel);
             EnableButtons();
         }
     }
