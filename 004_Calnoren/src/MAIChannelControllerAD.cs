@@ -233,10 +233,6 @@ namespace Calnoren
 
         public unsafe void ReadLastBurst(ref Int32[] ARRawData, ref Double[] ARValue, ref UInt32 ARNumberOfValues)
         {
-            if (ARNumberOfValues > (uint)ARValue.Length || ARNumberOfValues > (uint)ARRawData.Length)
-            {
-                ARNumberOfValues = (uint)Math.Min(ARValue.Length, ARRawData.Length);
-            }
             fixed (Int32* RawData = ARRawData)
             fixed (Double* Value = ARValue)
             fixed (UInt32* NumberOfValues = &ARNumberOfValues)
@@ -247,10 +243,6 @@ namespace Calnoren
 
         public unsafe void ReadBinaryData(ref Byte[] ARBinaryData, ref UInt32 ARBytesInData)
         {
-            if (ARBytesInData > (uint)ARBinaryData.Length)
-            {
-                ARBytesInData = (uint)ARBinaryData.Length;
-            }
             fixed (Byte* BinaryData = ARBinaryData)
             fixed (UInt32* BytesInData = &ARBytesInData)
             {

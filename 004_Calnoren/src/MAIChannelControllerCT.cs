@@ -149,10 +149,6 @@ namespace Calnoren
 		{
 			Int64 TimeStampT0 = 0;
 			Double TimeStampDeltaT = 0;
-			if (AIPreallocatedArray == null)
-				throw new System.ArgumentNullException("AIPreallocatedArray");
-			if (AILength > (UInt32)AIPreallocatedArray.Length)
-				AILength = (UInt32)AIPreallocatedArray.Length;
 			fixed (UInt32* Buffer = AIPreallocatedArray)
 			fixed (UInt32* Length = &AILength)
 			{

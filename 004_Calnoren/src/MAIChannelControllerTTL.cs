@@ -117,10 +117,6 @@ namespace Calnoren
 		{
 			Int64 TimeStampT0 = 0;
 			Double TimeStampDeltaT = 0;
-			if (ARBuffer == null)
-				throw new System.ArgumentNullException("ARBuffer");
-			if ((UInt64)ARNumberOfBursts * AIBurstSizeInBytes > (UInt64)ARBuffer.Length)
-				ARNumberOfBursts = (UInt32)(ARBuffer.Length / Math.Max(AIBurstSizeInBytes, 1u));
 			fixed (byte* Buffer = ARBuffer)
 			fixed (UInt32* NumberOfBursts = &ARNumberOfBursts)
 			{
@@ -149,11 +145,7 @@ namespace Calnoren
 		[SecuritySafeCritical]
 		public void ReadData<ValueType>(ref ValueType[] ARBuffer, ref UInt32 ARNumberOfBursts, out long AOTimeStampT0, out Double AOTimeStampDeltaT)
 		{
-			if (ARBuffer == null)
-				throw new System.ArgumentNullException("ARBuffer");
 			UInt32 WordSize = (UInt32)System.Runtime.InteropServices.Marshal.SizeOf(typeof(ValueType));
-			if (ARNumberOfBursts > (UInt32)ARBuffer.Length)
-				ARNumberOfBursts = (UInt32)ARBuffer.Length;
 			byte[] Buffer = new byte[ARNumberOfBursts * WordSize];
 			ReadBinaryData(ref Buffer, ref ARNumberOfBursts, WordSize, out AOTimeStampT0, out AOTimeStampDeltaT);
 			System.Runtime.InteropServices.GCHandle Pinned = System.Runtime.InteropServices.GCHandle.Alloc(ARBuffer, System.Runtime.InteropServices.GCHandleType.Pinned);

@@ -235,8 +235,6 @@ namespace Calnoren
             Double dDelta = 0;
 
             if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
-            if (ARRawData != null && ARValuesPerChannel > ARRawData.Length) ARValuesPerChannel = (uint)ARRawData.Length;
-            if (ARValue != null && ARValuesPerChannel > ARValue.Length) ARValuesPerChannel = (uint)ARValue.Length;
 
             fixed (Int32* pRaw = ARRawData)
             fixed (Double* pValue = ARValue)
@@ -354,7 +352,6 @@ namespace Calnoren
         public unsafe void ReadData_RealTime_FFT(ref double[] ARData, ref UInt32 ARNumberOfValues)
         {
             if (!IsValid) MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
-            if (ARNumberOfValues > ARData.Length) ARNumberOfValues = (UInt32)ARData.Length;
             fixed (double* pData = ARData)
             fixed (UInt32* pLength = &ARNumberOfValues)
             {

@@ -53,10 +53,6 @@ namespace Calnoren
         private unsafe UInt32 WriteScaledData(Double[] AIScaledValues, UInt32 AIOffset, UInt32 AILength, Boolean AIPartBlock)
         {
             UInt32 uiLength = AILength;
-            if (AIOffset + uiLength > (UInt32)AIScaledValues.Length)
-            {
-                uiLength = (UInt32)AIScaledValues.Length - AIOffset;
-            }
             fixed (Double* pValues = AIScaledValues)
             {
                 this.m_Device.CheckErrorCode(this.m_Device.m_UnmanagedDevice.DA_WriteData((UInt32)this.m_ChannelListNumber, pValues + AIOffset, &uiLength, AIPartBlock ? 1u : 0u));

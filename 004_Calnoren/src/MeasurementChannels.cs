@@ -374,10 +374,6 @@ namespace Calnoren
             {
                 MAIDeviceOperationFailedException.Throw("Managed_MeasurechannelNotAvailable");
             }
-            if (AILength > (uint)AIData.Length)
-            {
-                AILength = (uint)AIData.Length;
-            }
             fixed (uint* _Buffer = AIData)
             fixed (uint* _Length = &AILength)
             {

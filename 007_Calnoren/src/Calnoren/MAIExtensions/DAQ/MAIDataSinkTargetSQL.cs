@@ -280,7 +280,7 @@ namespace Calnoren.MAIExtensions.DAQ
             l_Start = AddParameter(l_Insert, "@valStart", DBNull.Value);
             l_Samplerate = AddParameter(l_Insert, "@valSamplerate", DBNull.Value);
             AddParameter(l_Insert, "@valNumberOfBursts", 0L);
-            AddParameter(l_Insert, "@valCardSerial", (Object)m_DataSink.ChannelController?.m_Device?.Info.SerialNumber ?? DBNull.Value);
+            AddParameter(l_Insert, "@valCardSerial", m_DataSink.ChannelController.m_Device.Info.SerialNumber);
             AddParameter(l_Insert, "@valMDTable", AIMDTablename);
             AddParameter(l_Insert, "@valCITable", AICITablename);
             m_ChannelMap.SetDBStatementForStartTime(l_Insert, l_Start);
