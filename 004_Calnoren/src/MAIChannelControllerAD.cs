@@ -205,7 +205,8 @@ namespace Calnoren
 
         /// <summary>
         /// The audio status words are read from the registers: ADC n (channels 2n and 2n+1) at
-        /// AudioStatusRegister + n, the DAC after the ADCs.
+        /// AudioStatusRegister + n, the DAC after the ADCs. The address 0x40 and this layout are an
+        /// assumption shared only with the device stand-in (stubs/device); no source gives them.
         /// </summary>
         internal const Int32 AudioStatusRegister = 0x40;
 

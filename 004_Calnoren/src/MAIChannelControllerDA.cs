@@ -147,6 +147,7 @@ namespace Calnoren
         public unsafe AudioDACStatus GetAudioDACStatus()
         {
             UInt32 RegisterState = 0;
+            // The DAC's status word after the ADCs' (an address assumed with the device stand-in only, see AudioStatusRegister).
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.RegisterRead(MAIChannelControllerAD.AudioStatusRegister + (Int32)m_Device.Info.m_ADChannels / 2, &RegisterState));
             return new AudioDACStatus(RegisterState);
         }

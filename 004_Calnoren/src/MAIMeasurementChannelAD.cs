@@ -219,16 +219,6 @@ namespace Calnoren
             m_Device.CheckErrorCode(m_Device.m_UnmanagedDevice.AD_GetData((uint)m_ChannelListNumber, ARRawData, ARValue, AIReadPartial, ARValuesPerChannel, AOTimeStampT0, AOTimeStampDeltaT));
         }
         
-        /// <summary>
-        /// Reads AIlength number of data from given Hardware channel (channel number) from beginning of the respective timeframe.
-        /// </summary>
-        /// <param name="AILength">Desired number of data samples to read (valueCount)</param>
-        /// <returns>array of raw data values.</returns>
-        /// <exception cref="Calnoren.Exceptions.MAIGeneralOperationFailedExceptions">
-        /// if no data was captured yet (i.e. if the device is not measuring due to a previous invokement of 
-        /// <see cref="Calnoren.MAIDevice.StopMeasurement()"/> or if this function is invoked immediately after invoking
-        /// <see cref="Calnoren.MAIDevice.StartMeasurement()"/>).
-        /// </exception>
         public unsafe void ReadData(ref Int32[] ARRawData, ref Double[] ARValue, ref uint ARValuesPerChannel, bool AIReadPartial, out Int64 AOTimeStampT0, out Double AOTimeStampDeltaT)
         {
             Int64 nTimestamp = 0;
@@ -246,6 +236,16 @@ namespace Calnoren
             AOTimeStampDeltaT = dDelta;
         }
 
+        /// <summary>
+        /// Reads AIlength number of data from given Hardware channel (channel number) from beginning of the respective timeframe.
+        /// </summary>
+        /// <param name="AILength">Desired number of data samples to read (valueCount)</param>
+        /// <returns>array of raw data values.</returns>
+        /// <exception cref="Calnoren.Exceptions.MAIGeneralOperationFailedExceptions">
+        /// if no data was captured yet (i.e. if the device is not measuring due to a previous invokement of 
+        /// <see cref="Calnoren.MAIDevice.StopMeasurement()"/> or if this function is invoked immediately after invoking
+        /// <see cref="Calnoren.MAIDevice.StartMeasurement()"/>).
+        /// </exception>
         public Int32[] ReadRawData(UInt32 AILength)
         {
             Int32[] nRaw = null;
@@ -326,9 +326,6 @@ namespace Calnoren
             return result;
         }
 
-        /// <summary>
-        /// Retrieve real-time functions list
-        /// </summary>
         internal unsafe UInt32 GetNumberOfQueuedValues(bool AIThrowOnError)
         {
             UInt32 uiNumberOfValues = 0;
@@ -397,6 +394,9 @@ namespace Calnoren
             return dValue;
         }
 
+        /// <summary>
+        /// Retrieve real-time functions list
+        /// </summary>
         public MAIRealtimeFunctionsList Realtime { get { return m_RealtimeFunctions; } }
 
         /// <summary>
