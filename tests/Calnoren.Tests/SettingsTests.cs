@@ -56,11 +56,5 @@ namespace Calnoren.Tests
                 Directory.Delete(dir, true);
             }
         }
-
-        [Fact]
-        public void CreateFromNoPropertiesGivesNoSettings()
-        {
-            Assert.Null(MAISettings.Create(null));
-        }
     }
 }

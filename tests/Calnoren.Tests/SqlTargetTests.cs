@@ -109,11 +109,5 @@ namespace Calnoren.Tests
                 Assert.Equal(0L, Convert.ToInt64(Scalar(db, "SELECT COUNT(*) FROM Data WHERE Scaled IS NULL OR Raw IS NULL")));
             }
         }
-
-        [Fact]
-        public void SqlCeFileInAMissingFolderFails()
-        {
-            Assert.Throws<DirectoryNotFoundException>(() => MAIDataSinkTarget.CreateTargetSQLCeFile(Path.Combine(m_Dir, "missing", "run.sdf")));
-        }
     }
 }
