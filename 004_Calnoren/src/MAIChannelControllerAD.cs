@@ -205,7 +205,8 @@ namespace Calnoren
 
         /// <summary>
         /// The audio status words are read from the registers: ADC n (channels 2n and 2n+1) at
-        /// AudioStatusRegister + n, the DAC after the ADCs.
+        /// AudioStatusRegister + n, the DAC after the ADCs. The address 0x40 and this layout are an
+        /// assumption shared only with the device stand-in (stubs/device); no source gives them.
         /// </summary>
         internal const Int32 AudioStatusRegister = 0x40;
 
@@ -233,10 +234,6 @@ namespace Calnoren
 
         public unsafe void ReadLastBurst(ref Int32[] ARRawData, ref Double[] ARValue, ref UInt32 ARNumberOfValues)
         {
-            if (ARNumberOfValues > (uint)ARValue.Length || ARNumberOfValues > (uint)ARRawData.Length)
-            {
-                ARNumberOfValues = (uint)Math.Min(ARValue.Length, ARRawData.Length);
-            }
             fixed (Int32* RawData = ARRawData)
             fixed (Double* Value = ARValue)
             fixed (UInt32* NumberOfValues = &ARNumberOfValues)
@@ -247,10 +244,6 @@ namespace Calnoren
 
         public unsafe void ReadBinaryData(ref Byte[] ARBinaryData, ref UInt32 ARBytesInData)
         {
-            if (ARBytesInData > (uint)ARBinaryData.Length)
-            {
-                ARBytesInData = (uint)ARBinaryData.Length;
-            }
             fixed (Byte* BinaryData = ARBinaryData)
             fixed (UInt32* BytesInData = &ARBytesInData)
             {
