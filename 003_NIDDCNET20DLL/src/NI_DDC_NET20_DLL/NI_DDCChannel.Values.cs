@@ -28,10 +28,6 @@ namespace NI_DDC_NET20_DLL
                 GetTimestamps(ref stamps, AIFileStartIndex, AIDestArrayStartIndex, AICount);
                 return;
             }
-            if (((Array)ARValues).Length < AIDestArrayStartIndex + AICount)
-            {
-                Helper.HandleError((int)DDCError_E.DDCERR_ARGUMENT);
-            }
             GCHandle pin = GCHandle.Alloc(ARValues, GCHandleType.Pinned);
             try
             {
