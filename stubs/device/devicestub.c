@@ -26,7 +26,8 @@
  * output empties at the DA rate (at least one value every 5 ms); in DA loopback mode AD channel n
  * reads DA channel n mod 4. The audio switches (IEPE, DC, single ended, gain, highpass, filter
  * response, diff amp, monaural; an ICP type sets the first three) are kept and read back as status
- * words through RegisterRead. Counter parameters outside their value range are refused. The
+ * words through RegisterRead; with IEPE gain on, a channel's raw AD words carry its input times
+ * the gain GetICP_Gain reports (10), and its scaled reads divide it out again. Counter parameters outside their value range are refused. The
  * licence answers always refuse.
  */
 #define _GNU_SOURCE
@@ -203,17 +204,20 @@ static card_t* card_by_serial(const char* serial)
     return NULL;
 }
 
-/* raw AD word (signed 16 bit over +-10 V, divided by 2^gain; unipolar 0..10 V) */
-static double ad_raw_to_volt(ad_entry* e, int32_t raw)
+/* the IEPE gain of an AD channel (10 with gain on), which amplifies the input before the converter */
+static double icp_gain(card_t* c, uint32_t ch) { return ch < N_AD && c->icp_gain[ch] ? 10.0 : 1.0; }
+
+/* raw AD word (signed 16 bit over +-10 V, divided by 2^gain and the IEPE gain; unipolar 0..10 V) */
+static double ad_raw_to_volt(card_t* c, ad_entry* e, int32_t raw)
 {
     double v = (int16_t)raw * 10.0 / 32768.0;
     if (!e->bipolar) v = v / 2 + 5;
-    return v / (1 << e->gain);
+    return v / (1 << e->gain) / icp_gain(c, e->ch);
 }
 
-static int32_t ad_volt_to_raw(ad_entry* e, double v)
+static int32_t ad_volt_to_raw(card_t* c, ad_entry* e, double v)
 {
-    v = v * (1 << e->gain);
+    v = v * (1 << e->gain) * icp_gain(c, e->ch);
     if (!e->bipolar) v = (v - 5) * 2;
     double r = v * 32768.0 / 10.0;
     if (r > 32767) r = 32767;
@@ -237,7 +241,7 @@ static double ad_signal(card_t* c, ad_entry* e, double t)
     return v;
 }
 
-static uint32_t ad_sample(card_t* c, ad_entry* e, double t) { return (uint32_t)(uint16_t)ad_volt_to_raw(e, ad_signal(c, e, t)); }
+static uint32_t ad_sample(card_t* c, ad_entry* e, double t) { return (uint32_t)(uint16_t)ad_volt_to_raw(c, e, ad_signal(c, e, t)); }
 
 /* ---------------------------------------------------------------- realtime functions on the AD samples */
 
@@ -341,7 +345,7 @@ static int rt_burst(card_t* c, double t, uint32_t* w)
             if (r->kind == RT_TRIGGER) v = rt_trigger_step(c, r, v);
             r->run = 1;
         }
-        w[i] = (uint32_t)(uint16_t)ad_volt_to_raw(&c->ad[i], v);
+        w[i] = (uint32_t)(uint16_t)ad_volt_to_raw(c, &c->ad[i], v);
     }
     return c->gate;
 }
@@ -781,7 +785,7 @@ static uint32_t d_GetEP6NumberOfTTLWordsToMerge(void* dev) { return 1; }
 static uint32_t d_GetEP6FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep6_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ad_rate); }
 static uint32_t d_GetEP4FifoParserBufferSizeInBytes(void* dev) { uint32_t s = ep4_burst_size(C); return (s ? s : 4) * chunk_bursts(C->ct_rate); }
 static int32_t d_GetADCScalingType(void* dev) { return 0; }
-static double d_GetICP_Gain(void* dev, uint32_t ch) { return ch < N_AD && C->icp_gain[ch] ? 10.0 : 1.0; }
+static double d_GetICP_Gain(void* dev, uint32_t ch) { return icp_gain(C, ch); }
 static double d_GetRealtime_Gain(void* dev, uint32_t entry) { return 1.0; }
 static int32_t d_IsFPGAAudioDevice(void* dev) { return C->iepe == IEPE_AUDIO; }
 
@@ -947,7 +951,7 @@ static int32_t d_AD_GetSingleVoltage(void* dev, uint32_t ch, uint32_t ovs, uint3
     int32_t r; /* the core passes no raw value pointer */
     if (d_AD_GetSingleValue(dev, ch, ovs, gain, bip, &r) != OK) return ERR;
     ad_entry e = { .ch = ch, .gain = gain, .bipolar = bip };
-    *v = ad_raw_to_volt(&e, r);
+    *v = ad_raw_to_volt(C, &e, r);
     if (raw) *raw = r;
     return OK;
 }
@@ -973,7 +977,7 @@ static double d_AD_RawToDouble(void* dev, uint32_t entry, uint32_t raw)
 {
     if (entry >= C->nad) return 0;
     ad_entry* e = &C->ad[entry];
-    return user_scale(e->scaling_mode, e->a, e->b, ad_raw_to_volt(e, (int32_t)raw));
+    return user_scale(e->scaling_mode, e->a, e->b, ad_raw_to_volt(C, e, (int32_t)raw));
 }
 static double d_AD_RawToDoubleInternal(void* dev, uint32_t entry, uint8_t* raw) { return d_AD_RawToDouble(dev, entry, *(uint16_t*)raw); }
 static uint32_t d_AD_GetWordsize(void* dev) { return 2; }

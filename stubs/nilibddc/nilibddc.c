@@ -4,7 +4,8 @@
  * files (version 4713, little endian, non-interleaved) after the public description of
  * the TDMS file format: every DDC_SaveFile appends one segment (lead-in, metadata with all objects
  * and properties, raw data of the values appended since the last save). Values already saved leave
- * memory, so only values not yet saved can be read back. Error codes match DDCError_E of the wrapper.
+ * memory: they are read back from where each save put them in the file, values not yet saved from
+ * memory. Error codes match DDCError_E of the wrapper.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -26,11 +27,13 @@ enum { KFILE = 1, KGROUP, KCHANNEL };
 #define EPOCH_1904 2082844800LL /* seconds from 1904-01-01 to 1970-01-01 */
 
 typedef struct { char *name; int type; uint8_t v[16]; char *s; } prop;
+typedef struct { uint64_t first, n, at; } saved; /* values first..first+n-1 of a channel lie at file offset at */
 typedef struct obj {
     int kind; char *name; struct obj *parent;
     prop *props; unsigned nprops;
     struct obj **kids; unsigned nkids;
     int type; uint8_t *data; uint64_t base, nvals, nsaved; /* channels */
+    saved *saves; unsigned nsaves;                         /* channels: where each save put its values */
     char *path; int dirty;                                 /* files */
 } obj;
 
@@ -81,7 +84,7 @@ static void free_obj(obj *o)
 {
     for (unsigned i = 0; i < o->nprops; i++) { free(o->props[i].name); free(o->props[i].s); }
     for (unsigned i = 0; i < o->nkids; i++) free_obj(o->kids[i]);
-    free(o->props); free(o->kids); free(o->data); free(o->name); free(o->path); free(o);
+    free(o->props); free(o->kids); free(o->data); free(o->saves); free(o->name); free(o->path); free(o);
 }
 static prop *find_prop(obj *o, const char *name)
 {
@@ -220,7 +223,7 @@ int DDC_AddChannel(obj *group, int type, const char *name, const char *descripti
     *channel = c;
     return 0;
 }
-/* ---- channel values; data holds values base..nvals ---- */
+/* ---- channel values; data holds values base..nvals, the file those below base ---- */
 static int put_values(obj *c, uint64_t start, const void *v, uint64_t n, int stamps)
 {
     int err = check(c, KCHANNEL); if (err) return err;
@@ -237,14 +240,24 @@ static int put_values(obj *c, uint64_t start, const void *v, uint64_t n, int sta
     touch(c);
     return 0;
 }
-static int get_values(obj *c, uint64_t start, uint64_t n, int stamps, uint8_t **at)
+static int get_values(obj *c, uint64_t start, uint64_t n, int stamps, uint8_t *out)
 {
     int err = check(c, KCHANNEL); if (err) return err;
     if ((c->type == DDC_Timestamp) != stamps) return CHANNEL_TYPE;
     if (start + n > c->nvals) return ARGUMENT;
-    if (start < c->base) return NOT_SUPPORTED;
-    *at = c->data + (start - c->base) * ddc_size(c->type);
-    return 0;
+    int size = ddc_size(c->type);
+    FILE *f = start < c->base && n ? fopen(file_of(c)->path, "rb") : NULL;
+    if (start < c->base && n && !f) return OPEN_STORAGE;
+    for (unsigned i = 0; i < c->nsaves && start < c->base && n; i++) {
+        saved *k = &c->saves[i];
+        if (start >= k->first + k->n) continue;
+        uint64_t m = k->first + k->n - start < n ? k->first + k->n - start : n;
+        if (fseek(f, (long)(k->at + (start - k->first) * size), SEEK_SET) || fread(out, size, m, f) != m) { err = OPEN_STORAGE; break; }
+        out += m * size; start += m; n -= m;
+    }
+    if (f) fclose(f);
+    if (!err && n) memcpy(out, c->data + (start - c->base) * size, n * size);
+    return err;
 }
 int DDC_AppendDataValues(obj *c, const void *v, unsigned n) { return put_values(c, c ? c->nvals : 0, v, n, 0); }
 int DDC_ReplaceDataValues(obj *c, unsigned start, const void *v, unsigned n) { return put_values(c, start, v, n, 0); }
@@ -257,9 +270,7 @@ int DDC_SetDataValues(obj *c, const void *v, unsigned n)
 }
 int DDC_GetDataValues(obj *c, unsigned start, unsigned n, void *v)
 {
-    uint8_t *at; int err = get_values(c, start, n, 0, &at);
-    if (!err) memcpy(v, at, (size_t)n * ddc_size(c->type));
-    return err;
+    return get_values(c, start, n, 0, v);
 }
 static int put_stamps(obj *c, uint64_t start, unsigned *y, unsigned *mo, unsigned *d, unsigned *h, unsigned *mi, unsigned *s, double *ms, unsigned n)
 {
@@ -283,8 +294,9 @@ int DDC_SetDataValuesTimestampComponents(obj *c, unsigned *y, unsigned *mo, unsi
 }
 int DDC_GetDataValuesTimestampComponents(obj *c, unsigned start, unsigned n, unsigned *y, unsigned *mo, unsigned *d, unsigned *h, unsigned *mi, unsigned *s, double *ms, unsigned *wd)
 {
-    uint8_t *at; int err = get_values(c, start, n, 1, &at);
+    uint8_t *at = malloc((size_t)n * 16 + 1); int err = get_values(c, start, n, 1, at);
     for (unsigned i = 0; !err && i < n; i++) from_stamp(at + i * 16, y + i, mo + i, d + i, h + i, mi + i, s + i, ms + i, wd ? wd + i : NULL);
+    free(at);
     return err;
 }
 
@@ -328,11 +340,17 @@ static void put_tree(buf *meta, buf *raw, obj *o, uint32_t *count)
     put_object(meta, raw, o); ++*count;
     for (unsigned i = 0; i < o->nkids; i++) put_tree(meta, raw, o->kids[i], count);
 }
-/* After a save the written values leave memory. */
-static void mark_saved(obj *o)
+/* After a save the written values leave memory; each channel keeps where its raw data went, from
+   at on, channel after channel in the order put_tree wrote them. */
+static void mark_saved(obj *o, uint64_t *at)
 {
+    if (o->kind == KCHANNEL && o->nvals > o->nsaved) {
+        o->saves = realloc(o->saves, (o->nsaves + 1) * sizeof(saved));
+        o->saves[o->nsaves++] = (saved){ o->nsaved, o->nvals - o->nsaved, *at };
+        *at += (o->nvals - o->nsaved) * ddc_size(o->type);
+    }
     if (o->kind == KCHANNEL) { o->nsaved = o->nvals; o->base = o->nvals; free(o->data); o->data = NULL; }
-    for (unsigned i = 0; i < o->nkids; i++) mark_saved(o->kids[i]);
+    for (unsigned i = 0; i < o->nkids; i++) mark_saved(o->kids[i], at);
 }
 int DDC_SaveFile(obj *file)
 {
@@ -349,12 +367,14 @@ int DDC_SaveFile(obj *file)
     put64(&lead, meta.n + raw.n);
     put64(&lead, meta.n);
     FILE *f = fopen(file->path, "ab");
+    uint64_t at = 0;
     if (!f) err = SAVE_FILE;
     else {
+        fseek(f, 0, SEEK_END); at = (uint64_t)ftell(f) + lead.n + meta.n;
         if (fwrite(lead.p, 1, lead.n, f) != lead.n || fwrite(meta.p, 1, meta.n, f) != meta.n || (raw.n && fwrite(raw.p, 1, raw.n, f) != raw.n)) err = SAVE_FILE;
         if (fclose(f)) err = SAVE_FILE;
     }
-    if (!err) { mark_saved(file); file->dirty = 0; }
+    if (!err) { mark_saved(file, &at); file->dirty = 0; }
     free(meta.p); free(raw.p); free(lead.p);
     return err;
 }

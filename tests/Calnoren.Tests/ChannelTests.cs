@@ -225,7 +225,8 @@ namespace Calnoren.Tests
 
         // J11: on the audio card (SIM0002, StandInCards) the audio settings applied from a settings object and the
         // card's other audio switches come back in the ADC and DAC status words and decode per side; its AD
-        // channels are read through the data sink in the audio card's stream (AD, then counters, no TTL)
+        // channels are read through the data sink in the audio card's stream (AD, then counters, no TTL), a channel
+        // with IEPE gain on at its input's level
         [Fact]
         public void AudioCardSettingsReachTheCardItsStatusWordsDecodeAndItsSineIsRead()
         {
@@ -239,6 +240,7 @@ namespace Calnoren.Tests
             card.AD_ChannelList[3].Audio_DCOn = true;                     // ADC 1, right side
             card.AD_SetSampleRate = true;
             card.AD_SampleRate = 2000;
+            card.AD_ChannelList[2].Active = true;
             card.AD_ChannelList[9].Active = true;
             card.CT_ChannelList[0].Active = true;
             card.CT_ChannelList[0].SyncToADChannels = true;
@@ -276,6 +278,8 @@ namespace Calnoren.Tests
                 preview.GetBufferMaxMin("AD_9", out double max, out double min);
                 Assert.Equal(1, max, 3);
                 Assert.Equal(-1, min, 3);
+                preview.GetBufferMaxMin("AD_2", out max, out min);           // IEPE gain on: the 3 Hz sine still reads 1 V
+                Assert.Equal(1, Math.Max(max, -min), 2);
                 preview.GetBufferMaxMin("CT_0", out double highestCount, out double lowestCount);
                 Assert.InRange(highestCount - lowestCount, 150, 250);         // one count a millisecond
             }

@@ -36,6 +36,7 @@ public class TdmsWrapperTests : IDisposable
         double last = 7.25;
         ad.BufferValue(ref last);
         ad.AppendBufferedValues();
+        Assert.Equal(new[] { 0.0, 1.5, 3.0, 7.25 }, (double[])ad.GetValues(0, 4));   // saved by Write(), then in memory
         file.Close();
 
         TdmsFile tdms = new TdmsFile(m_Path);
