@@ -1030,6 +1030,7 @@ namespace Calnoren.Controls
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScroll = true;
 			this.Controls.Add(this.checkBoxSyncToAD);
 			this.Controls.Add(this.flpSettings);
 			this.Controls.Add(this.comboBoxCounterMode);

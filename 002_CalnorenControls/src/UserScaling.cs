@@ -35,6 +35,7 @@ namespace Calnoren.Controls
                 new Label() { Text = "B", Location = new System.Drawing.Point(180, 33), AutoSize = true }, this.textBoxFactorB });
             this.Name = "UserScaling";
             this.Size = new System.Drawing.Size(281, 56);
+            this.MinimumSize = this.Size;   // the CT page's designer sizes it 281x37: the factors' row stays inside
         }
 
         internal DeviceConfiguration MasterControl { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -14,7 +15,8 @@ namespace Calnoren.Controls.Tests
     {
         /// <summary>
         /// Properties of a card as a device reports them: 4 AD, 2 DA, 2 CT (impulse, frequency,
-        /// period), 2 TTL ports of 8 bits, 2 PWM channels and an SSI controller.
+        /// period; each mode with every parameter row), 2 TTL ports of 8 bits, 2 PWM channels and an
+        /// SSI controller.
         /// </summary>
         private static MAIPropertiesDevice Card(string serial)
         {
@@ -28,7 +30,7 @@ namespace Calnoren.Controls.Tests
                 {
                     ChannelNumber = i,
                     CounterType = (uint)(CounterMode.Impulse | CounterMode.Frequency | CounterMode.Period),
-                    CTTypesParameters = new uint[32],
+                    CTTypesParameters = Enumerable.Repeat(0xFFFu, 32).ToArray(),
                     CTParameterBoundaries = new List<MAIPropertiesChannelCTParameter>
                     {
                         new MAIPropertiesChannelCTParameter { TypeID = (uint)CounterParameter.RESOLUTION, MinValue = 0, MaxValue = 1 },
@@ -85,6 +87,13 @@ namespace Calnoren.Controls.Tests
                 FormDriver.Find<ListView>(f, "lvChannelList").Items[1].Checked = true;
                 FormDriver.SelectRow(f, 1);
                 ComboBox mode = FormDriver.Find<ComboBox>(f, "comboBoxCounterMode");
+                mode.SelectedIndex = mode.Items.IndexOf("Impulse counter");                  // the mode with the most rows
+                ScrollableControl ctPage = (ScrollableControl)mode.Parent;
+                Control factor = FormDriver.Find<Control>(ctPage, "textBoxFactorB");         // the user scaling row
+                ctPage.AutoScrollPosition = new Point(0, ctPage.PointToClient(factor.PointToScreen(Point.Empty)).Y);
+                for (Control c = factor.Parent; c != f; c = c.Parent)
+                    Assert.True(c.RectangleToScreen(c.ClientRectangle).Contains(factor.RectangleToScreen(factor.ClientRectangle)), c.Name);
+                FormDriver.Find<TextBox>(ctPage, "textBoxChannelName").Text = "Flow";
                 mode.SelectedIndex = mode.Items.IndexOf("Period");
                 FormDriver.Find<CheckBox>(f, "checkBoxSyncToAD").Checked = false;
 
@@ -119,6 +128,7 @@ namespace Calnoren.Controls.Tests
             Assert.True(settings.CT_ChannelList[1].Active);
             Assert.Equal(CounterMode.Period, settings.CT_ChannelList[1].Countermode);
             Assert.False(settings.CT_ChannelList[1].SyncToADChannels);
+            Assert.Equal("Flow", settings.CT_ChannelList[1].Name);
             Assert.True(settings.CT_SetSampleRate);
             Assert.True(settings.TTL_ChannelList[0].SetDirection);
             Assert.Equal(1, settings.TTL_ChannelList[0].Direction);
