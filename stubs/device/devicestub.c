@@ -27,8 +27,8 @@
  * reads DA channel n mod 4. The audio switches (IEPE, DC, single ended, gain, highpass, filter
  * response, diff amp, monaural; an ICP type sets the first three) are kept and read back as status
  * words through RegisterRead; with IEPE gain on, a channel's raw AD words carry its input times
- * the gain GetICP_Gain reports (10), and its scaled reads divide it out again. Counter parameters outside their value range are refused. The
- * licence answers always refuse.
+ * the gain GetICP_Gain reports (10), and its scaled reads divide it out again. Counter parameters
+ * outside their value range are refused. The licence answers always refuse.
  */
 #define _GNU_SOURCE
 #include <stdio.h>

@@ -246,8 +246,8 @@ static int get_values(obj *c, uint64_t start, uint64_t n, int stamps, uint8_t *o
     if ((c->type == DDC_Timestamp) != stamps) return CHANNEL_TYPE;
     if (start + n > c->nvals) return ARGUMENT;
     int size = ddc_size(c->type);
-    FILE *f = start < c->base && n ? fopen(file_of(c)->path, "rb") : NULL;
-    if (start < c->base && n && !f) return OPEN_STORAGE;
+    FILE *f = NULL;
+    if (start < c->base && n && !(f = fopen(file_of(c)->path, "rb"))) return OPEN_STORAGE;
     for (unsigned i = 0; i < c->nsaves && start < c->base && n; i++) {
         saved *k = &c->saves[i];
         if (start >= k->first + k->n) continue;
