@@ -180,7 +180,11 @@ namespace Calnoren.MAIExtensions.DAQ
             additemdef[0].ItemName = AITagName;
             // After the add the item list is searched again, because the position of the new item
             // is not taken as given.
-            AIGroup.AddItems(additemdef);
+            ItemResult[] addResults = AIGroup.AddItems(additemdef);
+            if (addResults == null || addResults.Length == 0 || addResults[0].ResultID.Failed())
+            {
+                throw new Exception(AITagName + " could not be added to the subscription.");
+            }
 
 
             foundIndex = 0;
@@ -220,7 +224,10 @@ namespace Calnoren.MAIExtensions.DAQ
         internal override void CloseConnection()
         {
             m_Server.CancelSubscription(m_Subscription);
-            m_Server.Disconnect();
+            if (m_Factory != null)
+            {
+                m_Server.Disconnect();
+            }
             m_Values = null;
         }
         internal override void UpdateServer()

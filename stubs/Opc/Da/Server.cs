@@ -64,6 +64,13 @@ namespace Opc.Da
         {
             return Target.Browse(itemID == null ? null : itemID.ItemName, filters, out position);
         }
+
+        /// <summary>The elements after the position that Browse or an earlier BrowseNext set.</summary>
+        public BrowseElement[] BrowseNext(ref BrowsePosition position)
+        {
+            BrowsePosition from = position;
+            return Target.Browse(from.Branch, from.Filters, out position, from.Next);
+        }
     }
 
     public class Subscription

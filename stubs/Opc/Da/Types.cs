@@ -76,11 +76,15 @@ namespace Opc.Da
     /// <summary>Set by a browse that returned fewer elements than there are.</summary>
     public class BrowsePosition
     {
-        internal BrowsePosition(int next)
+        internal BrowsePosition(string branch, BrowseFilters filters, int next)
         {
+            Branch = branch;
+            Filters = filters;
             Next = next;
         }
 
+        internal string Branch { get; private set; }
+        internal BrowseFilters Filters { get; private set; }
         internal int Next { get; private set; }
     }
 

@@ -78,8 +78,8 @@ namespace Opc.Stub
             }
         }
 
-        /// <summary>The branches and items just under the branch (null or empty: the top).</summary>
-        internal BrowseElement[] Browse(string branch, BrowseFilters filters, out BrowsePosition position)
+        /// <summary>The branches and items just under the branch (null or empty: the top), from the start-th on.</summary>
+        internal BrowseElement[] Browse(string branch, BrowseFilters filters, out BrowsePosition position, int start = 0)
         {
             string prefix = string.IsNullOrEmpty(branch) ? "" : branch + BranchSeparator;
             Regex name = string.IsNullOrEmpty(filters.ElementNameFilter) ? null
@@ -111,8 +111,9 @@ namespace Opc.Stub
                 }
             }
             int max = filters.MaxElementsReturned;
-            position = max > 0 && found.Count > max ? new BrowsePosition(max) : null;
-            return position != null ? found.Take(max).ToArray() : found.ToArray();
+            int end = max > 0 ? Math.Min(found.Count, start + max) : found.Count;
+            position = end < found.Count ? new BrowsePosition(branch, filters, end) : null;
+            return found.Skip(start).Take(end - start).ToArray();
         }
 
         private ServerItem Item(string itemName)
