@@ -41,8 +41,8 @@ namespace Calnoren.MAIExtensions.DAQ
             for (n = 0; n < rCount; n++)
             {
                 v = AITagName.ElementId;
-                tID = m_DataObjects[n].InstanceId.FullyQualifiedId;
-                // Compares the new tag's element ID against each stored object's fully qualified
+                tID = m_DataObjects[n].InstanceId.ElementId;
+                // Compares the new tag's element ID against each stored object's element
                 // ID.
                 if (v.Equals(tID))
                 {
