@@ -300,7 +300,7 @@ namespace Calnoren.MAIExtensions.DAQ
             System.IO.BinaryReader reader = new BinaryReader(File.Open(AIFilename, FileMode.Open));
             try 
             {
-                reader.BaseStream.Position = (Int64)AIBurstNumber;
+                reader.BaseStream.Position = (Int64)AIBurstNumber * (Int64)AIBurstSize;
 
                 // ReadBytes returns fewer bytes near the end of the stream, and an empty array
                 // when the position is past the end.
