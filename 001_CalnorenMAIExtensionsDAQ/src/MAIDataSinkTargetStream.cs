@@ -227,7 +227,7 @@ namespace Calnoren.MAIExtensions.DAQ
             int j = 0;
             int i = 0;
             char[] _chars = null;
-            UnicodeEncoding uniEncoding = null;
+            Encoding uniEncoding = null;
             MemoryStream _stringCalced = new MemoryStream();
             string _sReadout = "";
             string _sSubString = "";
@@ -241,25 +241,29 @@ namespace Calnoren.MAIExtensions.DAQ
 
             try
             {
-                uniEncoding = new UnicodeEncoding();
+                uniEncoding = new UTF8Encoding();
 
                 _sSubString = "MAIDataSinkTargetStream_InitMeasure";
                 // The text is rebuilt byte by byte until the closing root tag appears, so the
-                // control stream is decoded as UTF-16 little-endian. If the stream ends before
-                // that tag, this loop never finishes.
+                // control stream is decoded as UTF-8, the encoding the document saver writes. If
+                // the stream ends before that tag, an EndOfStreamException is thrown.
                 while (!_sReadout.EndsWith("</" + _sSubString + ">", StringComparison.Ordinal))
                 {
                     if (AIStream.Position < AIStream.Length)
                     {
                         _stringCalced.WriteByte((byte)AIStream.ReadByte());
                     }
+                    else
+                    {
+                        throw new EndOfStreamException();
+                    }
 
                     // The whole buffer is decoded again on every byte, so reading costs grows with
                     // the square of the document length.
                     _bData = _stringCalced.ToArray();
 
-                    // With an odd byte count the last byte is only half a character; the decoder
-                    // drops it until the next byte completes the pair.
+                    // With an incomplete multi-byte sequence at the end the last character is only
+                    // partly read; the decoder holds it back until the next byte completes it.
                     iCount = uniEncoding.GetCharCount(_bData, 0, _bData.Length);
                     _chars = new char[iCount];
                     uniEncoding.GetDecoder().GetChars(_bData, 0, _bData.Length, _chars, 0);
@@ -478,7 +482,7 @@ namespace Calnoren.MAIExtensions.DAQ
             string _sReadout = "";
             XmlDocument _xmlDoc = null;
             char[] _chars = null;
-            UnicodeEncoding _uniEncoding = null;
+            Encoding _uniEncoding = null;
             string _sSubString = "";
             XmlNodeList _xnlNodeList = null;
             UInt64 _ulBurstCount = 0;
@@ -496,15 +500,19 @@ namespace Calnoren.MAIExtensions.DAQ
 
                 _sSubString = "MAIDataSinkTargetStream_DeinitMeasure";
 
-                _uniEncoding = new UnicodeEncoding();
+                _uniEncoding = new UTF8Encoding();
 
-                // Same byte-by-byte UTF-16 scan as ReadMetaData; it never finishes if the stream
-                // ends before the closing tag.
+                // Same byte-by-byte UTF-8 scan as ReadMetaData; it throws an EndOfStreamException
+                // if the stream ends before the closing tag.
                 while (!_sReadout.EndsWith("</" + _sSubString + ">", StringComparison.Ordinal))
                 {
                     if (AIStream.Position < AIStream.Length)
                     {
                         _stringCalced.WriteByte((byte)AIStream.ReadByte());
+                    }
+                    else
+                    {
+                        throw new EndOfStreamException();
                     }
 
                     _bData = _stringCalced.ToArray();
@@ -522,12 +530,9 @@ namespace Calnoren.MAIExtensions.DAQ
                 _uiBurstCount = 0;
 
                 _xnlNodeList = _xmlDoc.GetElementsByTagName("NumberOfBursts");
-                // Parsing as UInt32 means counts above 4294967295 read back as zero, even though
-                // the writer stores a 64-bit value.
-                if (UInt32.TryParse(_xnlNodeList[0].InnerText, out _uiBurstCount))
+                // Parsed as UInt64 to match the 64-bit value the writer stores.
+                if (UInt64.TryParse(_xnlNodeList[0].InnerText, out _ulBurstCount))
                 { }
-
-                _ulBurstCount = _uiBurstCount;
 
                 return _ulBurstCount;
             }
