@@ -155,7 +155,7 @@ namespace Calnoren.MAIExtensions.DAQ
                 _sPath = Path.GetDirectoryName(m_Path);
             }
 
-            _sFiles = Directory.GetFiles(_sPath, Path.GetFileName(m_Path) + ".dat");
+            _sFiles = Directory.GetFiles(_sPath, Path.GetFileName(m_Path) + ".*");
 
             if (_sFiles == null)
             { return; }
@@ -165,9 +165,9 @@ namespace Calnoren.MAIExtensions.DAQ
 
             for (i = 0; i < _sFiles.Length; i++)
             {
-                // Substring(3) drops the dot and the first two letters of the extension; an
-                // extension shorter than three characters throws here.
-                _ext = Path.GetExtension(_sFiles[i]).Substring(3);
+                // TrimStart drops the dot of the extension; a file without an extension gives an
+                // empty string and is kept.
+                _ext = Path.GetExtension(_sFiles[i]).TrimStart('.');
                 _uiDummy = 0;
                 if (_ext.Equals("DAT") || UInt32.TryParse(_ext, out _uiDummy))
                 {
