@@ -270,6 +270,7 @@ namespace Calnoren.MAIExtensions.DAQ
 
         private void ReleaseManagedResources()
         {
+            if (m_InternalConnection != null && m_bCloseConnection && m_InternalConnection.State != ConnectionState.Closed) m_InternalConnection.Close();
         }
 
         private void ReleaseUnmanagedResources()
@@ -282,6 +283,7 @@ namespace Calnoren.MAIExtensions.DAQ
             cmdTableCreator = m_InternalConnection.CreateCommand();
             cmdTableCreator.CommandText = string.Format(const_sCREATECITABLE, AITablename);
             cmdTableCreator.ExecuteNonQuery();
+            cmdTableCreator.Dispose();
         }
 
         public void BuildMDTableStatementsAndInsertChannelInfos( string AITablename, string AICITablename)
@@ -355,6 +357,7 @@ namespace Calnoren.MAIExtensions.DAQ
             cmdTableCreator = m_InternalConnection.CreateCommand();
             cmdTableCreator.CommandText = strSQL;
             cmdTableCreator.ExecuteNonQuery();
+            cmdTableCreator.Dispose();
         }
 
         public void InsertChannelInfoIntoCITable(DataSinkChannelInfo AIInfo, string AICITablename, string AIMDTablename, int AICiNumber)
@@ -419,6 +422,7 @@ namespace Calnoren.MAIExtensions.DAQ
             cmdCNInsertor.Parameters[15].Value = Convert.ToInt32(AIInfo.HardwareChannelNumber);
 
             cmdCNInsertor.ExecuteNonQuery();
+            cmdCNInsertor.Dispose();
         }
 
         public override void ConfigMeasure(MAIDataSink AIDataSink)
@@ -459,8 +463,8 @@ namespace Calnoren.MAIExtensions.DAQ
                     {
                         uiDataInt = MAIDataSink.ConvertToRAW(i, m_uiNumberOfTTLChannelsTOMerge);
                         // The TTL target is set only through SetTTLTarget; if TTL channels exist
-                        // but no target was set, this dereferences a null parameter.
-                        m_ChannelMap.m_TTLChannelTarget.Value = uiDataInt;
+                        // but no target was set, the TTL value is not written.
+                        if (m_ChannelMap.m_TTLChannelTarget != null) m_ChannelMap.m_TTLChannelTarget.Value = uiDataInt;
                         continue;
                     }
                     if (i.Type == MAIMeasurementChannelBase.EMeasurementChannelType.AD)
