@@ -277,9 +277,9 @@ namespace Calnoren.MAIExtensions.DAQ
 		internal UInt32 DoubleToPCM32(Double AIValue)
 		{
 			// Scales by 2^31 / 10, so an input of 10.0 lands at the top of the signed 32-bit
-			// range; inputs beyond about plus or minus 10 overflow the cast. The result is stored
-			// as raw bits, so negative doubles end up as two's-complement patterns.
-			UInt32 l_Output = (UInt32)(AIValue * 214748364.8d);
+			// range; larger inputs are held there and inputs below about minus 10 overflow the
+			// cast. The result is stored as raw bits, so negative doubles end up as two's-complement patterns.
+			UInt32 l_Output = (UInt32)(Int32)Math.Min(AIValue * 214748364.8d, (Double)Int32.MaxValue);
 
 			return l_Output;
 		}
@@ -456,7 +456,7 @@ namespace Calnoren.MAIExtensions.DAQ
 					{
 						// Rolls over once any file reaches the limit minus 32 bytes, so every
 						// channel switches file together and the set stays aligned in time.
-						if (m_Files[i] != null && m_Files[i].BaseStream.Position >= (Int32)(m_MaxFilesize - 32))
+						if (m_Files[i] != null && m_Files[i].BaseStream.Position >= (Int64)(m_MaxFilesize - 32))
 						{
 							l_Ret = true;
 							break;
@@ -578,7 +578,6 @@ namespace Calnoren.MAIExtensions.DAQ
 					l_FileIndex = l_FileIndex + 1;
 				}
 
-				m_DataSink.IncreaseNumberOfProcessedBursts((UInt32)l_bburstsInOnePack);
 			}
 			finally
 			{
@@ -686,19 +685,27 @@ namespace Calnoren.MAIExtensions.DAQ
         internal MAIDataSinkChannelMapOPCBase[] m_ChannelMaps;
         
         /// <summary>
-        /// Connections are opened in the constructor; if one fails, the ones already opened stay
-        /// open.
+        /// Connections are opened in the constructor; if one fails, the ones already opened are
+        /// closed again.
         /// </summary>
         public MAIDataSinkTargetOPC(MAIDataSinkChannelMapOPCBase[] AIChannelMaps) {
             MAIDataSinkChannelMapOPCBase[] l_TMPMaps = null;
             this.m_ChannelMaps = AIChannelMaps;
             l_TMPMaps = this.m_ChannelMaps;
             int l_TMPMapsCounter = 0;
+            try {
             for (
             ; (l_TMPMapsCounter < l_TMPMaps.Length); 
             l_TMPMapsCounter = (l_TMPMapsCounter + 1)) {
                 MAIDataSinkChannelMapOPCBase l_CurrentMap = l_TMPMaps[l_TMPMapsCounter];
                 l_CurrentMap.OpenConnection();
+            }
+            }
+            catch {
+                for (int i = 0; i < l_TMPMapsCounter; i++) {
+                    l_TMPMaps[i].CloseConnection();
+                }
+                throw;
             }
         }
         
