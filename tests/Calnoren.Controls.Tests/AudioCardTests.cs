@@ -27,5 +27,28 @@ namespace Calnoren.Controls.Tests
                 Assert.True(rightOfFirstADC.checkBoxIEPE.Checked);
             }
         }
+
+        // J26: the panels set up before the card is known all reach it, not only the first
+        [Fact]
+        public void InitChSettingsOnDeviceSendsEveryPanel()
+        {
+            MAIDevice device = MAI.GetDeviceByIndex(0);
+            using (var control = new ucAudioCard4ChannelSettings())
+            {
+                bool[] iepe = new bool[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    AudioADCStatus status = device.ADChannels.GetAudioADCStatus((uint)i / 2);
+                    iepe[i] = !(i % 2 == 0 ? status.LeftChannel_IEPE : status.RightChannel_IEPE);
+                    ((ucAudioChannelSetting)control.Controls.Find("ucAudioChannelSetting" + i, true)[0]).checkBoxIEPE.Checked = iepe[i];
+                }
+
+                control.MyDevice = device;
+                control.InitChSettingsOnDevice();
+
+                AudioADCStatus first = device.ADChannels.GetAudioADCStatus(0), second = device.ADChannels.GetAudioADCStatus(1);
+                Assert.Equal(iepe, new[] { first.LeftChannel_IEPE, first.RightChannel_IEPE, second.LeftChannel_IEPE, second.RightChannel_IEPE });
+            }
+        }
     }
 }

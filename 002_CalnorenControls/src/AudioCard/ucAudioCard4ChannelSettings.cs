@@ -37,9 +37,9 @@ namespace Calnoren.Controls.AudioCard
         public MAIDevice MyDevice { get; set; }
 
         /// <summary>
-        /// Pushes the panel state to the device. Each channel write ends with a full refresh, so
-        /// when the later channels, the combos and the mono box are sent, their controls already
-        /// hold the state the device reported.
+        /// Pushes the panel state to the device. All four channels, the combos and the mono box
+        /// are written before a single full refresh at the end, so each sends the state it held
+        /// when this was called.
         /// </summary>
         public void InitChSettingsOnDevice()
         {
@@ -48,10 +48,10 @@ namespace Calnoren.Controls.AudioCard
 
             try
             {
-                SetUsercontrolSettingsOnDevice(0, ucAudioChannelSetting0);
-                SetUsercontrolSettingsOnDevice(1, ucAudioChannelSetting1);
-                SetUsercontrolSettingsOnDevice(2, ucAudioChannelSetting2);
-                SetUsercontrolSettingsOnDevice(3, ucAudioChannelSetting3);
+                WriteChannelToDevice(0, ucAudioChannelSetting0);
+                WriteChannelToDevice(1, ucAudioChannelSetting1);
+                WriteChannelToDevice(2, ucAudioChannelSetting2);
+                WriteChannelToDevice(3, ucAudioChannelSetting3);
 
                 // The combo index is cast directly to DFFilterResponse, so the item order Classic,
                 // Low Group Delay must match the enum values.
@@ -59,6 +59,8 @@ namespace Calnoren.Controls.AudioCard
                 MyDevice.ADChannels.SetDFFilterResponse(0, (DFFilterResponse)comboBoxDFResponse0.SelectedIndex);
 
                 MyDevice.DAChannels.SetMonauralAudio(this.checkBoxMonaural.Checked);
+
+                this.RefreshUsercontrolsWithDeviceSettings();
             }
             catch (Exception ex)
             {
@@ -94,6 +96,14 @@ namespace Calnoren.Controls.AudioCard
         /// </summary>
         private void SetUsercontrolSettingsOnDevice(int ChannelNumber, ucAudioChannelSetting myControl)
         {
+            WriteChannelToDevice(ChannelNumber, myControl);
+
+            //Sync Status off all 4 channels and check radio buttons & co
+            this.RefreshUsercontrolsWithDeviceSettings();
+        }
+
+        private void WriteChannelToDevice(int ChannelNumber, ucAudioChannelSetting myControl)
+        {
             MyDevice.ADChannels.get_Item(ChannelNumber).SetIEPEMode(
                 myControl.checkBoxIEPE.Checked,
                 myControl.radioButtonDC.Checked,
@@ -101,9 +111,6 @@ namespace Calnoren.Controls.AudioCard
                 myControl.checkBoxGain.Checked);
 
             MyDevice.ADChannels.get_Item(ChannelNumber).SetAudioHighPassFilter(myControl.checkBoxHighpass.Checked);
-
-            //Sync Status off all 4 channels and check radio buttons & co
-            this.RefreshUsercontrolsWithDeviceSettings();
         }
 
         /// <summary>
