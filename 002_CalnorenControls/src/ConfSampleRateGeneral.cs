@@ -189,6 +189,7 @@ namespace Calnoren.Controls
 			// an earlier channel selection.
 			if (!checkBoxSoftAD.Enabled)
 			{
+				this.checkBoxSoftAD.Checked = false;
 				this.MasterControl.m_DeviceSettings.AD_SoftAD = false;
 			}
 
