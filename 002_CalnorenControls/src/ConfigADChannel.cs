@@ -257,7 +257,11 @@ namespace Calnoren.Controls
 
                 // Indeterminate and -1 mark values that differ across the channels, so each
                 // channel keeps its own value.
-                if (this.checkBoxBipolar.CheckState != CheckState.Indeterminate)
+                if (MasterControl.m_DeviceProperties.ADChannels[SelectedIndex].BipolarOnly)
+                {
+                    m_Sett.Bipolar = true;
+                }
+                else if (this.checkBoxBipolar.Enabled && this.checkBoxBipolar.CheckState != CheckState.Indeterminate)
                 {
                     m_Sett.Bipolar = this.checkBoxBipolar.Checked;
                 }
@@ -355,10 +359,10 @@ namespace Calnoren.Controls
             if (m_foUsca.DialogResult == DialogResult.OK)
             {
                 textBoxUserScaling.Text = m_foUsca.GetFunctionText();
-            }
-            foreach (int SelectedIndex in MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices)
-            {
-                this.m_foUsca.GetConfig(MasterControl.DeviceSettings.AD_ChannelList[SelectedIndex]);
+                foreach (int SelectedIndex in MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices)
+                {
+                    this.m_foUsca.GetConfig(MasterControl.DeviceSettings.AD_ChannelList[SelectedIndex]);
+                }
             }
         }
 
