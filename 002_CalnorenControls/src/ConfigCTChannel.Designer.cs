@@ -229,7 +229,7 @@ namespace Calnoren.Controls
 			{
 				return -1;
 			}
-			MAISettingsChannelCT firstValues = MasterControl.m_DeviceSettings.CT_ChannelList[0];
+			MAISettingsChannelCT firstValues = MasterControl.m_DeviceSettings.CT_ChannelList[MasterControl.m_ListviewChannelPanel.m_LastSelectedIndices[0]];
 			foreach (int listVItemIndex in MasterControl.m_ListviewChannelPanel.m_LastSelectedIndices)
 			{
 				if (MasterControl.m_DeviceSettings.CT_ChannelList[listVItemIndex].Countermode != firstValues.Countermode)
@@ -265,6 +265,7 @@ namespace Calnoren.Controls
 			foreach (int listVIndex in MasterControl.m_ListviewChannelPanel.m_LastSelectedIndices)
 			{
 				MAISettingsChannelCT currSet = MasterControl.m_DeviceSettings.CT_ChannelList[listVIndex];
+				currSet.SyncToADChannels = checkBoxSyncToAD.Checked;
 				if (comboBoxCounterMode.SelectedIndex > -1)
 				{
 					MasterControl.m_DeviceSettings.CT_ChannelList[listVIndex].Countermode = this.GetSelectedCounterMode();
