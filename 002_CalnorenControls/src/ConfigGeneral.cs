@@ -196,7 +196,7 @@ namespace Calnoren.Controls
 
         /// <summary>
         /// Index 0 disables differential mode and signal edge, and any higher index enables them.
-        /// This handler only toggles Enabled and does not call WriteToDeviceConfig.
+        /// After toggling Enabled, this handler calls WriteToDeviceConfig.
         /// </summary>
         private void comboBoxExternTrig_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -210,6 +210,7 @@ namespace Calnoren.Controls
                 this.checkBoxDifferentialMode.Enabled = false;
                 this.comboBoxSignalEdge.Enabled = false;
             }
+            WriteToDeviceConfig();
         }
 
         private void comboBoxSignalEdge_SelectedIndexChanged(object sender, EventArgs e)

@@ -70,6 +70,7 @@ namespace Calnoren.Controls.Tests
                 AssertInside(f);
                 FormDriver.Find<ComboBox>(f, "comboBoxRunningmode").SelectedIndex = 1;
                 FormDriver.Find<CheckBox>(f, "checkBoxStreamingode").Checked = true;
+                FormDriver.Find<ComboBox>(f, "comboBoxExternTrig").SelectedIndex = 1;
 
                 Page(f, "radioButtonAD");
                 FormDriver.Find<ListView>(f, "lvChannelList").Items[2].Checked = true;
@@ -119,6 +120,7 @@ namespace Calnoren.Controls.Tests
 
             Assert.Equal(1, settings.RunningMode);
             Assert.True(settings.StreamingMode);
+            Assert.Equal(1, settings.ExternTrigger);
             Assert.True(settings.Anonymous);
             Assert.True(settings.AD_ChannelList[2].Active);
             Assert.Equal(3, settings.AD_ChannelList[2].GainFactor);
