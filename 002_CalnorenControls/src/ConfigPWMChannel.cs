@@ -58,7 +58,7 @@ namespace Calnoren.Controls
 
             this.textBoxStartFrequency.Text = AIConfig.StartFrequency.ToString();
             this.textBoxStartRatio.Text     = AIConfig.StartRatio.ToString();
-            this.checkBoxPWM.Checked        = AIConfig.IsPWM;
+            this.checkBoxPWM.CheckState     = AIConfig.IsPWM ? CheckState.Checked : CheckState.Unchecked;
             
         }
 
