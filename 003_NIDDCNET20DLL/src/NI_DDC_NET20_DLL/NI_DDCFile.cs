@@ -190,9 +190,15 @@ namespace NI_DDC_NET20_DLL
             {
                 // State is reset before the native close, so the wrapper shows no groups and not
                 // open even if the close call then fails.
+                if (m_Handle == null)
+                {
+                    return;
+                }
+                int* handle = m_Handle;
+                m_Handle = null;
                 m_bOpen = false;
                 m_channelGroups = new List<NI_DDCChannelGroup>();
-                Module1.gx(Module1.DDC_CloseFile(m_Handle));
+                Module1.gx(Module1.DDC_CloseFile(handle));
             }
             catch (Exception exception)
             {
