@@ -419,6 +419,7 @@ namespace Calnoren
 
                 if (AISettings.AD_ChannelList != null)
                 {
+                    DeleteMeasurementChannels();
                     foreach (Calnoren.MAITransportClasses.MAISettingsChannelAD C in AISettings.AD_ChannelList)
                     {
                         Channel = C;
@@ -457,7 +458,7 @@ namespace Calnoren
             }
             catch (System.Exception)
             {
-                ;
+                throw;
             }
         }
 
