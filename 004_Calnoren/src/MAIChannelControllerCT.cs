@@ -131,6 +131,7 @@ namespace Calnoren
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
