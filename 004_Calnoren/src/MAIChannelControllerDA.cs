@@ -275,6 +275,7 @@ namespace Calnoren
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #region IEnumerator
