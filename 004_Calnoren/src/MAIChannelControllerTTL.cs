@@ -231,6 +231,7 @@ namespace Calnoren
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
