@@ -785,6 +785,12 @@ namespace Calnoren
                 TempChannelInfo.LastValueInPreviewBuffer = AIData + (Int32)AROffset;
                 AROffset += TempChannelInfo.WordSizeInBytes;
 
+                // real 32bit counter channels are counting 64bit (2 x 32bit)
+                if (TempChannelInfo.Type == MAIGlobalConstants.STREAM_SEGMENT_TYPE_DINPUT_32BIT_COUNTER)
+                {
+                    AROffset += TempChannelInfo.WordSizeInBytes;
+                }
+
                 if (TempChannelAD != null)
                 {
                     IntPtr TempSrc = new IntPtr(TempChannelInfo.LastValueInPreviewBuffer);
