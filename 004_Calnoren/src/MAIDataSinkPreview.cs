@@ -167,6 +167,8 @@ namespace Calnoren
             }
 
             System.Threading.Monitor.Enter(m_oLockme);
+            try
+            {
             m_Timestamps.Add(AITimestamp);
             while (m_Timestamps.Count > m_uiMaxLength)
             {
@@ -182,7 +184,7 @@ namespace Calnoren
                 m_SumArray[columnIndex] += tmpVal;
                 if (colDouble != null)
                 {
-                    colDouble.Add((Double)AIValues[columnIndex]);
+                    colDouble.Add(tmpVal);
                     while (colDouble.Count > m_uiMaxLength)
                     {
                         val = colDouble[0];
@@ -193,7 +195,7 @@ namespace Calnoren
                 }
                 else if (colUint != null)
                 {
-                    colUint.Add((uint)AIValues[columnIndex]);
+                    colUint.Add(Convert.ToUInt32(AIValues[columnIndex]));
                     while (colUint.Count > m_uiMaxLength)
                     {
                         val = colUint[0];
@@ -203,7 +205,11 @@ namespace Calnoren
                     }
                 }
             }
-            System.Threading.Monitor.Exit(m_oLockme);
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(m_oLockme);
+            }
         }
 
         /// <summary>
@@ -243,11 +249,14 @@ namespace Calnoren
         /// </summary>
         public void Clear()
         {
+            lock (m_oLockme)
+            {
             m_ColumnNames.Clear();
             m_ColumnTypes.Clear();
             m_Columns.Clear();
             m_Timestamps.Clear();
             m_ColumnCount=0;
+            }
         }
 
         /// <summary>
@@ -257,8 +266,8 @@ namespace Calnoren
         /// <param name="AIType">Value type of the data in the collumn. Currently supported: Double, all other types are stored as UInt32</param>
         public void AddDataColumn(string AIName, Type AIType)
         {
-
-
+            lock (m_oLockme)
+            {
             if (m_ColumnNames.Contains(AIName))
             {
                 throw new ArgumentException("AIName");
@@ -290,6 +299,7 @@ namespace Calnoren
             }
 
             m_Timestamps.Clear();
+            }
         }
 
 
