@@ -299,12 +299,18 @@ namespace Calnoren
                         else
                             m_UnmanagedDevice = new MaiComponentMeasureDeviceV7_64(pnt);
                     }
-                    GetInfoStrings();
-                    GetInfoIntegers();
-                    GetProperties();
-                    GetRemoteConnectionProperties();
-                    ChreateIOChannelObjects();
-                    MAI.getDevicePool(true).Close(pnt);
+                    try
+                    {
+                        GetInfoStrings();
+                        GetInfoIntegers();
+                        GetProperties();
+                        GetRemoteConnectionProperties();
+                        ChreateIOChannelObjects();
+                    }
+                    finally
+                    {
+                        MAI.getDevicePool(true).Close(pnt);
+                    }
                 }
                 else throw new MAIDeviceNotFoundException();
             }
@@ -425,6 +431,7 @@ namespace Calnoren
             }
             catch (Exception /*e*/)
             {
+                throw;
             }
         }
         /// <summary>
