@@ -83,6 +83,7 @@ namespace Calnoren
         /// Internal List of Devices. (Do not modify directly! use the "MAI.DeviceList" instance)
         /// </summary>
         internal static List<MAIDevice> m_InternalDevicelist = null;
+        private static readonly object m_ListLock = new object();
         /// <summary>
         /// Object to watch USB events (Insertion, Removal). Can be automatically activated by calling MAI.AttachUSBWatcher() and disabled by MAI.DetachUSBWatcher()
         /// </summary>
@@ -120,6 +121,7 @@ namespace Calnoren
             List<MAIDevice> toBeRemoved = null;
 
             inneritemalt = newitem = itemToRem = null;
+            lock (m_ListLock)
             { /* locals */
                 Boolean found, listCHNG;
                 
