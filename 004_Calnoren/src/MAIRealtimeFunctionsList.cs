@@ -750,12 +750,12 @@ namespace Calnoren
         internal double[] GetChildrenAsDoubleArray(XmlElement AIDeviceNode)
         {
             double[] coefficients = null;
-            coefficients = new double[AIDeviceNode.ChildNodes.Count];
+            coefficients = new double[AIDeviceNode.SelectNodes("*").Count];
 
             XmlElement currentElement = null;
             uint index = 0;
             
-            foreach (XmlElement currentElement_loopVarible in AIDeviceNode.ChildNodes)
+            foreach (XmlElement currentElement_loopVarible in AIDeviceNode.SelectNodes("*"))
             {
                 currentElement = currentElement_loopVarible;
                 coefficients[index] = Convert.ToDouble(currentElement.InnerText, new CultureInfo("en-US"));
