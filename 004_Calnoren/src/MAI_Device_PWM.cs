@@ -140,6 +140,7 @@ namespace Calnoren
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion
