@@ -129,6 +129,10 @@ public class MAI_LIBBER : IDisposable
         if (AIDisposing)
         {
             ReleaseManaged();
+            if (IsLoaded)
+            {
+                ReleaseUnmanaged();
+            }
         }
         else
         {
