@@ -550,7 +550,7 @@ namespace Calnoren
                 if (ErrorResourceManager != null)
                 {
                     string sError = ErrorResourceManager.GetString("");
-                    RetVal = ErrorResourceManager.GetString(AIErrorString);
+                    RetVal = ErrorResourceManager.GetString(AIErrorString) ?? RetVal;
                 }
             }
             catch
@@ -698,6 +698,9 @@ namespace Calnoren
 
             IntPtr ptrCData = new IntPtr(doubleP3);
             Marshal.FreeHGlobal(ptrCData);
+
+            uip1 = uip2 = uip3 = uip4 = uip5 = uip6 = null;
+            doubleP1 = doubleP2 = doubleP3 = null;
         }
         #endregion Methods
 
