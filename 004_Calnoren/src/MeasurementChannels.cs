@@ -237,9 +237,10 @@ namespace Calnoren
         }
         public void raise_ProcessDataBuffers(object obj, EventArgs args)
         {
-            if (eProcessDataBuffers != null)
+            MAIMeasurementBufferEvent _handlers = eProcessDataBuffers;
+            if (_handlers != null)
             {
-                eProcessDataBuffers(obj, args);
+                _handlers(obj, args);
             }
         }
         public void SetMeasurementBufferNotificationLevel(uint AINumberOfBursts)
@@ -438,6 +439,7 @@ namespace Calnoren
             uint[] _Values = null;
                     _Values = new uint[unchecked((int)AILength) - 1 + 1];
                     this.ReadData(ref _Values, ref AILength, out AOTimeStampT0, out AOTimeStampDeltaT);
+                    Array.Resize<uint>(ref _Values, unchecked((int)AILength));
                     this.ScaleData(ref _Values, out AIData, ref m_LastRawValue);
         }
         public void ReadData(out double[] AIData, ref uint AILength, out long AOTimeStampT0, out double AOTimeStampDeltaT)
@@ -445,6 +447,7 @@ namespace Calnoren
             uint[] _Values = null;
                     _Values = new uint[unchecked((int)AILength) - 1 + 1];
                     this.ReadData(ref _Values, ref AILength, out AOTimeStampT0, out AOTimeStampDeltaT);
+                    Array.Resize<uint>(ref _Values, unchecked((int)AILength));
                     this.ScaleData(ref _Values, out AIData, ref m_LastRawValue);
         }
         public void ReadData(out double[] AIData, ref uint AILength)
@@ -452,6 +455,7 @@ namespace Calnoren
             uint[] _Values = null;
                     _Values = new uint[unchecked((int)AILength) - 1 + 1];
                     this.ReadData(ref _Values, ref AILength);
+                    Array.Resize<uint>(ref _Values, unchecked((int)AILength));
                     this.ScaleData(ref _Values, out AIData, ref m_LastRawValue);
         }
         public int[] ReadData(int AILength)
