@@ -25,7 +25,7 @@ internal unsafe class UnmanagedBufferProcessorThread : IDisposable
 
    private void Process( )
    {
-      m_instances++;
+      System.Threading.Interlocked.Increment( ref m_instances );
 
       try
       {
@@ -36,7 +36,7 @@ internal unsafe class UnmanagedBufferProcessorThread : IDisposable
       finally
       {
          m_tpWaitHandle.Set();
-         m_instances--;
+         System.Threading.Interlocked.Decrement( ref m_instances );
       }
    }
 
@@ -69,11 +69,14 @@ internal unsafe class UnmanagedBufferProcessorThread : IDisposable
 
    void Shutdown( )
    {
-      while ( m_instances > 0 ){
+      if ( m_ProcessingMethod != null )
+         m_tpWaitHandle.WaitOne();
+      while ( System.Threading.Interlocked.CompareExchange( ref m_instances , 0 , 0 ) > 0 ){
          System.Threading.Thread.Sleep(20);
       }
       m_ProcessingMethod = null;
       System.Runtime.InteropServices.Marshal.FreeHGlobal(m_unmanagedBuffer);
+      m_unmanagedBuffer = IntPtr.Zero;
       m_tpWaitHandle.Set();
    }
 
