@@ -183,7 +183,7 @@ namespace Calnoren.Controls
                 // and the stored config is changed too, not only the display.
                 if (MasterControl.m_DeviceProperties.DeviceType.ToUpper().Contains("BASIC"))
                 {
-                    checkBoxSyncToAD.Checked = true;
+                    checkBoxSyncToAD.CheckState = CheckState.Checked;
                     ctConfig.SyncToADChannels = true;
                     checkBoxSyncToAD.Enabled = false;
                 }
