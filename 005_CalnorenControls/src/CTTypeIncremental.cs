@@ -227,7 +227,7 @@ namespace Calnoren.Controls
         // checkbox is locked.
         if (MasterControl.m_DeviceProperties.DeviceType.ToUpper().Contains("BASIC"))
         {
-          this.checkBoxSyncToAD.Checked = true;
+          this.checkBoxSyncToAD.CheckState = CheckState.Checked;
           CrtCh.SyncToADChannels = true;
           this.checkBoxSyncToAD.Enabled = false;
         }
