@@ -345,6 +345,7 @@ namespace Calnoren.Controls
                     }
                     if ((this.comboBoxCounterMode.SelectedIndex == -1) && (MasterControl.m_ListviewChannelPanel.lvChannelList.SelectedIndices.Count == 1))
                     {
+                        m_bInternalUpdate = false;
                         this.comboBoxCounterMode.SelectedIndex = 0;
                     }
                 }
