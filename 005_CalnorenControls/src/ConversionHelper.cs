@@ -22,7 +22,7 @@ namespace Calnoren.Controls
 
             // A fixed en-US culture makes "." the decimal separator whatever the Windows locale,
             // so "1.5" parses as 1.5.
-            if (!double.TryParse(AIValue, NumberStyles.Any, new CultureInfo("en-US"), out d))
+            if (!double.TryParse(AIValue, NumberStyles.Any & ~NumberStyles.AllowThousands, new CultureInfo("en-US"), out d))
                 throw new MisconfigException(AIDevice, AILocation, AIName);
 
             return d;
