@@ -55,9 +55,9 @@ namespace Calnoren.Controls {
                 Console.Write("processing " + i.ToString() + "/" + Cards.Count.ToString());
 
                 XmlAttribute serial = Cards[i].Attributes["serial"];
-                Console.Write("  SN: " + serial.Value);
                 if (serial != null)
                 {
+                    Console.Write("  SN: " + serial.Value);
                     // The card's first child holds the picture entries; a card without that child
                     // or without a first entry is skipped silently.
                     XmlNode enlarges = Cards[i].FirstChild;
@@ -80,6 +80,7 @@ namespace Calnoren.Controls {
                             // can rebuild an Image from the raw bytes without knowing the source
                             // format.
                             smj.Save(sms, System.Drawing.Imaging.ImageFormat.Png);
+                            smj.Dispose();
                             sp.AddResource(serial.Value, sms.ToArray());
                             #endregion
 
@@ -88,6 +89,7 @@ namespace Calnoren.Controls {
                             Console.Write(" medium OK,");
                             MemoryStream lrs = new MemoryStream();
                             lrj.Save(lrs, System.Drawing.Imaging.ImageFormat.Png);
+                            lrj.Dispose();
                             // The first entry's smallimg goes to the small pack and its mediumimg
                             // to the medium45 pack.
                             m3.AddResource(serial.Value, lrs.ToArray());
@@ -106,6 +108,7 @@ namespace Calnoren.Controls {
                                 Console.Write(" m00p OK,");
                                 MemoryStream m0s = new MemoryStream();
                                 m0j.Save(m0s, System.Drawing.Imaging.ImageFormat.Png);
+                                m0j.Dispose();
                                 m2.AddResource(serial.Value, m0s.ToArray());
                                 Console.WriteLine(" ; DONE.");
                                 #endregion
