@@ -71,8 +71,8 @@ namespace Calnoren.MAIExtensions.DAQ
 
             // create the filter.
             filter = new Opc.Da.BrowseFilters();
-            // At most 1000 elements come back per browse call; the continuation position is not
-            // followed, so any children beyond that are missed.
+            // At most 1000 elements come back per browse call; the continuation position is
+            // followed until all children are read.
             filter.MaxElementsReturned = 1000;
             filter.ReturnAllProperties = true;
             filter.ReturnPropertyValues = true;
@@ -83,7 +83,7 @@ namespace Calnoren.MAIExtensions.DAQ
             Opc.Da.Item item = new Opc.Da.Item();
             item.ItemName = AIItemName;
             Opc.Da.BrowseElement[] childs = AIServer.Browse(item, filter, out position);
-            if (childs != null)
+            while (childs != null)
             {
                 for (int ii = 0; ii < childs.Length; ii++)
                 {
@@ -99,14 +99,14 @@ namespace Calnoren.MAIExtensions.DAQ
                         if (res.Properties[0].Description.Contains("Item Canonical Data Type"))
                         {
                             Type type = (Type)res.Properties[0].Value;
-                            // Dictionary.Add throws ArgumentException if the same item name is
-                            // reported twice.
-                            AROutputDict.Add(res.ItemName, type);
+                            // An item name reported twice keeps a single entry.
+                            AROutputDict[res.ItemName] = type;
 
                         }
                     }
 
                 }
+                childs = (position != null) ? AIServer.BrowseNext(ref position) : null;
             }
 
         }
