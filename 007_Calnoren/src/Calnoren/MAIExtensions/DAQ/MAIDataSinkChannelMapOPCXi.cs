@@ -32,7 +32,7 @@ namespace Calnoren.MAIExtensions.DAQ
             if (AITagName == null) return -1;
             int c = m_DataObjects.Count;
             for (int i = 0; i < c; i++)
-                if (AITagName.ElementId.Equals(m_DataObjects[i].InstanceId.FullyQualifiedId))
+                if (string.Equals(AITagName.FullyQualifiedId, m_DataObjects[i].InstanceId.FullyQualifiedId))
                     throw new System.Exception(AITagName.FullyQualifiedId + " already in use.");
 
             IXiDataObject DataObject = m_List.AddNewDataObjectToList(AITagName,true, ListElementOptions.None);
