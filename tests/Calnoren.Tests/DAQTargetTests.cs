@@ -65,6 +65,23 @@ namespace Calnoren.Tests
         }
 
         [Fact]
+        public void CsvHeadHasOneColumnForEveryCellWithRawValuesAndTTL()
+        {
+            m_Device.TTLChannels.get_Item(0).CreateMeasurementChannel(MeasurementChannelSyncMode.OnADChannels, TTLDigitalType.Word);
+            try
+            {
+                Record(MAIDataSinkTarget.CreateTargetCSV(File("data.csv"), null, false, ';', CultureInfo.InvariantCulture, true));
+            }
+            finally
+            {
+                m_Device.TTLChannels.DeleteMeasurementChannels();
+            }
+
+            string[] lines = System.IO.File.ReadAllLines(File("data.csv"));
+            Assert.All(lines.Skip(1), line => Assert.Equal(lines[0].Split(';').Length, line.Split(';').Length));
+        }
+
+        [Fact]
         public void RawRecordingReadsBackAndConvertsToCsvDirectlyAndByThread()
         {
             string raw = File("run");

@@ -105,12 +105,11 @@ namespace Calnoren.MAIExtensions.DAQ
             m_File.Write(l_uiGain.ToString()); m_File.Write(m_Separator);
 
             l_dblRealtimeGain = AIChannelInfo.RealtimeGain;
-            // These doubles use the current culture rather than m_NumberFormat, so the decimal
-            // mark can differ from the one used for the sample rate and the data values.
-            m_File.Write(l_dblRealtimeGain.ToString()); m_File.Write(m_Separator);
+            // These doubles use m_NumberFormat, like the sample rate and the data values.
+            m_File.Write(Convert.ToString(l_dblRealtimeGain, m_NumberFormat)); m_File.Write(m_Separator);
 
             l_dblICPGain = AIChannelInfo.ICPGain;
-            m_File.Write(l_dblICPGain.ToString()); m_File.Write(m_Separator);
+            m_File.Write(Convert.ToString(l_dblICPGain, m_NumberFormat)); m_File.Write(m_Separator);
 
             l_uiOversampling = AIChannelInfo.Oversampling;
             m_File.Write(l_uiOversampling.ToString()); m_File.Write(m_Separator);
@@ -230,9 +229,9 @@ namespace Calnoren.MAIExtensions.DAQ
                                             m_File.Write(l_sTTLChannelValue); m_File.Write(m_Separator);
                                             break;
                                         }
-                                        // When scaling fails, the scaled cell and its separator
-                                        // are left out, so later values in the line move one
-                                        // column to the left.
+                                        // When scaling fails, the scaled cell is left empty but
+                                        // its separator is kept, so later values stay in their
+                                        // columns.
                                         case 2:
                                         {
                                             if (m_bRecordRaw == true)
@@ -243,6 +242,10 @@ namespace Calnoren.MAIExtensions.DAQ
                                             if (l_bScalingOk == true)
                                             {
                                                 m_File.Write(Convert.ToString(l_dblScaled, m_NumberFormat));
+                                                m_File.Write(m_Separator);
+                                            }
+                                            else
+                                            {
                                                 m_File.Write(m_Separator);
                                             }
                                             break;
@@ -257,6 +260,10 @@ namespace Calnoren.MAIExtensions.DAQ
                                             if (l_bScalingOk == true)
                                             {
                                                 m_File.Write(Convert.ToString(l_dblScaled, m_NumberFormat));
+                                                m_File.Write(m_Separator);
+                                            }
+                                            else
+                                            {
                                                 m_File.Write(m_Separator);
                                             }
                                             break;
@@ -371,10 +378,9 @@ namespace Calnoren.MAIExtensions.DAQ
                             if (cInfo.VirtualChannel <= 0)
                             {
 
-                                // The raw column header has to follow the same conditions as
-                                // AppendData. For type 1, or when scaling fails, the header count
-                                // and value count no longer match.
-                                if (m_bRecordRaw == true)
+                                // The raw column header follows the same conditions as
+                                // AppendData, which writes no raw value for type 1.
+                                if (m_bRecordRaw == true && cInfo.Type != 1)
                                 {
                                     ciNumberInCSV2 = i;
                                     m_File.Write("ch"+ciNumberInCSV2.ToString());
