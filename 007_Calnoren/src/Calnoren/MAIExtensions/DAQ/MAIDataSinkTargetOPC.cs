@@ -27,9 +27,21 @@ namespace Calnoren.MAIExtensions.DAQ
         {
             m_ChannelMaps = AIChannelMaps;
 
-            for (int i = 0; i < AIChannelMaps.Length; i++)
+            int i = 0;
+            try
             {
-                AIChannelMaps[i].OpenConnection();
+                for (; i < AIChannelMaps.Length; i++)
+                {
+                    AIChannelMaps[i].OpenConnection();
+                }
+            }
+            catch
+            {
+                for (int k = 0; k < i; k++)
+                {
+                    AIChannelMaps[k].CloseConnection();
+                }
+                throw;
             }
         }
 
