@@ -232,6 +232,12 @@ namespace Calnoren.MAIExtensions.DAQ
 
         private void Cleanup_Managed()
         {
+            if ((m_InternalConnection != null) &&
+                (m_InternalConnection.State != System.Data.ConnectionState.Closed) &&
+                (m_bCloseConnection == true))
+            {
+                m_InternalConnection.Close();
+            }
         }
 
         private void Cleanup_Unmanaged()
@@ -523,7 +529,10 @@ namespace Calnoren.MAIExtensions.DAQ
                                         {
                                             l_uiRAW = MAIDataSink.ConvertToRAW(l_ChannelInfo, m_uiNumberOfTTLChannelsTOMerge);
                        
-                                            m_ChannelMap.m_TTLChannelTarget.Value = l_uiRAW;
+                                            if (m_ChannelMap.m_TTLChannelTarget != null)
+                                            {
+                                                m_ChannelMap.m_TTLChannelTarget.Value = l_uiRAW;
+                                            }
 
                                             break;
                                         }
@@ -652,8 +661,8 @@ namespace Calnoren.MAIExtensions.DAQ
                     l_Command.ExecuteNonQuery();
             }
 
-            // The connection is closed only when this instance opened it, and it is never closed
-            // through Dispose.
+            // The connection is closed only when this instance opened it; Dispose closes it as
+            // well when it is still open.
             if ( (m_InternalConnection != null) &&
                 (m_InternalConnection.State != System.Data.ConnectionState.Closed) &&
                 (m_bCloseConnection == true))
