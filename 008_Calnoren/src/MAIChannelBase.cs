@@ -81,6 +81,9 @@ namespace Calnoren
             System.Runtime.InteropServices.Marshal.FreeHGlobal(valptr);
             valptr = new IntPtr(this.doubleP3);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(valptr);
+            this.uip1 = null; this.uip2 = null; this.uip3 = null;
+            this.uip4 = null; this.uip5 = null; this.uip6 = null;
+            this.doubleP1 = null; this.doubleP2 = null; this.doubleP3 = null;
 
         }
       
