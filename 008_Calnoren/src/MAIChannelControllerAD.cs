@@ -377,6 +377,7 @@ namespace Calnoren
             }
             catch (Exception ex0)
             {
+                throw;
             }
         }
 
