@@ -81,6 +81,8 @@ namespace Calnoren
                 throw new ArgumentOutOfRangeException("AIValues");
 
             System.Threading.Monitor.Enter(m_oLockme);
+            try
+            {
 
             m_Timestamps.Add(AITimestamp);
             while (m_Timestamps.Count > m_uiMaxLength)
@@ -118,7 +120,11 @@ namespace Calnoren
                 }
             }
 
-            System.Threading.Monitor.Exit(m_oLockme);
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(m_oLockme);
+            }
         }
 
         public void Update()
@@ -150,12 +156,14 @@ namespace Calnoren
 
         public void Clear()
         {
+            System.Threading.Monitor.Enter(m_oLockme);
             m_ColumnNames.Clear();
             m_ColumnTypes.Clear();
             m_Columns.Clear();
             m_Timestamps.Clear();
 
             m_ColumnCount = 0;
+            System.Threading.Monitor.Exit(m_oLockme);
         }
 
         /// <summary>
@@ -168,6 +176,7 @@ namespace Calnoren
             if (m_ColumnNames.Contains(AIName))
                 throw new ArgumentException("AIName");
 
+            System.Threading.Monitor.Enter(m_oLockme);
             m_ColumnNames.Add(AIName);
             m_ColumnTypes.Add(AIType);
             m_ColumnCount++;
@@ -195,6 +204,7 @@ namespace Calnoren
             }
 
             m_Timestamps.Clear();
+            System.Threading.Monitor.Exit(m_oLockme);
         }
 
 
