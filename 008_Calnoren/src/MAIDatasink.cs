@@ -287,7 +287,8 @@ namespace Calnoren
                 AIChannelStruc.m_Channel = item;
                 AIChannelStruc.Type = (uint)DataType_Datatype.HardwareCTData;
                 AIChannelStruc.WordSizeInBytes = 4;
-                AIChannelStruc.CounterMode = (uint)item.m_Device.CTChannels[(int)item.HardwareChannelNumber].m_CounterMode;
+                AIChannelStruc.CounterMode = (uint)MAIChannelCT.GetNativeCounterMode(item.m_Device.CTChannels[(int)item.HardwareChannelNumber].m_CounterMode);
+                AIChannelStruc.CounterResolution = item.m_Device.CTChannels[(int)item.HardwareChannelNumber].m_CounterResoultion;
                 AIChannelStruc.Name = AIChannelStruc.m_Channel.Name;
                 AIChannelStruc.Unit = AIChannelStruc.m_Channel.Unit;
                 AIChannelStruc.HardwareChannelNumber = item.HardwareChannelNumber;
@@ -641,6 +642,12 @@ namespace Calnoren
 
                 AIChannel.LastValueInPreviewBuffer = AIData + (int)AROffset;
                 AROffset += AIChannel.WordSizeInBytes;
+
+                //32 bit counters occupy two words
+                if (AIChannel.Type == (uint)DataType_Datatype.Hardware32BitCTData)
+                {
+                    AROffset += AIChannel.WordSizeInBytes;
+                }
 
                 if (AIADChannel != null)
                 {
