@@ -334,7 +334,8 @@ namespace Calnoren
 		/// </summary>
 		public void raise_ProcessDataBuffers( Object obj, EventArgs args)
 		{
-			if(eProcessDataBuffers!=null) eProcessDataBuffers( obj , args );
+			MAIMeasurementBufferEvent handler = eProcessDataBuffers;
+			if(handler!=null) handler( obj , args );
 		}
 		/// <summary>
 		/// sets measurement buffer notification level and reinitializes notification events!
