@@ -65,7 +65,7 @@ namespace Calnoren
             // dummy access - very important: Otherwise the string will not be found
             string dummy=lmanager.GetString("");
 
-            ls = lmanager.GetString(AIErrorString);
+            ls = lmanager.GetString(AIErrorString) ?? ls;
 
             return(ls);
         }
