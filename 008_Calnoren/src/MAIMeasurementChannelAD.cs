@@ -232,10 +232,10 @@ namespace Calnoren
                 result = m_Device.m_UnmanagedDevice.AD_RawToDouble((uint)m_ChannelListNumber, tempvalue);
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
-                throw new MAIDeviceNotFoundException(ex);
+                throw;
             }
 
             return result;
