@@ -15,6 +15,17 @@ namespace Calnoren.MAITransportClasses
         [XmlArrayItem("MAIPropertiesDevice", typeof(MAIPropertiesDevice))]
         public List<MAIPropertiesDevice> AvailableDevices;
 
+        private static XmlSerializer sXmlSerializer;
+
+        private static XmlSerializer GetXmlSerializer(Type[] AIKnownTypes)
+        {
+            if (sXmlSerializer == null)
+            {
+                sXmlSerializer = new XmlSerializer(typeof(MAIProperties), AIKnownTypes);
+            }
+            return sXmlSerializer;
+        }
+
         public static void Save(String AIFilename, MAIProperties AISettingToSave)
         {
             BinaryFormatter binaryformatter = new BinaryFormatter();
@@ -64,8 +75,7 @@ namespace Calnoren.MAITransportClasses
             lKnownTypes[3] = typeof(MAIPropertiesChannelDA);
             lKnownTypes[4] = typeof(MAIPropertiesChannelTTL);
 
-            XmlSerializer lSerializer = new XmlSerializer(typeof(MAIProperties), 
-                                                          lKnownTypes);
+            XmlSerializer lSerializer = GetXmlSerializer(lKnownTypes);
 
             FileStream lFileStream = new FileStream(AIFilename,
                      FileMode.Create);
@@ -90,8 +100,7 @@ namespace Calnoren.MAITransportClasses
             lKnownTypes[3] = typeof(MAIPropertiesChannelDA);
             lKnownTypes[4] = typeof(MAIPropertiesChannelTTL);
 
-            XmlSerializer lSerializer = new XmlSerializer(typeof(MAIProperties),
-                                                          lKnownTypes);
+            XmlSerializer lSerializer = GetXmlSerializer(lKnownTypes);
 
             FileStream lFileStream = new FileStream(AIFilename,
                      FileMode.Open);
@@ -146,6 +155,7 @@ namespace Calnoren.MAITransportClasses
 
         public bool Remove(String AISerialnumber)
         {
+            if (AvailableDevices == null) return false;
             MAIPropertiesDevice lItemToDelete = null;
             foreach (MAIPropertiesDevice lDevice in AvailableDevices)
             {
@@ -175,7 +185,7 @@ namespace Calnoren.MAITransportClasses
             lKnownTypes[3] = typeof(MAIPropertiesChannelDA);
             lKnownTypes[4] = typeof(MAIPropertiesChannelTTL);
 
-            XmlSerializer lSerializer = new XmlSerializer(typeof(MAIProperties), lKnownTypes);
+            XmlSerializer lSerializer = GetXmlSerializer(lKnownTypes);
             MemoryStream lStream = new MemoryStream();
             lSerializer.Serialize(lStream, this);
             String lResult = Encoding.UTF8.GetString(lStream.GetBuffer(), 0, (int)lStream.Length);
@@ -190,7 +200,7 @@ namespace Calnoren.MAITransportClasses
             lKnownTypes[3] = typeof(MAIPropertiesChannelDA);
             lKnownTypes[4] = typeof(MAIPropertiesChannelTTL);
 
-            XmlSerializer lSerializer = new XmlSerializer(typeof(MAIProperties), lKnownTypes);
+            XmlSerializer lSerializer = GetXmlSerializer(lKnownTypes);
 
             UTF8Encoding encoding = new System.Text.UTF8Encoding();
             MemoryStream lStream = new MemoryStream(encoding.GetBytes(AIXMLText));
