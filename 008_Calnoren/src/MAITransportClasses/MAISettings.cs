@@ -179,7 +179,7 @@ namespace Calnoren.MAITransportClasses
 				 typeof(MAISettingsChannelADRealtimeFunction)
 			};
 			XmlSerializer Serialisierer = new XmlSerializer( typeof(MAISettings), extraTypes );
-			ASCIIEncoding Encoder = new ASCIIEncoding();
+			UTF8Encoding Encoder = new UTF8Encoding();
 			MemoryStream MemStream = new MemoryStream(Encoder.GetBytes(AIXMLText));
 			MAISettings ReturnValue;
 			try
