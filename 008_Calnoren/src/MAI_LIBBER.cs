@@ -123,7 +123,7 @@ public class MAI_LIBBER : IDisposable
         {
             this.ReleaseManaged();
         }
-        else
+        if (this.m_hModule != IntPtr.Zero)
         {
             this.ReleaseNative();
         }
