@@ -29,7 +29,6 @@ class UnmanagedBufferProcessorThread : IDisposable
 
     private unsafe void Process()
     {
-        m_instances++;
         try
         {
             if (m_ProcessingMethod != null)
@@ -39,7 +38,7 @@ class UnmanagedBufferProcessorThread : IDisposable
         finally
         {
             m_tpWaitHandle.Set();
-            m_instances--;
+            Interlocked.Decrement(ref m_instances);
         }
     }
     public unsafe UnmanagedBufferProcessorThread(int AIBufferSize, UnmanagedBufferProcessorDelegate AIProcessingMethod)
@@ -59,10 +58,13 @@ class UnmanagedBufferProcessorThread : IDisposable
 
     private void ReleaseBuffer()
     {
-        while (m_instances > 0)
+        if (m_unmanagedBuffer == IntPtr.Zero)
+            return;
+        while (Thread.VolatileRead(ref m_instances) > 0)
             Thread.Sleep(20);
         m_ProcessingMethod = null;
         Marshal.FreeHGlobal(m_unmanagedBuffer);
+        m_unmanagedBuffer = IntPtr.Zero;
         m_tpWaitHandle.Set();
     }
 
@@ -77,6 +79,7 @@ class UnmanagedBufferProcessorThread : IDisposable
         {
             this.memcpy(m_unmanagedBuffer.ToPointer(), AIData, AILength);
             m_iBufferLength = AILength;
+            Interlocked.Increment(ref m_instances);
             ThreadPool.QueueUserWorkItem(ThreadPoolTask, this);
         }
     }
