@@ -108,6 +108,8 @@ namespace WRAP_MAI_Plugin
         public void ReadData_ByReference(object MeasurementChannel, uint NumberOfValues, out double[] ScaledValues, out int[] RawValues, out DateTime t0, out double dt, out uint ValuesRead)
         {
             Calnoren.MAIMeasurementChannelAD mc = MeasurementChannel as Calnoren.MAIMeasurementChannelAD;
+            if (mc == null)
+                throw new System.Exception("MeasurementChannel invalid");
             ValuesRead = mc.Device.ADChannels.GetNumberOfValues();
             if (ValuesRead < NumberOfValues)
                 ValuesRead = 0;
