@@ -64,7 +64,11 @@ namespace WRAP_MAI_Plugin
             {
                 if (!CommonFunctions.GetRemoteProperties(Settings as Calnoren.MAITransportClasses.MAIPropertiesDevice, out IPAddr, out TCPPort, out UDPPort))
                 {
-                    CommonFunctions.GetRemoteProperties(Settings as string, out IPAddr, out TCPPort, out UDPPort);
+                    if (!CommonFunctions.GetRemoteProperties(Settings as string, out IPAddr, out TCPPort, out UDPPort))
+                    {
+                        DeviceID = -1;
+                        return;
+                    }
                 }
             }
             Calnoren.MAI.GetDeviceList();
