@@ -119,13 +119,13 @@ namespace Xi.Client.ClassApiDialogs
                         lvi.SubItems.Add("1.0.0.0");
                     }
                     lvi.Tag = item;
+                    item.Tag = lvi;
                     lvServers.Items.Add(lvi);
-
-                    // Routes Active and Count changes reported through the list's PropertyChanged
-                    // event to ServerPropertyChangeNotification.
-                    XiClientClass.ServerList.PropertyChanged += ServerPropertyChangeNotification;
                 }
             }
+            // Routes Active and Count changes reported through the list's PropertyChanged
+            // event to ServerPropertyChangeNotification.
+            XiClientClass.ServerList.PropertyChanged += ServerPropertyChangeNotification;
             // Additions and removals from later refreshes or Add clicks reach the view only
             // through this handler.
             XiClientClass.ServerList.CollectionChanged += ServerCollectionChangedNotification;
@@ -170,10 +170,10 @@ namespace Xi.Client.ClassApiDialogs
         private void FormIsClosing(object sender, FormClosingEventArgs e)
         {
             XiClientClass.ServerList.CollectionChanged -= ServerCollectionChangedNotification;
+            XiClientClass.ServerList.PropertyChanged -= ServerPropertyChangeNotification;
 
             foreach (ListViewItem lvItem in this.lvServers.Items)
             {
-                XiClientClass.ServerList.PropertyChanged -= ServerPropertyChangeNotification;
                 lvItem.Tag = null;
             }
         }
@@ -330,7 +330,7 @@ namespace Xi.Client.ClassApiDialogs
                             lvItem.SubItems.Add(sd.VendorName);
                             lvItem.SubItems.Add(xi_server.Active.ToString());
                             lvItem.SubItems.Add(xi_server.Count.ToString());
-                            lvItem.SubItems.Add(sd.XiContractsVersionNumber.ToString());
+                            lvItem.SubItems.Add(string.IsNullOrEmpty(sd.XiContractsVersionNumber) ? "1.0.0.0" : sd.XiContractsVersionNumber);
                             lvItem.Tag = xi_server;
                             this.lvServers.Items.Add(lvItem);
                             xi_server.Tag = lvItem;
@@ -403,11 +403,13 @@ namespace Xi.Client.ClassApiDialogs
         /// </summary>
         private void btnContextOptions_Click(object sender, EventArgs e)
         {
-            ContextOptionsDlg contextOptionsDlg = new ContextOptionsDlg(_contextOptions);
-            contextOptionsDlg.ShowDialog();
-            if (contextOptionsDlg.DialogResult == DialogResult.OK)
+            using (ContextOptionsDlg contextOptionsDlg = new ContextOptionsDlg(_contextOptions))
             {
-                _contextOptions = contextOptionsDlg.ContextOptions;
+                contextOptionsDlg.ShowDialog();
+                if (contextOptionsDlg.DialogResult == DialogResult.OK)
+                {
+                    _contextOptions = contextOptionsDlg.ContextOptions;
+                }
             }
         }
 
@@ -447,6 +449,10 @@ namespace Xi.Client.ClassApiDialogs
         /// </summary>
         private void ConnectServer()
         {
+            if (null == _server)
+            {
+                return;
+            }
             bool boo = true;
             using (WaitCursor c = new WaitCursor())
             {
@@ -540,7 +546,7 @@ namespace Xi.Client.ClassApiDialogs
             }
             else
             {
-                if (_server.Active)
+                if (null != _server && _server.Active)
                 {
                     _server.Disconnect();
                 }
