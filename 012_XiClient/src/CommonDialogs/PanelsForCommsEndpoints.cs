@@ -100,7 +100,7 @@ namespace Xi.Client.CommonDialogs
             {
                 // The combo box holds seconds; for example "5" gives 5000 ms. Non-numeric text or
                 // a value that overflows int throws, and the user is asked for a valid rate.
-                iRate = Convert.ToInt32(_cbCallbackRate.Text) * 1000;
+                iRate = checked(Convert.ToInt32(_cbCallbackRate.Text) * 1000);
             }
             catch
             {
@@ -177,9 +177,9 @@ namespace Xi.Client.CommonDialogs
                             lvi.Tag = OpenEndpoint(endpointdef);
                             // Only poll and callback endpoints fix the subscribe kind; once set it
                             // is never reset to notSet here, even after that endpoint is closed.
-                            if (st != SubscribeType.doesNotApply)
+                            if ((bool)lvi.Tag && st != SubscribeType.doesNotApply)
                                 _subscribeType = st;
-                            if (_subscribeType == SubscribeType.usingPoll)
+                            if ((bool)lvi.Tag && _subscribeType == SubscribeType.usingPoll)
                                 _iContext.StartPolling(1000, true);
                             // Returning here skips the "already open" messages below, which cover
                             // both an endpoint already open and a subscribe kind that conflicts.
