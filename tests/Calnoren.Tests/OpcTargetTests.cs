@@ -82,7 +82,7 @@ namespace Calnoren.Tests
 
             IList<Opc.Stub.WrittenValue> scaled = server.GetWrites("Card/AD0/Scaled");
             AssertLatestValuesAtUpdateRate(scaled.Select(w => w.Time).ToList(), scaled.Last().Value, server.GetWrites("Card/AD0/Raw").Select(w => w.Value).ToList());
-            Assert.False(client.IsConnected);
+            Assert.True(client.IsConnected);
         }
 
         [Fact]

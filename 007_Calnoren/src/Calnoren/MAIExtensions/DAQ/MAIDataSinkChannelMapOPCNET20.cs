@@ -131,7 +131,7 @@ namespace Calnoren.MAIExtensions.DAQ
         /// <param name="AIGroup">OPC-Group, most likely holding the server item.</param>
         /// <param name="AITagName">The server items name.</param>
         /// <param name="AIDesiredType">Channel type of measurement channel.</param>
-        /// <returns>Zero based index of data item inside Group on success, -1 else</returns>
+        /// <returns>Zero based index of data item inside Group on success, -1 for an empty tag name</returns>
         private int GetIndex(Subscription AIGroup, String AITagName, Type AIDesiredType)
         {
             if (AIGroup == null)
@@ -192,8 +192,7 @@ namespace Calnoren.MAIExtensions.DAQ
                 }
                 idx++;
             }
-            // something went wrong... 
-            return -1;
+            throw new Exception(AITagName + " could not be added to the subscription.");
 
         }
 
@@ -215,9 +214,12 @@ namespace Calnoren.MAIExtensions.DAQ
         internal override void CloseConnection()
         {
             // The subscription is cancelled before disconnecting so that it is removed while the
-            // server can still be reached.
+            // server can still be reached. A server handed in by the caller stays connected.
             m_Server.CancelSubscription(m_Subscription);
-            m_Server.Disconnect();
+            if (m_Factory != null)
+            {
+                m_Server.Disconnect();
+            }
             m_Values = null;
         }
 
