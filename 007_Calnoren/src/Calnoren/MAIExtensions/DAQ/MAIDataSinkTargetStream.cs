@@ -207,8 +207,7 @@ namespace Calnoren.MAIExtensions.DAQ
 
             m_xmlDoc.AppendChild(m_xmlRootElement);
             XmlNode l_xmlNode = m_xmlDoc.CreateElement("NumberOfBursts");
-            // The 64-bit count is written in full, but ReadStopMeasure parses it as UInt32. Any
-            // value above 4294967295 fails to parse and is read back as 0.
+            // The 64-bit count is written in full, and ReadStopMeasure parses it as UInt64.
             l_xmlNode.InnerText = Convert.ToString(AIBurstCount);
             m_xmlRootElement.AppendChild(l_xmlNode);
             
@@ -241,13 +240,17 @@ namespace Calnoren.MAIExtensions.DAQ
 
                 System.Globalization.CultureInfo l_ci = new System.Globalization.CultureInfo("en-US");
 
-                // There is no exit except finding the closing tag. If the stream ends without it,
-                // the loop spins forever once Position reaches Length.
+                // The loop ends at the closing tag; if the stream ends without it, an
+                // EndOfStreamException is thrown.
                 while(true)
                 {
                     if (AIStream.Position < AIStream.Length)
                     {
                         l_dataStream.WriteByte((byte)(AIStream.ReadByte()));
+                    }
+                    else
+                    {
+                        throw new EndOfStreamException();
                     }
 
                     byte[] l_Token = l_dataStream.ToArray();
@@ -441,6 +444,10 @@ namespace Calnoren.MAIExtensions.DAQ
                     {
                         l_dataStream.WriteByte((byte)(AIStream.ReadByte()));
                     }
+                    else
+                    {
+                        throw new EndOfStreamException();
+                    }
 
 
                     byte[] l_Token = l_dataStream.ToArray();
@@ -458,9 +465,9 @@ namespace Calnoren.MAIExtensions.DAQ
                         m_xmlDoc.XmlResolver = null;
                         m_xmlDoc.Load(new StringReader(l_String));
 
-                        UInt32 l_uiNumberOfBursts = 0;
-                        UInt32.TryParse(m_xmlDoc.GetElementsByTagName("NumberOfBursts")[0].InnerText, out l_uiNumberOfBursts);
-                        return (UInt64)l_uiNumberOfBursts;
+                        UInt64 l_ulNumberOfBursts = 0;
+                        UInt64.TryParse(m_xmlDoc.GetElementsByTagName("NumberOfBursts")[0].InnerText, out l_ulNumberOfBursts);
+                        return l_ulNumberOfBursts;
                     }
                 }
             }
