@@ -31,12 +31,12 @@ namespace Calnoren.MAIExtensions.DAQ
         internal int m_iADCScalingType = 0;
         
         /// <summary>
-        /// Maps a voltage to 32-bit PCM full scale over ±10, e.g. 5.0 gives 2^31 / 2 = 1073741824.
-        /// Negative values wrap into two's complement bits through the unsigned cast.
+        /// Maps a voltage to 32-bit PCM full scale over ±10, e.g. 5.0 gives 2^31 / 2 = 1073741824;
+        /// 10.0 and above are held at Int32.MaxValue. Negative values become two's complement bits.
         /// </summary>
         internal UInt32 DoubleToPCM32(Double AIValue)
         {
-            return (UInt32)(AIValue * (Math.Pow(2, 31) / 10));
+            return (UInt32)(Int32)Math.Min(AIValue * (Math.Pow(2, 31) / 10), Int32.MaxValue);
         }
 
         /// <summary>
