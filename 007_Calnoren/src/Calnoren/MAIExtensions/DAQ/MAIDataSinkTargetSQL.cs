@@ -314,6 +314,7 @@ namespace Calnoren.MAIExtensions.DAQ
             l_Command = m_InternalConnection.CreateCommand();
             l_Command.CommandText = String.Format(MAIDataSinkTargetSQL.const_sCREATECITABLE, AITablename);
             l_Command.ExecuteNonQuery();
+            l_Command.Dispose();
         }
 
         public void BuildMDTableStatementsAndInsertChannelInfos(String AITablename, String AICITablename)
@@ -397,6 +398,7 @@ namespace Calnoren.MAIExtensions.DAQ
             l_TableStuff                = m_InternalConnection.CreateCommand();
             l_TableStuff.CommandText    = sCreateMasterTable;
             l_TableStuff.ExecuteNonQuery();
+            l_TableStuff.Dispose();
         }
 
 
@@ -474,6 +476,7 @@ namespace Calnoren.MAIExtensions.DAQ
 
 
             l_Command.ExecuteNonQuery();
+            l_Command.Dispose();
 
         }
 
