@@ -19,6 +19,9 @@ namespace Calnoren.MAITransportClasses
         [XmlArrayItem("MAIPropertiesDevice", typeof(MAIPropertiesDevice))]
         public List<MAIPropertiesDevice> AvailableDevices;
 
+        // Made once: a serializer with extra types is not cached by the framework.
+        private static XmlSerializer s_XmlSerializer;
+
         public static void Save(string AIFilename, MAIProperties AISettingToSave)
         {
             FileStream MyFileStream = null;
@@ -70,7 +73,7 @@ namespace Calnoren.MAITransportClasses
             Type[] Mytypes= new Type[] { typeof(MAIPropertiesDevice), typeof (MAIPropertiesChannelAD), typeof(MAIPropertiesChannelCT), typeof(MAIPropertiesChannelDA), typeof (MAIPropertiesChannelTTL) };
 
             // Create serializer and new XML file
-            MySerializer = new XmlSerializer(typeof(MAIProperties), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAIProperties), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Create);
 
             // Save
@@ -93,7 +96,7 @@ namespace Calnoren.MAITransportClasses
             MAIProperties TheObject;
 
             // Create serializer and open XML file
-            MySerializer = new XmlSerializer(typeof(MAIProperties), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAIProperties), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load
@@ -157,6 +160,7 @@ namespace Calnoren.MAITransportClasses
 
         public bool Remove(string AISerialnumber)
         {
+            if (this.AvailableDevices == null) return false;
             MAIPropertiesDevice DeviceToRemove = null;
             
             // Find Device to remove
@@ -190,7 +194,7 @@ namespace Calnoren.MAITransportClasses
             MyMemoryStream = null;
 
             // Create serializer and memory stream
-            MySerializer = new XmlSerializer(typeof(MAIProperties), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAIProperties), Mytypes));
             MyMemoryStream = new MemoryStream();
 
             // Save
@@ -209,7 +213,7 @@ namespace Calnoren.MAITransportClasses
             MyMemoryStream = null;
 
             // Create serializer and memory stream
-            MySerializer = new XmlSerializer(typeof(MAIProperties), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAIProperties), Mytypes));
             MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load

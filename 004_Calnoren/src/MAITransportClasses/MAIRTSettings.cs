@@ -314,6 +314,9 @@ namespace Calnoren.MAITransportClasses
             return Item;
         }
 
+        // Made once: a serializer with extra types is not cached by the framework.
+        private static XmlSerializer s_XmlSerializer;
+
         public static void Save(string AIFilename, MAISettingsDevice AISettingToSave)
         {
             FileStream MyFileStream = null;
@@ -342,7 +345,7 @@ namespace Calnoren.MAITransportClasses
             Type[] Mytypes = new Type[] { typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof (MAISettingsChannelTTL), typeof (MAISettingsChannelADRealtimeFunction) };
 
             // Create serializer and new XML file
-            MySerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Create);
 
             // Save
@@ -388,7 +391,7 @@ namespace Calnoren.MAITransportClasses
             MAISettingsDevice TheObject;
 
             // Create serializer and open XML file
-            MySerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load
@@ -412,7 +415,7 @@ namespace Calnoren.MAITransportClasses
             string ReturnEncoded;
 
             // Create serializer and memory stream
-            MySerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes));
             MyMemoryStream = new MemoryStream();
 
             // Save
@@ -429,7 +432,7 @@ namespace Calnoren.MAITransportClasses
             Type[] Mytypes = new Type[] { typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof (MAISettingsChannelTTL),  typeof (MAISettingsChannelADRealtimeFunction) };
 
             // Serializer
-            MySerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettingsDevice), Mytypes));
             MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load
@@ -475,6 +478,9 @@ namespace Calnoren.MAITransportClasses
             }
         }
 
+        // Made once: a serializer with extra types is not cached by the framework.
+        private static XmlSerializer s_XmlSerializer;
+
         public static void Save(string AIFilename, MAISettings AISettingToSave)
         {
             FileStream MyFileStream = null;
@@ -503,7 +509,7 @@ namespace Calnoren.MAITransportClasses
             Type[] Mytypes = new Type[] { typeof(MAISettingsDevice), typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof(MAISettingsChannelTTL), typeof (MAISettingsChannelADRealtimeFunction) };
 
             // Create serializer and new XML file
-            MySerializer = new XmlSerializer(typeof(MAISettings), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettings), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Create);
 
             // Save
@@ -550,7 +556,7 @@ namespace Calnoren.MAITransportClasses
             MAISettings TheObject;
 
             // Create serializer and open XML file
-            MySerializer = new XmlSerializer(typeof(MAISettings), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettings), Mytypes));
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load
@@ -574,7 +580,7 @@ namespace Calnoren.MAITransportClasses
             string ReturnEncoded;
 
             // Create serializer and memory stream
-            MySerializer = new XmlSerializer(typeof(MAISettings), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettings), Mytypes));
             MyMemoryStream = new MemoryStream();
 
             // Save
@@ -591,7 +597,7 @@ namespace Calnoren.MAITransportClasses
             Type[] Mytypes = new Type[] { typeof(MAISettingsDevice), typeof(MAISettingsChannelAD), typeof(MAISettingsChannelCT), typeof(MAISettingsChannelDA), typeof(MAISettingsChannelPWM), typeof(MAISettingsChannelTTL), typeof (MAISettingsChannelADRealtimeFunction) };
 
             // Serializer
-            MySerializer = new XmlSerializer(typeof(MAISettings), Mytypes);
+            MySerializer = s_XmlSerializer ?? (s_XmlSerializer = new XmlSerializer(typeof(MAISettings), Mytypes));
             MyMemoryStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(AIXMLText));
 
             // Load
