@@ -14,19 +14,14 @@ internal partial class Module1
     /// <summary>
     /// Components of the timestamp property read last, handed out by NI_DDC.GetLast*.
     /// </summary>
-    internal static uint dg, df, de, dd, dc, db;
-    internal static double da;
+    internal static uint LastYear, LastMonth, LastDay, LastHour, LastMinute, LastSecond;
+    internal static double LastMilliSecond;
 
     /// <summary>
     /// Components stored by SetTimestampComponents.
     /// </summary>
-    internal static uint eo, en, em, el, ek, ej;
-    internal static double ei;
-
-    internal static void gx(int AICode)
-    {
-        CheckError(AICode);
-    }
+    internal static uint TimestampYear, TimestampMonth, TimestampDay, TimestampHour, TimestampMinute, TimestampSecond;
+    internal static double TimestampMilliSecond;
 
     // DDC_Create*Property take the value as C varargs, which P/Invoke under Mono cannot pass; the
     // library's Set* calls create a property that does not exist yet, so each typed form goes there.

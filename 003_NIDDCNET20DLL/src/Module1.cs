@@ -1061,14 +1061,14 @@ internal partial class Module1
 	/// The arguments are copied into static fields, so concurrent callers overwrite each other's
 	/// values. The last argument is fractional milliseconds, stored as a double.
 	/// </summary>
-	internal static void SetTimestampComponents(uint AIYeAI, uint AIMonth, uint AIDay, uint AIHour, uint AIMinute, uint AISecond, double AIMilliSecond)
+	internal static void SetTimestampComponents(uint AIYear, uint AIMonth, uint AIDay, uint AIHour, uint AIMinute, uint AISecond, double AIMilliSecond)
 	{
-		eo = AIYeAI;
-		en = AIMonth;
-		em = AIDay;
-		el = AIHour;
-		ek = AIMinute;
-		ej = AISecond;
-		ei = AIMilliSecond;
+		TimestampYear = AIYear;
+		TimestampMonth = AIMonth;
+		TimestampDay = AIDay;
+		TimestampHour = AIHour;
+		TimestampMinute = AIMinute;
+		TimestampSecond = AISecond;
+		TimestampMilliSecond = AIMilliSecond;
 	}
 }

@@ -229,27 +229,27 @@ namespace NI_DDC_NET20_DLL
         /// </summary>
         public static UInt32 GetLastYear()
         {
-            return Module1.dg;
+            return Module1.LastYear;
         }
         public static UInt32 GetLastMonth()
         {
-            return Module1.df;
+            return Module1.LastMonth;
         }
         public static UInt32 GetLastDay()
         {
-            return Module1.de;
+            return Module1.LastDay;
         }
         public static UInt32 GetLastHour()
         {
-            return Module1.dd;
+            return Module1.LastHour;
         }
         public static UInt32 GetLastMinute()
         {
-            return Module1.dc;
+            return Module1.LastMinute;
         }
         public static UInt32 GetLastSecond()
         {
-            return Module1.db;
+            return Module1.LastSecond;
         }
         /// <summary>
         /// Unlike the other getters, this one returns a double, so a value with a fractional part
@@ -258,7 +258,7 @@ namespace NI_DDC_NET20_DLL
         /// </summary>
         public static double GetLastMilliSecond()
         {
-            return Module1.da;
+            return Module1.LastMilliSecond;
         }
 
     }

@@ -198,7 +198,7 @@ namespace NI_DDC_NET20_DLL
                 m_Handle = null;
                 m_bOpen = false;
                 m_channelGroups = new List<NI_DDCChannelGroup>();
-                Module1.gx(Module1.DDC_CloseFile(handle));
+                Module1.CheckError(Module1.DDC_CloseFile(handle));
             }
             catch (Exception exception)
             {
@@ -212,7 +212,7 @@ namespace NI_DDC_NET20_DLL
         {
             try
             {
-                Module1.gx(Module1.DDC_SaveFile(m_Handle));
+                Module1.CheckError(Module1.DDC_SaveFile(m_Handle));
             }
             catch (Exception exception)
             {

@@ -141,13 +141,13 @@ namespace NI_DDC_NET20_DLL
                         uint year, month, day, hour, minute, second, weekDay;
                         double milliSecond;
                         Helper.HandleError(DDCGetPropertyTimestampComponents(property, &year, &month, &day, &hour, &minute, &second, &milliSecond, &weekDay));
-                        Module1.dg = year;
-                        Module1.df = month;
-                        Module1.de = day;
-                        Module1.dd = hour;
-                        Module1.dc = minute;
-                        Module1.db = second;
-                        Module1.da = milliSecond;
+                        Module1.LastYear = year;
+                        Module1.LastMonth = month;
+                        Module1.LastDay = day;
+                        Module1.LastHour = hour;
+                        Module1.LastMinute = minute;
+                        Module1.LastSecond = second;
+                        Module1.LastMilliSecond = milliSecond;
                         return new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second).AddMilliseconds(milliSecond);
                     default:
                         byte* value = stackalloc byte[8];
