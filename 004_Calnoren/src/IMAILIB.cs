@@ -1890,10 +1890,10 @@ namespace Calnoren
 
     }
 
-    internal partial class DevicePoolWrapperA : NativeDevicePool { protected override IntPtr Self => _self; }
-    internal partial class DevicePoolWrapperB : NativeDevicePool { protected override IntPtr Self => _self; }
-    internal partial class DevicePoolWrapperC : NativeDevicePool { protected override IntPtr Self => _self; }
-    internal partial class DevicePoolWrapperD : NativeDevicePool { protected override IntPtr Self => _self; }
+    internal partial class DevicePoolWrapper32 : NativeDevicePool { protected override IntPtr Self => _self; }
+    internal partial class DevicePoolWrapper64 : NativeDevicePool { protected override IntPtr Self => _self; }
+    internal partial class DevicePoolWrapper32_Moni : NativeDevicePool { protected override IntPtr Self => _self; }
+    internal partial class DevicePoolWrapper64_Moni : NativeDevicePool { protected override IntPtr Self => _self; }
     internal partial class MaiComponentMeasureDeviceV7_32 : NativeMeasurementDevice { protected override IntPtr Self => _self; }
     internal partial class MaiComponentMeasureDeviceV7_64 : NativeMeasurementDevice { protected override IntPtr Self => _self; }
     internal partial class MaiComponentMeasureDeviceV7_32_Moni : NativeMeasurementDevice { protected override IntPtr Self => _self; }

@@ -22,16 +22,16 @@ namespace Calnoren
                 (Environment.OSVersion.Platform == PlatformID.Unix))
             {
                 if (IntPtr.Size == 4)
-                    m_ThePool = new DevicePoolWrapperC(hMAILIB->DevicePool);
+                    m_ThePool = new DevicePoolWrapper32_Moni(hMAILIB->DevicePool);
                 else
-                    m_ThePool = new DevicePoolWrapperD(hMAILIB->DevicePool);
+                    m_ThePool = new DevicePoolWrapper64_Moni(hMAILIB->DevicePool);
             }
             else
             {
                 if (IntPtr.Size == 4)
-                    m_ThePool = new DevicePoolWrapperA(hMAILIB->DevicePool);
+                    m_ThePool = new DevicePoolWrapper32(hMAILIB->DevicePool);
                 else
-                    m_ThePool = new DevicePoolWrapperB(hMAILIB->DevicePool);
+                    m_ThePool = new DevicePoolWrapper64(hMAILIB->DevicePool);
             }
             AppDomain.CurrentDomain.ProcessExit += (sender, args) => m_ThePool.Term();
         }

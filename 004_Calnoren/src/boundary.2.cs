@@ -5,12 +5,12 @@ using System;
 /// </summary>
 internal static class Module1
 {
-    internal static unsafe void nj(std.NativeStructC* target, std.NativeStructC* source)
+    internal static unsafe void CopyConstruct(std.NativeStructC* target, std.NativeStructC* source)
     {
         Buffer.MemoryCopy(source, target, 28, 28);
     }
 
-    internal static unsafe void nn(std.NativeStructC* target, bool AIDelete, uint AIFlags)
+    internal static unsafe void Destruct(std.NativeStructC* target, bool AIDelete, uint AIFlags)
     {
         for (int i = 0; i < 28; i++)
         {

@@ -49,13 +49,13 @@ namespace std
         [System.Runtime.CompilerServices.SpecialName]
         public static unsafe void CopyConstruct(NativeStructC* target, NativeStructC* source)
         {
-            Module1.nj(target, source);
+            Module1.CopyConstruct(target, source);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
         public static unsafe void Destruct(NativeStructC* target)
         {
-            Module1.nn(target, true, 0u);
+            Module1.Destruct(target, true, 0u);
         }
     }
 }

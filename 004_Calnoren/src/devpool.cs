@@ -3,38 +3,38 @@ using Microsoft.VisualC;
 
 namespace Calnoren
 {
-    internal partial class DevicePoolWrapperA : global::Calnoren.IDevicePool
+    internal partial class DevicePoolWrapper32 : global::Calnoren.IDevicePool
     {
         IntPtr _self;
 
-        public DevicePoolWrapperA(IntPtr self)
+        public DevicePoolWrapper32(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class DevicePoolWrapperB : global::Calnoren.IDevicePool
+    internal partial class DevicePoolWrapper64 : global::Calnoren.IDevicePool
     {
         IntPtr _self;
 
-        public DevicePoolWrapperB(IntPtr self)
+        public DevicePoolWrapper64(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class DevicePoolWrapperC : global::Calnoren.IDevicePool
+    internal partial class DevicePoolWrapper32_Moni : global::Calnoren.IDevicePool
     {
         IntPtr _self;
 
-        public DevicePoolWrapperC(IntPtr self)
+        public DevicePoolWrapper32_Moni(IntPtr self)
         {
             this._self = self;
         }
     }
-    internal partial class DevicePoolWrapperD : global::Calnoren.IDevicePool
+    internal partial class DevicePoolWrapper64_Moni : global::Calnoren.IDevicePool
     {
         IntPtr _self;
 
-        public DevicePoolWrapperD(IntPtr self)
+        public DevicePoolWrapper64_Moni(IntPtr self)
         {
             this._self = self;
         }
