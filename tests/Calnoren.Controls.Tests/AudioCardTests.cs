@@ -5,7 +5,7 @@ namespace Calnoren.Controls.Tests
 {
     public class AudioCardTests
     {
-        // J26: a change in a channel panel reaches the card, and the panels show what the card reports
+        // A change in a channel panel reaches the card, and the panels show what the card reports
         [Fact]
         public void AudioChannelPanelSetsTheCardAndShowsItsStatus()
         {
@@ -28,7 +28,7 @@ namespace Calnoren.Controls.Tests
             }
         }
 
-        // J26: the panels set up before the card is known all reach it, not only the first
+        // The panels set up before the card is known all reach it, not only the first
         [Fact]
         public void InitChSettingsOnDeviceSendsEveryPanel()
         {

@@ -57,7 +57,7 @@ namespace Calnoren.Controls.Tests
         }
 
         [Fact]
-        public void J24_ConfigureDevice_EditsEveryPage_OkReturnsEdits_CancelKeepsSettings()
+        public void ConfigureDevice_EditsEveryPage_OkReturnsEdits_CancelKeepsSettings()
         {
             MAIPropertiesDevice card = Card("SIM0001");
             MAISettingsDevice settings = MAISettingsDevice.Create(card);
@@ -150,7 +150,7 @@ namespace Calnoren.Controls.Tests
         }
 
         [Fact]
-        public void J24_ConfigureAllDevices_EditsTheChosenCard_AndAddsMissingSettings()
+        public void ConfigureAllDevices_EditsTheChosenCard_AndAddsMissingSettings()
         {
             MAIProperties properties = new MAIProperties { AvailableDevices = new List<MAIPropertiesDevice> { Card("SIM0001"), Card("SIM0002") } };
             MAISettings settings = new MAISettings { Devices = new List<MAISettingsDevice> { MAISettingsDevice.Create(properties.AvailableDevices[0]) } };
@@ -180,7 +180,7 @@ namespace Calnoren.Controls.Tests
         // audio); a choice made there for channel 2 survives OK, and the applied settings set it on the card,
         // whose status word of that channel (ADC 1, left side) gives it back
         [Fact]
-        public void J24_ConfigureDevice_ShowsTheCardsIEPEPanels_AndTheChoiceReachesTheCard()
+        public void ConfigureDevice_ShowsTheCardsIEPEPanels_AndTheChoiceReachesTheCard()
         {
             MAISettingsDevice EditAndApply(string serial, bool audio, Action<Control> choose)
             {
@@ -252,7 +252,7 @@ namespace Calnoren.Controls.Tests
         }
 
         [Fact]
-        public void J25_UserScaling_RealtimeList_AndTriggerDialog_ChangeTheChannel()
+        public void UserScaling_RealtimeList_AndTriggerDialog_ChangeTheChannel()
         {
             MAIPropertiesDevice card = MAI.Properties.AvailableDevices[0];   // the device stand-in's first card, 16 TTL lines
             MAISettingsDevice settings = MAISettingsDevice.Create(card);
@@ -348,7 +348,7 @@ namespace Calnoren.Controls.Tests
         }
 
         [Fact]
-        public void J27_DeviceImage_BySerialNumber()
+        public void DeviceImage_BySerialNumber()
         {
             CYLETIXDeviceImage image = CYLETIXDeviceImage.GetCYLETIXDeviceImagesBySerial("RT-G0B-1034-i");
             Assert.Equal(16, image.Large.Width);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J4, J5, J6, J7, J10 (apply), J11 on the device stand-in (stubs/device: counters count a 1 kHz pulse)
+    // Counters, DA, TTL, PWM/FM and SSI, settings applied to the cards and audio settings on the device stand-in (stubs/device: counters count a 1 kHz pulse)
     [Collection("Device")]
     public class ChannelTests
     {
@@ -21,7 +21,7 @@ namespace Calnoren.Tests
             return values;
         }
 
-        // J4: every counter type, created with its parameters, measures the stand-in's 1 kHz pulse;
+        // Every counter type, created with its parameters, measures the stand-in's 1 kHz pulse;
         // a parameter value outside the boundaries the channel reports is refused
         [Fact]
         public void CounterTypesMeasureThePulseAndRefuseOutOfRangeParameters()
@@ -77,7 +77,7 @@ namespace Calnoren.Tests
             Assert.Equal(0u, device.NumberOfCreatedCTMeasurementChannels);
         }
 
-        // J5: a voltage and scaled data reach the output (the AD channels read it back in loopback mode);
+        // A voltage and scaled data reach the output (the AD channels read it back in loopback mode);
         // an automatic output channel keeps its FIFO filled while the output runs
         [Fact]
         public void DAVoltagesScaledDataAndAutomaticOutput()
@@ -117,7 +117,7 @@ namespace Calnoren.Tests
             Assert.Equal(0u, device.NumberOfCreatedDAOutputChannels);
         }
 
-        // J6: bits and ports follow their direction: outputs show what was written, inputs the stand-in's count
+        // Bits and ports follow their direction: outputs show what was written, inputs the stand-in's count
         [Fact]
         public void TTLBitsAndPortsFollowTheirDirection()
         {
@@ -162,7 +162,7 @@ namespace Calnoren.Tests
             }
         }
 
-        // J7: PWM and FM outputs are prepared, run and retuned, SSI configured; values the card cannot put out are refused
+        // PWM and FM outputs are prepared, run and retuned, SSI configured; values the card cannot put out are refused
         [Fact]
         public void PWMAndFMOutputAndSSIAreConfigured()
         {
@@ -183,7 +183,7 @@ namespace Calnoren.Tests
             Assert.Throws<MAIDeviceOperationFailedException>(() => device.SSIControl.SetBitWidth(32));
         }
 
-        // J10: settings made from the properties, with some channels set active, configure the cards' channels
+        // Settings made from the properties, with some channels set active, configure the cards' channels
         [Fact]
         public void AppliedSettingsConfigureTheChannels()
         {
@@ -223,7 +223,7 @@ namespace Calnoren.Tests
             }
         }
 
-        // J11: on the audio card (SIM0002, StandInCards) the audio settings applied from a settings object and the
+        // On the audio card (SIM0002, StandInCards) the audio settings applied from a settings object and the
         // card's other audio switches come back in the ADC and DAC status words and decode per side; its AD
         // channels are read through the data sink in the audio card's stream (AD, then counters, no TTL), a channel
         // with IEPE gain on at its input's level

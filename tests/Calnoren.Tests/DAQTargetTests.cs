@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J14 CSV, J15 RAW + reader + convert, J16 WAV, J18 TAFF/Mat, J20 Stream: each target records a
+    // CSV, RAW + reader + convert, WAV, TAFF/Mat, Stream: each target records a
     // measurement of two AD channels of the stand-in device
     [Collection("Device")]
     public class DAQTargetTests : IDisposable

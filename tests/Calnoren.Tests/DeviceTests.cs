@@ -5,11 +5,11 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J1, J2, J13 on the device stand-in (stubs/device, default two cards SIM0001 and SIM0002)
+    // Device list, open/configure and remote connect on the device stand-in (stubs/device, default two cards SIM0001 and SIM0002)
     [Collection("Device")]
     public class DeviceTests
     {
-        // J1: the cards of the native pool are listed with their info and properties
+        // The cards of the native pool are listed with their info and properties
         [Fact]
         public void DevicesAreListedWithInfoAndProperties()
         {
@@ -25,7 +25,7 @@ namespace Calnoren.Tests
             Assert.Equal(16u, properties.NumberOfADChannels);
         }
 
-        // J1: the objects of the first GetDeviceList stay those that the later lookups give (run in a fresh
+        // The objects of the first GetDeviceList stay those that the later lookups give (run in a fresh
         // domain, where GetDeviceList is the first call, as in the DeviceInfo example)
         [Fact]
         public void DeviceListFetchedFirstKeepsItsDevices()
@@ -44,7 +44,7 @@ namespace Calnoren.Tests
             first.ADChannels.DeleteMeasurementChannels();
         }
 
-        // J2: a card configured as streaming master with an external start trigger measures and stops
+        // A card configured as streaming master with an external start trigger measures and stops
         [Fact]
         public void ConfiguredCardMeasuresAndStops()
         {
@@ -73,7 +73,7 @@ namespace Calnoren.Tests
             }
         }
 
-        // J13: the remote unit the setting points at (this machine) answers the discovery, is added and removed
+        // The remote unit the setting points at (this machine) answers the discovery, is added and removed
         [Fact]
         public void RemoteDeviceOnThisMachineConnectsAndDisconnects()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J3, J8, J9, J12 on the device stand-in (stubs/device: AD channel n gives a sine of (n+1) Hz, 1 V)
+    // AD measurement, realtime functions, preview and buffer notification on the device stand-in (stubs/device: AD channel n gives a sine of (n+1) Hz, 1 V)
     [Collection("Device")]
     public class MeasurementTests : IDisposable
     {
@@ -31,7 +31,7 @@ namespace Calnoren.Tests
 
         static double Sine(int hw, double t) { return Math.Sin(2 * Math.PI * (hw + 1) * t); }
 
-        // J3: scaled values follow the sine of each channel through its gain and user scaling, raw reads give the counts
+        // Scaled values follow the sine of each channel through its gain and user scaling, raw reads give the counts
         [Fact]
         public void ADMeasurementReadsScaledAndRawValues()
         {
@@ -58,7 +58,7 @@ namespace Calnoren.Tests
             Assert.False(m_Device.MeasurementState.HasFlag(MAIDeviceMeasurementState.ADRunning));
         }
 
-        // J8: a FIR lowpass passes 1 Hz (the convolution with its taps) and stops 16 Hz, an IIR highpass stops 2 Hz and
+        // A FIR lowpass passes 1 Hz (the convolution with its taps) and stops 16 Hz, an IIR highpass stops 2 Hz and
         // passes 15 Hz, the FFT finds the 4 Hz line, the PID controller gives the limited 2 * (0 - value)
         [Fact]
         public void RealtimeFiltersFftAndPidChangeWhatIsRead()
@@ -88,7 +88,7 @@ namespace Calnoren.Tests
             for (int i = 0; i < 800; i++) Assert.Equal(Math.Max(-0.5, Math.Min(0.5, -2 * Sine(2, tp + i * dtp))), controlled[i], 1e-3);
         }
 
-        // J8: a start trigger above 0.5 and a stop trigger below -0.5 on the 5 Hz sine keep one stretch of 100 ms
+        // A start trigger above 0.5 and a stop trigger below -0.5 on the 5 Hz sine keep one stretch of 100 ms
         [Fact]
         public void RealtimeTriggerStartsAndStopsTheMeasurement()
         {
@@ -120,7 +120,7 @@ namespace Calnoren.Tests
             return preview;
         }
 
-        // J9: the preview keeps the last ticks of a 10 Hz sine (20 ticks a period, two periods)
+        // The preview keeps the last ticks of a 10 Hz sine (20 ticks a period, two periods)
         [Fact]
         public void DataSinkPreviewGivesAverageRmsAndMinMaxOfRecentBursts()
         {
@@ -136,7 +136,7 @@ namespace Calnoren.Tests
             Assert.Equal(-1, min, 3);
         }
 
-        // J12: ProcessDataBuffers fires each time the set number of bursts waits in the buffer
+        // ProcessDataBuffers fires each time the set number of bursts waits in the buffer
         [Fact]
         public void ProcessDataBuffersFiresAtTheNotificationLevel()
         {

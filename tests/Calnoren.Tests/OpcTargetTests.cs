@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J21: the OPC target hands each mapped channel's latest value to the stand-in servers at the
+    // The OPC target hands each mapped channel's latest value to the stand-in servers at the
     // map's update rate (DA, UA and Xi maps)
     [Collection("Device")]
     public class OpcTargetTests : IDisposable

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J10: settings made from properties survive every save/load form the transport classes offer
+    // Settings made from properties survive every save/load form the transport classes offer
     public class SettingsTests
     {
         static MAIProperties TwoChannelCard()

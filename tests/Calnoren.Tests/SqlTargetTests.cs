@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J19: the SQL target records a measurement of the stand-in device
+    // The SQL target records a measurement of the stand-in device
     [Collection("Device")]
     public class SqlTargetTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Calnoren.Tests
 {
-    // J17: the TDMS target records an AD channel, a counter and the TTL word of the stand-in device
+    // The TDMS target records an AD channel, a counter and the TTL word of the stand-in device
     // (AD 0: 1 Hz sine of 1 V, counter: 1 kHz pulse) into a TDMS file read back from its bytes
     [Collection("Device")]
     public class TdmsTargetTests

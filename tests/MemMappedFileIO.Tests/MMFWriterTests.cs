@@ -21,7 +21,7 @@ public class MMFWriterTests : IDisposable
 		finally { pin.Free(); }
 	}
 
-	// J23: chunked append as the RAW target uses it; bytes past the maximum go on in the next chunk.
+	// Chunked append as the RAW target uses it; bytes past the maximum go on in the next chunk.
 	[Fact]
 	public void SplitAppendBeginsNextChunkAtMaximum()
 	{

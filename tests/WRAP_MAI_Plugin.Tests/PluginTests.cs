@@ -23,7 +23,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J28_CardSessionConfiguresStartsAndStops()
+    public void CardSessionConfiguresStartsAndStops()
     {
         card.GetCardVersionInfos(id, out _, out _, out string serial, out _, out _, out _, out _, out _, out _, out _, out _, out string driver, out _);
         card.GetCardIDBySerial(serial, out int byserial);
@@ -45,7 +45,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J29_ChannelFunctionsMeasureAndOutput()
+    public void ChannelFunctionsMeasureAndOutput()
     {
         ICounter counter = new Counter();
         IDA da = new DA();
@@ -86,7 +86,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J30_MeasurementConfigurationRoundTripsAppliesAndEdits()
+    public void MeasurementConfigurationRoundTripsAppliesAndEdits()
     {
         IMeasurementConfiguration config = new MeasurementConfiguration();
         config.GetDeviceProperties(id, out object properties);
@@ -136,7 +136,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J30_EditOrCreateWithNoSettingsReturnsTheCreatedOnes()
+    public void EditOrCreateWithNoSettingsReturnsTheCreatedOnes()
     {
         IMeasurementConfiguration config = new MeasurementConfiguration();
         config.GetDeviceProperties(id, out object properties);

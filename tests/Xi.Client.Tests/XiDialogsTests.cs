@@ -26,7 +26,7 @@ namespace Xi.Client.Tests
         }
 
         [Fact]
-        public void J31_ConnectDialog_ListsSetting_AddsByUrl_ConnectsWithOptions_Disconnects()
+        public void ConnectDialog_ListsSetting_AddsByUrl_ConnectsWithOptions_Disconnects()
         {
             using (ConnectToServerClassApiDlg dlg = new ConnectToServerClassApiDlg("Xi Servers", null, false))
             {
@@ -88,7 +88,7 @@ namespace Xi.Client.Tests
         }
 
         [Fact]
-        public void J32_Browse_ShowsObjectTree_AndFiltersDataObjects()
+        public void Browse_ShowsObjectTree_AndFiltersDataObjects()
         {
             using (BrowseForAttributesClassApiDlg dlg = new BrowseForAttributesClassApiDlg(ConnectedServer(58092)))
             {
@@ -122,7 +122,7 @@ namespace Xi.Client.Tests
         }
 
         [Fact]
-        public void J33_Endpoints_OpenPollAndClose()
+        public void Endpoints_OpenPollAndClose()
         {
             XiServer server = ConnectedServer(58093);
             using (Form form = new Form())
