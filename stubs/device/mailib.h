@@ -1,5 +1,5 @@
 /*
- * The function table that GetMAILIB fills (the managed side is 004_Calnoren/src/IMAILIB.cs; the
+ * The function table that GetMAILIB fills (the managed side is Calnoren/IMAILIB.cs; the
  * order of the slots must match it). Each function takes the native object first: the pool for
  * the Pool_ slots, a device for the others. A slot left NULL is "not supported".
  */
