@@ -666,12 +666,7 @@ namespace Calnoren.MAIExtensions.DAQ
 
             // The connection is closed only when this instance opened it; Dispose closes it as
             // well when it is still open.
-            if ( (m_InternalConnection != null) &&
-                (m_InternalConnection.State != System.Data.ConnectionState.Closed) &&
-                (m_bCloseConnection == true))
-            {
-                m_InternalConnection.Close();
-            }
+            Cleanup_Managed();
         }
 
 
