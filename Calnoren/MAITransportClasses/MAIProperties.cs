@@ -51,6 +51,7 @@ namespace Calnoren.MAITransportClasses
 
             // Open binary file
             MyBinaryFormatter = new BinaryFormatter();
+            MyBinaryFormatter.Binder = new MAIPropertiesDevice.PropertiesBinder();
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load

@@ -368,6 +368,7 @@ namespace Calnoren.MAITransportClasses
 
             // Open binary file
             MyBinaryFormatter = new BinaryFormatter();
+            MyBinaryFormatter.Binder = new MAISettings.SettingsBinder();
             MyFileStream = new FileStream(AIFilename, FileMode.Open);
 
             // Load
@@ -457,7 +458,7 @@ namespace Calnoren.MAITransportClasses
         public List<MAISettingsDevice> Devices;
 
         // lets the binary load create settings types only
-        private sealed class SettingsBinder : System.Runtime.Serialization.SerializationBinder
+        internal sealed class SettingsBinder : System.Runtime.Serialization.SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {

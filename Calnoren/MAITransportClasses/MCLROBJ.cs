@@ -155,10 +155,11 @@ namespace Calnoren.MAITransportClasses
         /// <summary>
         /// Restricts binary loading to the types of the device properties.
         /// </summary>
-        private sealed class PropertiesBinder : System.Runtime.Serialization.SerializationBinder
+        internal sealed class PropertiesBinder : System.Runtime.Serialization.SerializationBinder
         {
             private static readonly string[] AllowedTypeNames = new string[]
             {
+                typeof(MAIProperties).FullName,
                 typeof(MAIPropertiesDevice).FullName,
                 typeof(MAIPropertiesChannelAD).FullName,
                 typeof(MAIPropertiesChannelCT).FullName,

@@ -47,6 +47,7 @@ namespace Calnoren.MAITransportClasses
         public static MAIProperties Load(String AIFilename)
         {
             BinaryFormatter binaryformatter = new BinaryFormatter();
+            binaryformatter.Binder = new MAISettings.SettingsBinder();
 
             FileStream fileStream = new FileStream(AIFilename,
                      FileMode.Open);

@@ -78,6 +78,7 @@ namespace Calnoren.MAITransportClasses
         public static MAIPropertiesDevice Load(String AIFilename)
         {
             BinaryFormatter binaryformatter = new BinaryFormatter();
+            binaryformatter.Binder = new MAISettings.SettingsBinder();
 
             FileStream fileStream = new FileStream(AIFilename,
                      FileMode.Open);

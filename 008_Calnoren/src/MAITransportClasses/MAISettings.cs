@@ -23,9 +23,9 @@ namespace Calnoren.MAITransportClasses
 		public System.Collections.Generic.List<MAISettingsDevice> Devices;
 
 		/// <summary>
-		/// lässt beim binären Laden nur Einstellungstypen zu
+		/// lässt beim binären Laden nur Typen der Einstellungen und Eigenschaften zu
 		/// </summary>
-		private sealed class SettingsBinder : SerializationBinder
+		internal sealed class SettingsBinder : SerializationBinder
 		{
 			public override Type BindToType(string assemblyName, string typeName)
 			{

@@ -217,6 +217,7 @@ namespace Calnoren.MAITransportClasses
         public static MAISettingsDevice Load(String AIFilename)
         {
             BinaryFormatter binaryformatter = new BinaryFormatter();
+            binaryformatter.Binder = new MAISettings.SettingsBinder();
 
             FileStream fileStream = new FileStream(AIFilename,
                      FileMode.Open);
