@@ -88,11 +88,11 @@ namespace Calnoren.MAIExtensions.DAQ
             m_File.Write(m_Separator);
 
             UInt32 l_uiTemp;
-            l_uiTemp = AIChannelInfo.Type;
+            l_uiTemp = AIChannelInfo.HardwareChannelNumber;
             m_File.Write(Convert.ToString(l_uiTemp));
             m_File.Write(m_Separator);
 
-            l_uiTemp = AIChannelInfo.HardwareChannelNumber;
+            l_uiTemp = AIChannelInfo.Type;
             m_File.Write(Convert.ToString(l_uiTemp));
             m_File.Write(m_Separator);
 
@@ -107,7 +107,7 @@ namespace Calnoren.MAIExtensions.DAQ
             Double l_dTemp;
 
             l_dTemp = AIChannelInfo.RealtimeGain;
-            m_File.Write(Convert.ToString(l_dTemp));
+            m_File.Write(Convert.ToString(l_dTemp, m_NumberFormat));
             m_File.Write(m_Separator);
 
             l_uiTemp = AIChannelInfo.ICPGain;
@@ -327,6 +327,13 @@ namespace Calnoren.MAIExtensions.DAQ
                         if (l_DataSinkChannelInfo.VirtualChannel > 0)
                         {
                             continue;
+                        }
+                        // With raw recording on, AppendData writes a raw column before the
+                        // converted one; a type 1 channel has only the one column.
+                        if (m_bRecordRaw && l_DataSinkChannelInfo.Type != 1)
+                        {
+                            m_File.Write("ch" + i + " [RAW]");
+                            m_File.Write(m_Separator);
                         }
                         if (String.IsNullOrEmpty(l_DataSinkChannelInfo.Name) == false)
                         {
