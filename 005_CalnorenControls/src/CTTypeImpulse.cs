@@ -324,8 +324,9 @@ namespace Calnoren.Controls
         }
 
         /// <summary>
-        /// Every keystroke is parsed; an empty or non-numeric entry throws a configuration error
-        /// rather than storing a partial value.
+        /// Every keystroke is parsed; a non-numeric entry throws a configuration error rather than
+        /// storing a partial value. An empty box, which also shows a mixed selection, changes
+        /// nothing.
         /// </summary>
         private void textBoxPresetValue_TextChanged(object sender, EventArgs e)
         {
@@ -336,6 +337,9 @@ namespace Calnoren.Controls
                 return;
 
             if (this.MasterControl == null)
+                return;
+
+            if (String.IsNullOrEmpty(this.textBoxPresetValue.Text))
                 return;
 
             foreach (int index in MasterControl.m_ListviewChannelPanel.m_LastSelectedIndices)
