@@ -335,9 +335,10 @@ namespace Xi.Client.CommonDialogs
         private void btnDefaults_Click(object sender, EventArgs e)
         {
             // SetCheckBoxes(0) only sets the four channel boxes to checked. The diagnostic boxes
-            // keep their current state.
-            _defaultContextOptions = true;
+            // keep their current state. The flag is set afterwards, because ticking a box clears
+            // it.
             SetCheckBoxes(0);
+            _defaultContextOptions = true;
         }
         #endregion
 

@@ -201,8 +201,8 @@ namespace Xi.Client.CommonDialogs
                     // open endpoint; otherwise unticking does nothing.
                     if (WasItemChecked && (iXiEndpointBase != null))            // already open
                     {
-                        // Polling is stopped before the endpoint is disposed.
-                        if (_subscribeType == SubscribeType.usingPoll)
+                        // Polling is stopped before the poll endpoint is disposed.
+                        if (st == SubscribeType.usingPoll)
                             _iContext.StopPolling();
                         iXiEndpointBase.Dispose();
                         lvi.Tag = false;

@@ -53,6 +53,15 @@ namespace Xi.Client.Tests
                     UiDriver.Find<Button>(dlg, "btnContextOptions").PerformClick();
                 }
 
+                // Defaults after an unticked channel box give the default options (0) again.
+                using (ContextOptionsDlg options = new ContextOptionsDlg(0))
+                {
+                    options.Show();
+                    UiDriver.Find<CheckBox>(options, "cbEnableDataAccess").Checked = false;
+                    UiDriver.Find<Button>(options, "btnDefaults").PerformClick();
+                    Assert.Equal(0u, options.ContextOptions);
+                }
+
                 Button connect = UiDriver.Find<Button>(dlg, "btnConnectDisconnect");
                 connect.PerformClick();
                 Assert.True(server.Active);
@@ -162,11 +171,15 @@ namespace Xi.Client.Tests
                 Assert.Null(server.Context.CallbackEndpoint);
                 Assert.Equal(new[] { "Callback Endpoint already defined or using Poll Endpoint" }, driver.Messages);
 
-                poll.Checked = false;
+                // Closing the read endpoint leaves polling on; closing the poll endpoint ends it.
                 read.Checked = false;
-                Assert.Null(server.Context.PollEndpoint);
                 Assert.Null(server.Context.ReadEndpoint);
                 int polls = server.Context.PollCount;
+                UiDriver.WaitFor(() => server.Context.PollCount > polls);
+                Assert.True(server.Context.PollCount > polls);
+                poll.Checked = false;
+                Assert.Null(server.Context.PollEndpoint);
+                polls = server.Context.PollCount;
                 UiDriver.WaitFor(() => false, 1500);
                 Assert.Equal(polls, server.Context.PollCount);
                 form.Close();
