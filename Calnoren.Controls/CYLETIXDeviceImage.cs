@@ -219,12 +219,12 @@ namespace Calnoren.Controls {
 
             CYLETIXDeviceImage m = new CYLETIXDeviceImage();
 
-            // Large comes from the medium45 pack, while LargeOld and Small both come from the
-            // medium00 pack; a key missing from a pack makes GetObject return null, which leaves
+            // Large comes from the medium45 pack, LargeOld from the medium00 pack and Small from
+            // the small pack; a key missing from a pack makes GetObject return null, which leaves
             // that property null.
             m.Large = ObiToImg(rsMeduim45Images.GetObject(s32));
             m.LargeOld = ObiToImg(rsMeduim00Images.GetObject(s32));
-            m.Small = ObiToImg(rsMeduim00Images.GetObject(s32));
+            m.Small = ObiToImg(rsSmallImages.GetObject(s32));
 
             return m;
         }
