@@ -312,7 +312,7 @@ namespace Calnoren.MAIExtensions.DAQ
         /// </summary>
         /// <param name="AIFilename">Data file to read</param>
         /// <param name="AIBurstSize">Size of one burst</param>
-        /// <param name="AIBurstNumber">current burst to read</param>
+        /// <param name="AIBurstNumber">byte position in the file to read from (see below)</param>
         internal static Byte[] ReadBurstFromFile( String AIFilename, UInt32 AIBurstSize,UInt64 AIBurstNumber)
         {
             BinaryReader MyStream = null;
